@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using SolviVik;
+
+namespace Sollanex {
+	public class BatEff_ActBuffAddStatusInt : BatEff_ActBuffAddStatusBase {
+
+		public BatEff_ActBuffAddStatusInt () {
+		}
+		
+		public override void ChangeStatus() {
+			foreach(BattleWorkCardBase bw in listTargetBw_){
+				// calcVal is cut to an int, so 9.7 adds 9.
+				bw.nowCardWork.pubIntelligence += (int)calcVal;
+				bw.buffMng.listBuffName.AddRange(listBuffName);
+			}
+		}
+	}
+}

@@ -1,0 +1,21 @@
+namespace Sollanex
+{
+  /// <summary>
+  /// Passive: abnormal immunity with no time set, unlike the active version.
+  /// </summary>
+  public class BatEff_ActPassiveNoAbnormal : BatEff_ActPassiveSkillBase {
+    public BatEff_ActPassiveNoAbnormal()
+    {
+    }
+    
+    public override void Init() {
+      base.Init();
+      BattleWorkCardBase card = myCardWork_;
+      BatEff_ActBuffNoAbnormal noAbnormal = AddBuff<BatEff_ActBuffNoAbnormal>();
+      noAbnormal.param.effect[0] = param_.effect[0];
+      noAbnormal.listBuffName.Add(param.listBuff[0]);
+      noAbnormal.Add(card);
+      listBuff_.Add(noAbnormal);
+    }
+  }
+}

@@ -1,0 +1,77 @@
+using System;
+using UnityEngine;
+using Pj;
+
+
+namespace Sollanex
+{
+	/** サブシーンクラス : 強化 > カード選択 */
+	public class CardEditSubScene_LevelUp_SelectCard : SubSceneBase
+	{
+		GameObject			goUI_;
+		UICardLevelUp_SelectCard	ui_;
+
+		public CardEditSubScene_LevelUp_SelectCard()
+		{
+			// サブシーン切り替え処理.
+			if( CardEditSubSceneManager.IsPrevSub( CardEditSubSceneManager.SUB_SCENE.LEVELUP_CONFIRM_CARD ) == false ){
+				// 強化外部データ初期化.
+				Work.cardEdit.cardLvUp.Init();
+			}
+			// リソース読み込みは不要
+		}
+
+		/** 破棄処理 */
+		public override void Destroy()
+		{
+			UnityEngine.Object.Destroy( goUI_ );
+			goUI_ = null;
+			ui_ = null;
+		}
+
+		/** 毎フレーム更新. return == true で終了 */
+		public override bool Update()
+		{
+			// Retries each frame until the template and the panel both exist.
+			if( null == ui_ )
+			{
+				// 共通UI構成
+				if( null == goUI_ )
+				{
+					GameObject goSrc = GameObject.Find( "ResourceGameObject" ).transform.SafeFindChildren( "UICardEdit_SelectCardBase" ).SafeGetGameObject();
+					GameObject goPanel = GameObject.Find( "panel50_Game" );
+					// テンプレートデータから生成して親の下に配置.
+					if( null != goPanel )
+					{
+						goUI_ = SolviVik.GameObjectUtil.SafeInstantiate( goSrc );
+						goPanel.transform.SafeAddChild( goUI_ );
+					}
+				}
+
+				if( null != goUI_ )
+				{
+					ui_ = goUI_.AddComponent<UICardLevelUp_SelectCard>();
+					goUI_.SetActive( true );
+				}
+			}
+
+			// 終了リクエストあり
+			if( isReqEnd_ )
+			{
+				// Close only while opened; ending waits for isClosed.
+				if( null != ui_ && ui_.isOpened )
+				{
+					ui_.Close();
+				}
+
+				//閉じ終わったら自分終了
+				if( null == ui_ || ui_.isClosed )
+				{
+					isEnd_ = true;
+				}
+			}
+
+			return isEnd_;
+		}
+	}
+}

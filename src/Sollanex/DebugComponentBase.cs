@@ -1,0 +1,12 @@
+using SolviVik;
+using SolviVik.Util;
+
+namespace Sollanex
+{
+    /// <summary>
+    /// Adds no members; subclasses get only what MonoBehaviourPjBase provides.
+    /// </summary>
+    public class DebugComponentBase : MonoBehaviourPjBase
+    {
+    }
+}

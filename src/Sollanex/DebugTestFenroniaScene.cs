@@ -1,0 +1,17 @@
+using UnityEngine;
+using SolviVik;
+
+namespace Sollanex{
+//======================================================================
+/// DebugTestFenroniaScene
+//======================================================================
+public class DebugTestFenroniaScene : SceneBase
+{
+	//-------------------------------------------------------
+	//! @brief コンストラクタ
+	//-------------------------------------------------------
+	public DebugTestFenroniaScene()
+	{
+	}
+}
+}

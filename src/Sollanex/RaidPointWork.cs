@@ -1,0 +1,25 @@
+using System;
+
+using UnityEngine;
+
+namespace Sollanex
+{
+	[Serializable] public class RaidPointWork : StackWorkBase
+	{
+		public static string ITEM_ID { get { return "ITEM_ID_100009_00"; } }
+
+		public RaidPointWork() : base(ITEM_ID)
+		{
+		}
+
+		/// <summary>
+		/// 退避情報からリストアした際の初期化処理
+		/// </summary>
+		public override void Init()
+		{
+			base.Init();
+			// Raid points use a limit of -1 after the base reset.
+			limit_	= -1;
+		}
+	}
+}

@@ -1,0 +1,72 @@
+using UnityEngine;
+using SolviVik;
+
+namespace Sollanex
+{
+	//サブシーンクラス_利用年齢確認
+	public class ShopSubScene_AgeVerification : SubSceneBase
+	{
+		private GameObject goUI_;
+
+		private UIShopAgeVerification ui_;
+
+		//コンストラクタ
+		public ShopSubScene_AgeVerification()
+		{
+		}
+
+		//！！初期化系処理（ここから）！！
+		public override void Init()
+		{
+			isReqEnd_ = false;
+			isEnd_ = false;
+		}
+		//！！初期化系処理（ここまで）！！
+
+		//delete前処理
+		public override void Destroy()
+		{
+			Destroy( goUI_ );
+			goUI_ = null;
+
+			ui_ = null;
+		}
+
+		//更新
+		public override bool Update()
+		{
+			// The UI is built lazily across frames: the object is instantiated on one frame, the
+			// component added and opened on the next.
+			if ( null == goUI_ )	//UIがまだ作られていない場合
+			{
+				GameObject origine      = PjTransformExtention.SafeGetGameObject( PjTransformExtention.SafeFindChildren( GameObject.Find("ResourceGameObject").transform, "UIShop_AgeVerification" ) );
+				GameObject panel50_Game = GameObject.Find("panel50_Game");
+				// If the panel is missing, nothing is built and creation is retried on the
+				// following Update.
+				if ( null != panel50_Game )
+				{
+					goUI_ = GameObjectUtil.SafeInstantiate(origine);
+					panel50_Game.transform.SafeAddChild( goUI_ );
+				}
+			}
+			else	//UIがまだ作られている場合
+			{
+				if ( null == ui_ )	ui_ = goUI_.AddComponent<UIShopAgeVerification>();
+				// Reopens only while not ended, so the hidden UI is not shown again once closing
+				// has finished.
+				if ( !isEnd && !goUI_.activeSelf ) { goUI_.SetActive(true); ui_.Open(); };
+			}
+
+			if ( isReqEnd_ )	//終了要求を受け取ったら
+			{
+				//Close処理がまだなら
+				if ( null != ui_ && ui_.isOpened ) {	ui_.Close();	}
+
+				//選択ウィンドウインスタンスの参照が残っていない、または選択ウィンドウの処理が完了したら前の選択ウィンドウを隠す
+				if ( null == ui_ || ui_.isClosed ) { goUI_.SetActive( false ); isEnd_ = true; };
+			}
+
+			return	isEnd_;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using GameDefine;
+using SolviVik;
+
+namespace Sollanex
+{
+	/// <summary>
+	/// Concrete goods panel with no overrides; it keeps all behaviour of the base class.
+	/// </summary>
+	public class UICommonGoodsExchange : UICommonGoodsExchangeBase
+	{
+	}
+}

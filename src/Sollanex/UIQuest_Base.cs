@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Sollanex{
+	/// <summary>
+	/// Each quest screen must provide Create, Close and Destroy; Close and Destroy take a callback
+	/// to run when they finish.
+	/// </summary>
+	public abstract class UIQuest_Base : UIBase {		
+ 		public abstract void Create();
+ 		public abstract void Close(EventDelegate.Callback _callback);
+		public abstract void Destroy(EventDelegate.Callback _callback);
+	}
+}
