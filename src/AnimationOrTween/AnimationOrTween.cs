@@ -27,4 +27,14 @@ namespace AnimationOrTween
         EnableThenPlay      = 1,
         IgnoreDisabledState = 2,
     }
+
+    /// <summary>
+    /// What makes UIPlayTween / UIPlayAnimation play: a click, or (OnActivate*) only a call to Play.
+    /// </summary>
+    public enum Trigger
+    {
+        OnClick,
+        OnActivate,
+        OnActivateTrue,
+    }
 }

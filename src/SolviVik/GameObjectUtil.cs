@@ -279,7 +279,7 @@ namespace SolviVik
 		 * UIの親情報の変更更新
 		 * @param GameObject ゲームオブジェクト
 		 */
-		public static void NGUIMarkParentAsChanged( GameObject _go )
+		public static void NGUIMarkParentAsChanged( this GameObject _go )
 		{
 			// Tells every UIRect, active or not, that its parent changed. Call this after
 			// reparenting so anchors and panels are recalculated.

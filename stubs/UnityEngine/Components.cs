@@ -163,6 +163,8 @@ namespace UnityEngine
 	//--------------------------------------------
 	// IMGUI (the check scenes' OnGUI; never called without a screen)
 	//--------------------------------------------
+	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
+
 	public class GUIStyleState
 	{
 		public Color textColor = Color.white;
