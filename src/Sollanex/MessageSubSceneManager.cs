@@ -29,7 +29,7 @@ namespace Sollanex
 		private MessageSubSceneManager.SCENE nowScene_	;
 		private MessageSubSceneManager.SCENE nextScene_	;
 		private MessageSubSceneManager.STATE sceneState_;
-		private SceneType.ID reqScene_ 					= SceneType.ID.NONE;
+		private SceneType.ID reqScene_ 					= SceneType.ID.NULL;
 
 		private UIEventInvalidPanel eEnablePanel_		= null;
 

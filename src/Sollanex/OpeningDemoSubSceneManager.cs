@@ -30,7 +30,7 @@ namespace Sollanex
 		private OpeningDemoSubSceneManager.SCENE nowScene_	;
 		private OpeningDemoSubSceneManager.SCENE nextScene_	;
 		private OpeningDemoSubSceneManager.STATE sceneState_;
-		private SceneType.ID reqScene_ 					= SceneType.ID.NONE;
+		private SceneType.ID reqScene_ 					= SceneType.ID.NULL;
 
 		private UIEventInvalidPanel eEnablePanel_		= null;
 

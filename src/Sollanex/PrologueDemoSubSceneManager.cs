@@ -29,7 +29,7 @@ namespace Sollanex
 		private PrologueDemoSubSceneManager.SCENE nowScene_	;
 		private PrologueDemoSubSceneManager.SCENE nextScene_	;
 		private PrologueDemoSubSceneManager.STATE sceneState_;
-		private SceneType.ID reqScene_ 					= SceneType.ID.NONE;
+		private SceneType.ID reqScene_ 					= SceneType.ID.NULL;
 
 		private UIEventInvalidPanel eEnablePanel_		= null;
 

@@ -58,7 +58,7 @@ public class QuestResultBtn : UIBtnBase {
     // shown depends on whether they are already a friend.
     if (Work.quest.execData.friend.isNull == false)
     {
-      winInnerID = SolviVik.UIFadeWindow.Open();
+      winInnerID = UIFadeWindow.Open();
 
       bool isFriend = Work.quest.execData.friend.isFriend;
 

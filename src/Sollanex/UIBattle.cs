@@ -530,7 +530,7 @@ namespace Sollanex
             }
 
             // カードのObjが取得できなければ処理を抜ける
-            GameObject goUI = _e.param[SolviVik.UIDragDropItemPj.EVENT_CB_KEY_SELF] as GameObject;
+            GameObject goUI = _e.param[UIDragDropItemPj.EVENT_CB_KEY_SELF] as GameObject;
 
             BattleCardPlayer card = CardBattle.cardMng.GetCard(goUI) as BattleCardPlayer;
             // Empty slots and objects that are not player cards do not open a window.
@@ -651,16 +651,16 @@ namespace Sollanex
         private void DropFunc(EventBase _e)
         {
             // カードのObjが取得できなければ処理を抜ける
-            object objStart = _e.param[SolviVik.UIDragDropPj.EVENT_CB_KEY_GAMEOBJ_START];
+            object objStart = _e.param[UIDragDropPj.EVENT_CB_KEY_GAMEOBJ_START];
             // Start and end objects are looked up on their own; either can give null, and only the
             // cards found are given their new index.
             BattleCardBase cardStart = CardBattle.cardMng.GetCard((GameObject)objStart);
-            object objEnd = _e.param[SolviVik.UIDragDropPj.EVENT_CB_KEY_GAMEOBJ_END];
+            object objEnd = _e.param[UIDragDropPj.EVENT_CB_KEY_GAMEOBJ_END];
             BattleCardBase cardEnd = CardBattle.cardMng.GetCard((GameObject)objEnd);
 
 
-            int iEndNo = (int)_e.param[SolviVik.UIDragDropPj.EVENT_CB_KEY_IDX_END];
-            int iStartNo = (int)_e.param[SolviVik.UIDragDropPj.EVENT_CB_KEY_IDX_START];
+            int iEndNo = (int)_e.param[UIDragDropPj.EVENT_CB_KEY_IDX_END];
+            int iStartNo = (int)_e.param[UIDragDropPj.EVENT_CB_KEY_IDX_START];
             if (cardStart != null)
             {
                 cardStart.idx = iStartNo;

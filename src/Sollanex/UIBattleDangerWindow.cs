@@ -37,11 +37,11 @@ namespace Sollanex
 			// OPENからCLOSEに苦し紛れに変更
 			if(step_.IsStep((int)STEP.STAY))
 			{
-				// Both flags are set so that CLOSE_INIT sees the window as already closed and does
+				// Both flags are set so that CLOSE sees the window as already closed and does
 				// not wait on a close tween.
 				isOpened_ = true;
 				isClosed_ = true;
-				step_.step = (int)STEP.CLOSE_INIT;
+				step_.step = (int)STEP.CLOSE;
 			}
 		}
 		

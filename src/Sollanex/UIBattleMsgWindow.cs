@@ -66,7 +66,7 @@ namespace Sollanex
 				// closes the message.
 				if(isCloseWithTouch_ && 1 == UICamera.touchCount)
 				{
-					step_.step = (int)STEP.CLOSE_INIT;
+					step_.step = (int)STEP.CLOSE;
 				}
 				
 				nowTIme_ += Time.deltaTime;
@@ -75,7 +75,7 @@ namespace Sollanex
 				// after about 1.5 seconds of frame deltaTime.
 				if(nowTIme_ >= lifeTime_ && lifeTime_ > 0.0f)
 				{
-					step_.step = (int)STEP.CLOSE_INIT;
+					step_.step = (int)STEP.CLOSE;
 				}
 			}
 		}
@@ -172,7 +172,7 @@ namespace Sollanex
 			
 			param.isMulti_ = false;
 			param.isUseGoUI_ = true;
-			return SolviVik.UIManager.CreateUI(param);
+			return UIManager.CreateUI(param);
 		}
 	}
 }

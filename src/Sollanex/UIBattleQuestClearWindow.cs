@@ -43,9 +43,9 @@ namespace Sollanex
 				isOpened_ = true;
 			}
 			
-			// No close clip is set, so the close flag is set when the CLOSE_INIT tween event
+			// No close clip is set, so the close flag is set when the CLOSE tween event
 			// arrives.
-			if(step_.IsStep((int)STEP.CLOSE_INIT))
+			if(step_.IsStep((int)STEP.CLOSE))
 			{
 				isClosed_ = true;
 			}

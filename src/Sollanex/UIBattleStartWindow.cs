@@ -211,7 +211,7 @@ namespace Sollanex
 			{	
 				this.setActiveUI = false;
 				this.isDestroy_ = true;
-				this.step_.step = (int)UIBase.STEP.NONE;			//!< ステップを次へ.
+				this.step_.step = (int)UIBase.STEP.NOP;			//!< ステップを次へ.
 				return;
 			}
 		}

@@ -26,6 +26,9 @@ public class UICommonCardCount : UIBase {
 
 	private bool isDirty_;
 
+	// Tween groups of the count: over capacity and normal (150 and 151, as UICommonCardCost).
+	private static class TBL_ID { public const int TW_DECK_BAG_NUM_RED = 150; public const int TW_DECK_BAG_NUM_NON = 151; }
+
 	// -----------------------------------------
 	// method
 

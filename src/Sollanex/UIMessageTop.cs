@@ -436,7 +436,7 @@ namespace Sollanex {
 
                 t = content.transform.SafeFindChildren("L_card");
                 // The gift card is shown only while the official gift is still unreceived.
-                if (t != null && mwData.messageState == MsgWindowData.MSG_STATE.STATE_READY) {
+                if (t != null && mwData.messageState == MsgWindowData.MSG_STATE.STATE_CREATED) {
                     CardSprite cardSprite = NGUITools.AddChild<CardSprite>(t.gameObject);
                     cardSprite.CreateBundle(mwData.giftItem);
                 }
@@ -688,7 +688,7 @@ namespace Sollanex {
 
 					} else if ( _mwData.msgType == MsgWindowData.MSG_TYPE.TYPE_OFFICIAL ) {
 						// An official gift in any other state falls through to NULL.
-						if ( _mwData.messageState == MsgWindowData.MSG_STATE.STATE_READY ) {
+						if ( _mwData.messageState == MsgWindowData.MSG_STATE.STATE_CREATED ) {
 							return CONTENT_TYPE.GIFT_FROM_OFFICIAL;
 						} else if ( _mwData.messageState == MsgWindowData.MSG_STATE.STATE_SETTLED ) {
 							return CONTENT_TYPE.GIFT_FROM_OFFICIAL_EXECUTED;

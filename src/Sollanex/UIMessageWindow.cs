@@ -4,7 +4,7 @@ namespace Sollanex {
 
   /// <summary>
   /// Titled message window with a NONE, ONE or TWO button layout. Each press is reported to the
-  /// callback and, unless auto-close is off, moves the window to UPDATE_CLOSE.
+  /// callback and, unless auto-close is off, moves the window to CLOSE.
   /// </summary>
   public class UIMessageWindow : UIWindowBase {
 
@@ -66,7 +66,7 @@ namespace Sollanex {
 	/// Shortest form: centred at 0,0 with a fade. The callback may be null, in which case presses
 	/// only close the window.
 	/// </summary>
-	public static int Open(BTN_MODE _btnMode, string _strTitle, string _strText, string _strBtn1, string _strBtn2, SolviVik.EventBase.EventCB _eventCB) {
+	public static int Open(BTN_MODE _btnMode, string _strTitle, string _strText, string _strBtn1, string _strBtn2 = "", SolviVik.EventBase.EventCB _eventCB = null) {
 	  return Open(0f, 0f, _btnMode, _strTitle, _strText, _strBtn1, _strBtn2, true, _eventCB);
 	}
 	public static int Open(float _x, float _y, BTN_MODE _btnMode, string _strTitle, string _strText, string _strBtn1, string _strBtn2, bool _isUseFade, SolviVik.EventBase.EventCB _eventCB) {
@@ -84,7 +84,7 @@ namespace Sollanex {
 	  return UIManager.CreateUI(uiP);
 	}
 
-	public static int Open(BTN_MODE _btnMode, string _strTitle, string _strText, string _strBtn1, string _strBtn2, bool _isUseFade, bool _isUseFadeCB, SolviVik.EventBase.EventCB _eventCB) {
+	public static int Open(BTN_MODE _btnMode, string _strTitle, string _strText, string _strBtn1, string _strBtn2, bool _isUseFade, bool _isUseFadeCB = false, SolviVik.EventBase.EventCB _eventCB = null) {
 	  return Open(0f, 0f, _btnMode, _strTitle, _strText, _strBtn1, _strBtn2, 0, _isUseFade, _isUseFadeCB, _eventCB);
 	}
 	public static int Open(float _x, float _y, BTN_MODE _btnMode, string _strTitle, string _strText, string _strBtn1, string _strBtn2, int _depthFirst, bool _isUseFade, bool _isUseFadeCB, SolviVik.EventBase.EventCB _eventCB) {
@@ -206,7 +206,7 @@ namespace Sollanex {
 	}
 
 	protected override void UpdateStay() {
-	  // Buttons are enabled only on the first frame of UPDATE_STAY. Sub-step 0 runs once, then the
+	  // Buttons are enabled only on the first frame of STAY. Sub-step 0 runs once, then the
 	  // step advances.
 	  if (step_.IsSubStep(0)) {
 		if ( null != uiBtnL_ ) {
@@ -256,9 +256,9 @@ namespace Sollanex {
 	}
 
 	protected virtual void OnClickEvent(SolviVik.EventBase _e) {
-	  // Presses outside UPDATE_STAY are ignored, so taps during the open or close animation do not
+	  // Presses outside STAY are ignored, so taps during the open or close animation do not
 	  // reach the callback. A second press after closing starts is also dropped.
-	  if (!step_.IsStep(STEP.UPDATE_STAY)) {
+	  if (!step_.IsStep((int)STEP.STAY)) {
 		return;
 	  }
 	  if (null != funcCB_) {
@@ -266,7 +266,7 @@ namespace Sollanex {
 	  }
 	  // With auto-close off, the window stays up and the callback decides when to close it.
 	  if (isAutoClose_) {
-		step_.step = STEP.UPDATE_CLOSE;
+		step_.step = (int)STEP.CLOSE;
 	  }
 	}
 
@@ -339,7 +339,7 @@ namespace Sollanex {
 	  transform.SetLocalPositionY((float)param["y"]);
 
 	  // The fade's click is routed to OnClickEvent, so it is handled the same way as a button
-	  // press, including the UPDATE_STAY check.
+	  // press, including the STAY check.
 	  if (isUseFadeCB_) {
 		param_.onClickFadeCB_ = OnClickEvent;
 	  }

@@ -72,7 +72,7 @@ namespace Sollanex {
 		// stays shown.
 		if(aryMsg_.Length <= currentMsgIdx_) {
 		  if (isCloseWithTouch_) {
-			step_.step = STEP.UPDATE_CLOSE;
+			step_.step = (int)STEP.CLOSE;
 			return;
 		  }
 		} else {
@@ -90,7 +90,7 @@ namespace Sollanex {
 	  // A lifeTime of 0 or less disables the timed close. nowTIme_ uses scaled time, unlike
 	  // subTime, so pausing time stretches it.
 	  if (lifeTime_ <= nowTIme_ && lifeTime_ > 0f) {
-		step_.step = STEP.UPDATE_CLOSE;
+		step_.step = (int)STEP.CLOSE;
 		return;
 	  }
 

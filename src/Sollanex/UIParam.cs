@@ -111,7 +111,7 @@ namespace Sollanex
       onClickFadeCB_ = null;
     }
 
-    public void Init( UIName.ID _id, string _url, System.Type _type, string _panelName, Dictionary<string, object> _param )
+    public void Init( UIName.ID _id, string _url, System.Type _type, string _panelName, Dictionary<string, object> _param = null )
     {
       id_ = _id;
       url_ = _url;

@@ -19,6 +19,9 @@ namespace Sollanex
 		/// name.
 		/// </summary>
 		public List<AnimationState>		animStates = new List<AnimationState>();			
+
+		/// <summary>Play(ANIMATION_TYPE, float) plays the current clip forward.</summary>
+		public enum ANIMATION_TYPE { PLAY_FORWARD }
 		
         public List<EventDelegate> onInitialize { get; private set; }
 		#endregion
@@ -87,6 +90,11 @@ namespace Sollanex
 			clipName = animStates[_idx].name;
 			
 			// Invoke calls by method name, so renaming PlayAnimation silently stops playback.
+			Invoke( "PlayAnimation", _delay );
+		}
+		
+		public void Play( ANIMATION_TYPE _type,  float _delay )
+		{
 			Invoke( "PlayAnimation", _delay );
 		}
 		

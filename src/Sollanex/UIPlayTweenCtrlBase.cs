@@ -8,6 +8,9 @@ namespace Sollanex
 	/// </summary>
 	public class UIPlayTweenCtrlBase : SolviVik.MonoBehaviourPjBase
 	{
+		/// <summary>Tween groups for SetTweenGroup (as UIWindowBase.UI_TWEEN_GROUP_*).</summary>
+		public static class GROUP_MODE { public const int MODE_CLOSE = 1; public const int MODE_OPEN = 2; }
+
 		private UIPlayTween				uiPlayTW_;
 		private bool					isPlaying_;
 

@@ -501,7 +501,7 @@ namespace Sollanex
 			
 			if(isAutoClose_)
 			{
-				step_.step = (int)STEP.CLOSE_INIT;
+				step_.step = (int)STEP.CLOSE;
 			}
 		}
 		

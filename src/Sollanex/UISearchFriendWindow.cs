@@ -119,7 +119,7 @@ namespace Sollanex
 						funcCB_(e);
 					}
 					strName_ = string.Empty;
-					step_.step = (int)STEP.CLOSE_INIT;
+					step_.step = (int)STEP.CLOSE;
 					return;
 				}
 				else
@@ -140,7 +140,7 @@ namespace Sollanex
 							EventBase e = new EventBase(this.eventName_);
 							funcCB_(e);
 						}
-						step_.step = (int)STEP.CLOSE_INIT;
+						step_.step = (int)STEP.CLOSE;
 						return;
 					}
 				}

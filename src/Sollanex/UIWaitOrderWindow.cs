@@ -64,7 +64,7 @@ namespace Sollanex
 			// a single instance.
 			param.isMulti_ = false;
 			param.isUseFade_ = true;
-			return SolviVik.UIManager.CreateUI(param);
+			return UIManager.CreateUI(param);
 		}
 		
 		
@@ -74,10 +74,10 @@ namespace Sollanex
 		public static void Close()
 		{
 			// 何かしら表示しているかもしれないから
-			if(SolviVik.UIManager.IsExist(UIName.ID.WAIT_ORDER_WINDOW))
+			if(UIManager.IsExist(UIName.ID.WAIT_ORDER_WINDOW))
 			{
 				// The IsExist check lets Close be called when no indicator is showing.
-				SolviVik.UIManager.DestroyUI(UIName.ID.WAIT_ORDER_WINDOW);
+				UIManager.DestroyUI(UIName.ID.WAIT_ORDER_WINDOW);
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace Sollanex
 		{
 			if(param_.isUseFade_)
 			{
-				SolviVik.UIManager.DestroyUIFade(param_);
+				UIManager.DestroyUIFade(param_);
 			}
 			
 			isOpened_ = false;

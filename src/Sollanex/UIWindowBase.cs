@@ -7,6 +7,9 @@ namespace Sollanex
 		public static readonly int UI_TWEEN_GROUP_OPEN		= 2;
 		public static readonly int UI_TWEEN_GROUP_CLOSE		= 1;
 
+		/** 滞留サブ状態 */
+		protected enum STAY_SUB { NOP = 0, }
+
 		/* ----------------------------------------------- USER */
 		/** ユーザー変数 */
 		protected	UIPlayTween		uiPlayTW_	= null;								/** UIのトゥインコンポーネント */
@@ -164,11 +167,11 @@ namespace Sollanex
 			// 動的確認.
 			if ( isClosed_ )
 			{
-				// Once closed, the object is hidden and flagged for destruction, and the NONE step
+				// Once closed, the object is hidden and flagged for destruction, and the NOP step
 				// stops any further Update handling.
 				setActiveUI  = false;
 				isDestroy_	 = true;
-				step_.step	 = (int)STEP.NONE;
+				step_.step	 = (int)STEP.NOP;
 				return;
 			}
 		}

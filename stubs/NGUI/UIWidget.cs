@@ -20,6 +20,8 @@ public class UIWidget : UIRect
 	[SerializeField] protected int mWidth = 100;
 	[SerializeField] protected int mHeight = 100;
 	[SerializeField] protected int mDepth = 0;
+	[SerializeField] protected Material mMat;
+	[SerializeField] protected Shader mShader;
 
 	/// <summary>Keeps the BoxCollider of the object at the widget's size.</summary>
 	public bool autoResizeBoxCollider = false;
@@ -44,6 +46,11 @@ public class UIWidget : UIRect
 	public Vector2 localSize { get { return new Vector2( mWidth, mHeight ); } }
 
 	public virtual Texture mainTexture { get { return null; } set { } }
+	public virtual Material material { get { return mMat; } set { mMat = value; } }
+	public virtual Shader shader { get { return mShader; } set { mShader = value; } }
+
+	/// <summary>Leaves the panel's draw call so that a changed material is taken up; nothing is drawn here, so there is none to leave.</summary>
+	public void RemoveFromPanel() { }
 
 	public void SetDimensions( int _w, int _h )
 	{
@@ -186,10 +193,8 @@ public class UI2DSprite : UIWidget
 public class UITexture : UIWidget
 {
 	[SerializeField] Texture mTexture;
-	[SerializeField] Shader mShader;
 	[SerializeField] Rect mRect = new Rect( 0f, 0f, 1f, 1f );
 
 	public override Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
-	public Shader shader { get { return mShader; } set { mShader = value; } }
 	public Rect uvRect { get { return mRect; } set { mRect = value; } }
 }
