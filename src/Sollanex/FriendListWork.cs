@@ -60,14 +60,14 @@ namespace Sollanex
 		}
 
 		/// <summary>
-		/// The count is not checked; adding is refused only when the list is missing.
+		/// Adding is refused when the list is missing or _num more would pass the rank's friend limit.
 		/// </summary>
 		public bool IsAddFriend(int _num)
 		{
 			if (null == listFriend_)
 				return false;
 
-			return true;
+			return friendCount + _num <= GameDataManager.GetRankFriendLimit(Work.player.rank);
 		}
 
 		/// <summary>

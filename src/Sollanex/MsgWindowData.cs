@@ -130,9 +130,9 @@ namespace Sollanex {
 				// For data-ID text, the text field is a message ID expanded with paramList.
 				text_ = MsgReplaceManager.Replace( _mdc.text, _mdc.paramList );
 
-				// Note that text_ is null here, so the text lookup is given null.
+				// Without replace parameters the message ID is looked up as it is.
 				if( text_ == null )
-					text_ = MsgManager.GetText( text_, MsgType.ID.MSG_TYPE_SYSTEM );
+					text_ = MsgManager.GetText( _mdc.text, MsgType.ID.MSG_TYPE_SYSTEM );
 			}
 
 			if( _mdc.textType == TEXT_TYPE.TYPE_PLANE_TEXT ) {

@@ -44,6 +44,11 @@ namespace Sollanex
       blockObj.EventBlock( 0);
     }
 
+    public void EventBlock( int _depth, float _startAlpha, float _endAlpha )
+    {
+      EventBlock( _depth, _startAlpha, _endAlpha, 15 );
+    }
+
     public void EventBlock( int _depth, float _startAlpha, float _endAlpha, int _frame )
     {
       uiPanel.depth = _depth;

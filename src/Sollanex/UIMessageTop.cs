@@ -75,6 +75,8 @@ namespace Sollanex {
 		public class PrefabBox {
 			[SerializeField] private MessageWindow messageWindow_ = new MessageWindow();
 			[SerializeField] private CheckWindow checkWindow_ = new CheckWindow();
+			public MessageWindow messageWindow { get { return this.messageWindow_; } }
+			public CheckWindow checkWindow { get { return this.checkWindow_; } }
 
 			[System.Serializable]
 			public class MessageWindow {
