@@ -20,10 +20,10 @@ namespace Sollanex{
 			SolviVik.ResourceManager.Load( "json/message/MessageData_card_jpn" );
 			SolviVik.ResourceManager.Load( "Image/Card/Frame/dark_card01" );
 
-			if( false == SolviVik.ResourceManager.IsExist( "json/message/MessageData_card_jpn" ) ){
+			while( false == SolviVik.ResourceManager.IsExist( "json/message/MessageData_card_jpn" ) ){
 				yield return 0;
 			}
-			if( false == SolviVik.ResourceManager.IsExist( "Image/Card/Frame/dark_card01" ) ){
+			while( false == SolviVik.ResourceManager.IsExist( "Image/Card/Frame/dark_card01" ) ){
 				yield return 0;
 			}
 			// Text and texture are fetched only after the existence checks for both paths.
