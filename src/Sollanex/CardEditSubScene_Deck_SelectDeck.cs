@@ -1,8 +1,5 @@
 using UnityEngine;
-using Pj;
 
-using NET = PjNet;
-using UserCardParam = SolviVik.CardManager.UserCardParam;
 
 namespace Sollanex
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SolviVik;
-using SolviVik.Util;
 
 namespace Sollanex
 {

@@ -1,5 +1,4 @@
 using SolviVik;
-using SolviVik.Util;
 using UnityEngine;
 
 namespace Sollanex

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Pj;
-using UserProfile = SolviVik.CrossSocialManager.UserProfile;
 
 namespace Sollanex {
 	/// <summary>

@@ -12,7 +12,7 @@ public static class GameConfig
 	/// <summary>
 	/// Every mode but debug forces the server network mode in NET_MODE, whatever NET_MODE_ holds.
 	/// </summary>
-	public static readonly int BUILD_MODE = BUILD_MODE_FINAL;
+	public static readonly int BUILD_MODE = BUILD_MODE_DEBUG;
 	public static bool IS_BUILD_MODE(int _mode){ return (BUILD_MODE == _mode); }
 
 	public static readonly LangType.ID LANG_TYPE_DEFAULT = LangType.ID.MSG_LANG_TYPE_ENG;
@@ -32,7 +32,7 @@ public static class GameConfig
 	/// <summary>
 	/// Only takes effect in debug builds; a FINAL or RELEASE build ignores it.
 	/// </summary>
-	private static readonly int NET_MODE_ = NET_MODE_DISABLE;
+	private static readonly int NET_MODE_ = NET_MODE_ENABLE_LOCAL;
 	public static int NET_MODE{ get{
 		return 
 			(IS_BUILD_MODE(BUILD_MODE_FINAL) || IS_BUILD_MODE(BUILD_MODE_RELEASE))?

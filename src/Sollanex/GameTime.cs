@@ -71,9 +71,9 @@ namespace Sollanex {
             if (isError_) return;
             DateTimeOffset currentTime = DateTime.Now;
             long currentTicksUTC = currentTime.UtcTicks;
-            // The clock may step back by at most MSEC_MINUITE ticks; a bigger step back marks the
-            // clock as altered.
-            if (ticksUTC_ <= currentTicksUTC + TimeUtil.MSEC_MINUITE) {
+            // The clock may step back by at most one minute (NSEC_MINUITE ticks); a bigger step
+            // back marks the clock as altered.
+            if (ticksUTC_ <= currentTicksUTC + TimeUtil.NSEC_MINUITE) {
                 ticksUTC_ = currentTicksUTC;
             }
             else {

@@ -107,7 +107,7 @@ public class SubUISummonDetail : SubUISummon
             }
 
             // どっちもなけりゃ作らない。
-            if(mainItem.cate == ItemCategory.ID.NULL && disp.Count == 0)
+            if(mainItem.cate == ItemCategoryType.ID.CATE_NULL && disp.Count == 0)
                 continue;
 
             // --------------- タイトルバー + 確率
@@ -133,7 +133,7 @@ public class SubUISummonDetail : SubUISummon
             addedObjects.Add(cardGrid.gameObject);
 
             // ------------ ピックアップ
-            if(mainItem.cate != ItemCategory.ID.NULL)
+            if(mainItem.cate != ItemCategoryType.ID.CATE_NULL)
             {
                 var cardDetailMAX
                     = scrollView.gameObject.AddChild(

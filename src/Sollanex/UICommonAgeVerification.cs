@@ -1,6 +1,5 @@
 using UnityEngine;
 using SolviVik;
-using PjCommon;
 
 namespace Sollanex
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SolviVik;
-using PjCommon;
 
 namespace Sollanex
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameDefine;
 using SolviVik;
-using MOON.Common;
 
 namespace Sollanex
 {

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameDefine;
-using PjGUISystem;
 using SolviVik;
-using PjItem;
 
 namespace Sollanex
 {

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using MiniJSON;
 using Sollanex;
-using UIClassEffect;
 using UnityEngine;
 
 namespace SolviVik{

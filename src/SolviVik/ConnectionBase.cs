@@ -5,7 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using Sollanex;
-using Sollanex.ErrorID;
+using static Sollanex.ErrorID;
 
 namespace SolviVik
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using MiniJSON;
 using Sollanex;
-using Sollanex.ErrorID;
+using static Sollanex.ErrorID;
 using SolviVik;
 
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using MiniJSON;
-using Sollanex.ErrorID;
+using static Sollanex.ErrorID;
 using SolviVik;
 using Sollanex;
 

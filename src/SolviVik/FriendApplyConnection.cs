@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using Sollanex.ErrorID;
+using static Sollanex.ErrorID;
 using SolviVik;
 
 using System.Collections.Generic;

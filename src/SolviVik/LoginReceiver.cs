@@ -107,10 +107,9 @@ namespace SolviVik
 				ConfigDataConverter config = new ConfigDataConverter(_response["config"] as Dictionary<string, object>);
 				config.SetWork();
 			} else if (_response.ContainsKey("lang")) {
-				int langInt = (int)_response["lang"];
+				int langInt = (int)ImpOperator.Cast(_response["lang"]);
 				this.lang = (LangType.ID)langInt;
-				// A "lang" of MSG_LANG_TYPE_NULL falls back to GameConfig.LANG_TYPE_DEFAULT; the
-				// raw value must be a boxed int.
+				// A "lang" of MSG_LANG_TYPE_NULL falls back to GameConfig.LANG_TYPE_DEFAULT.
 				if (LangType.ID.MSG_LANG_TYPE_NULL.Equals(this.lang)) { this.lang = GameConfig.LANG_TYPE_DEFAULT; }
 			}
 		}

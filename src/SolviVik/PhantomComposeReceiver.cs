@@ -75,12 +75,11 @@ namespace SolviVik {
 			bonusMag=1;
 			if (_response.ContainsKey(DL.LabelName.COMPOSEBONUSNUM))
 			{
-				// A direct unboxing cast, so it needs the boxed value to be an int.
-				bonusNum = (int)_response[DL.LabelName.COMPOSEBONUSNUM];	
+				bonusNum = (int)ImpOperator.Cast(_response[DL.LabelName.COMPOSEBONUSNUM]);	
 			}
 			if (_response.ContainsKey(DL.LabelName.COMPOSEBONUSMAG))
 			{
-				bonusMag =(float) _response[DL.LabelName.COMPOSEBONUSMAG];	
+				bonusMag =(float)ImpOperator.Cast(_response[DL.LabelName.COMPOSEBONUSMAG]);	
 			}
 		}
 	}

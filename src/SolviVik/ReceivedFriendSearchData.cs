@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using PjNet;
 using Sollanex;
 
 namespace SolviVik
