@@ -114,7 +114,7 @@ namespace Sollanex
 
             for (var i = 1; i < work.Count; ++i)
             {
-                DebugUtil.Assert(work.ContainsKey(i) == true,
+                DebugUtils.Assert(work.ContainsKey(i) == true,
                     "連番が補完されていません Serial = " + i);
             }
 
@@ -132,7 +132,7 @@ namespace Sollanex
 
             for (var i = 1; i < work.Count; ++i)
             {
-                DebugUtil.Assert(work.ContainsKey(i) == true,
+                DebugUtils.Assert(work.ContainsKey(i) == true,
                     "連番が補完されていません ItemNo = " + i);
             }
         }
