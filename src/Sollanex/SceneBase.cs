@@ -217,7 +217,7 @@ namespace Sollanex
 
         //-------------------------------------------------------------
         // シーン遷移のための猶予を作ったApplication.LoadLevelAsync.
-        protected void ApplicationLoadLevelAsync(string _sceneName, bool _isForceLoad)
+        protected void ApplicationLoadLevelAsync(string _sceneName, bool _isForceLoad = false)
         {
             // The flag is set before the load call so isSceneLoadEnd checks aoScene_ from now on;
             // _isForceLoad is not used.

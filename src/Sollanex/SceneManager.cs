@@ -337,7 +337,7 @@ namespace Sollanex
 			string bgmID				= SceneType.IDX_TO_BGMID( idx );
 			SoundID.ID bgmSoundID		= SoundID.NAME_TO_ID( bgmID );
 
-			if( bgmSoundID != SoundID.ID.NULL )
+			if( bgmSoundID != SoundID.ID.SOUND_ID_NULL )
 			{
 				if( ( GameSound.bgmID.Equals( bgmSoundID ) == false ) )
 				{

@@ -14,6 +14,11 @@ namespace SolviVik {
 public class ResourceData : MonoBehaviourPjBase {
 
     /// <summary>
+    /// 読込完了イベント名.
+    /// </summary>
+    public const string RESOURCE_DATA = "RESOURCE_DATA";
+
+    /// <summary>
     /// 読込タイプ
     /// </summary>
     protected enum LOAD_TYPE {

@@ -3,6 +3,9 @@ using UnityEngine;
 namespace SolviVik {
 	[System.Serializable]
 	public class Step {
+		//	停止状態.
+		public const int NOP = 0;
+
 		[SerializeField]protected int		step_;
 		[SerializeField]protected int		prev_;
 		[SerializeField]protected float		time_;
