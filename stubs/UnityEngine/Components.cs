@@ -174,6 +174,10 @@ namespace UnityEngine
 	{
 		public GUIStyleState normal = new GUIStyleState();
 		public int fontSize;
+		public string name = "";
+
+		// A style is also named by a string of the skin's styles.
+		public static implicit operator GUIStyle( string _name ) { return new GUIStyle { name = _name }; }
 	}
 
 	public sealed class GUILayoutOption { }
@@ -199,5 +203,6 @@ namespace UnityEngine
 		public static bool Button( string _text, params GUILayoutOption[] _options ) { return false; }
 		public static string TextArea( string _text, params GUILayoutOption[] _options ) { return _text; }
 		public static int SelectionGrid( int _selected, string[] _texts, int _xCount, params GUILayoutOption[] _options ) { return _selected; }
+		public static int SelectionGrid( int _selected, string[] _texts, int _xCount, GUIStyle _style, params GUILayoutOption[] _options ) { return _selected; }
 	}
 }
