@@ -286,9 +286,9 @@ namespace Sollanex
 			helpText = (string)GetData("helpText");
 
 			int paramCnt = 1;
-			// Columns are read from param1 upward until GetData's result cast to bool is false, so
-			// the first gap ends the list.
-			while((bool)GetData("param" + paramCnt.ToString()))
+			// Columns are read from param1 upward until the first missing key, so the first gap
+			// ends the list.
+			while(IsValidKey("param" + paramCnt.ToString()))
 			{
 				paramList.Add((string)GetData("param" + paramCnt.ToString()));
 				paramCnt++;

@@ -27,7 +27,7 @@ namespace Sollanex {
 
 		public void Next() {
 			// Without a stage ID, the previously selected quest and stage are kept.
-			if( stageID_ != StageID.ID.INVALID ) {
+			if( stageID_ != StageID.ID.STAGE_ID_NULL ) {
 				Work.quest.selectedStageID	= stageID_;
 				// Reads selectedQuest after the stage ID changes, so the quest ID matches the new
 				// stage.

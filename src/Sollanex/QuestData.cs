@@ -500,7 +500,7 @@ namespace Sollanex {
         //現在いるステップのパラメータを取得
         public QuestStepParamData GetNowStepParam(){
             // Null is returned when no quest is selected or execStep is past the last step.
-            if(this.selectQuestID==QuestID.ID.INVALID) {return null;}
+            if(this.selectQuestID==QuestID.ID.QUEST_ID_NULL) {return null;}
             if(Work.quest.GetQuestWork(this.selectQuestID).stepList.Count <= execStep_) {return null;}
             return Work.quest.GetQuestWork(this.selectQuestID).stepList[execStep_];
         }

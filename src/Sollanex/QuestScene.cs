@@ -36,7 +36,7 @@ namespace Sollanex
 		{
 			List<string> url = new List<string>();
 			foreach(AreaID.ID areaID in Work.quest.GetAllAreaID()){
-				if(areaID == AreaID.ID.ID_NULL) continue;
+				if(areaID == AreaID.ID.AREA_ID_NULL) continue;
 				AreaWork work = Work.quest.GetAreaWork(areaID);
 				url.Add(work.bgID);
 			}

@@ -89,7 +89,7 @@ namespace Sollanex
 		{
 			// Unknown stage names map to NULL and are skipped without error.
 			StageID.ID id = StageID.NAME_TO_ID(_stageID);
-			if(id == StageID.ID.NULL)
+			if(id == StageID.ID.STAGE_ID_NULL)
 				return;
 
 			if(stageClearCount_.ContainsKey(id))
@@ -370,7 +370,7 @@ namespace Sollanex
 		{
 			// Reads through Work.quest and not this object directly, so it assumes this bundle is
 			// the one held in Work.quest.
-			Work.quest.execData.questStartData = ReceivedDataManager.Convert(_receiver) as ReceivedQuestStartData;
+			Work.quest.execData.questStartData = ReceivedDataManager.Convert(_receiver);
 			Work.battle.SetQuest(selectedQuestID, 0);
 			isFinished_ = true;
 			EventDelegate.Execute(onFinished);
@@ -462,10 +462,9 @@ namespace Sollanex
 
 					// 次のエリアがあればそのエリアと最初のステージをOPEN_NOWにする
 					AreaID.ID nextAreaID = stageWork.nextAreaID;
-					// AREA_M01 is used here as the value for "no next area", since AREA_M01 is
-					// always the first area and is opened in Init. Any other value means this
-					// stage leads into a new area.
-					if(nextAreaID != AreaID.ID.AREA_M01)
+					// AREA_ID_NULL is the stage data's value for "no next area". Any other value
+					// means this stage leads into a new area.
+					if(nextAreaID != AreaID.ID.AREA_ID_NULL)
 					{
 						AreaWork nextAreaWork = Work.quest.GetAreaWork(nextAreaID);
 						nextAreaWork.areaState = AreaWork.STATE.OPEN_NOW;
@@ -509,7 +508,7 @@ namespace Sollanex
 		}
 		private void QuestEndCallback(BaseReceiver _receiver)
 		{
-			execData.questEndData = ReceivedDataManager.Convert(_receiver) as SolviVik.ReceivedQuestEndData;
+			execData.questEndData = ReceivedDataManager.Convert(_receiver);
 
 			// User flags are pushed to the server only while the opening scenario flag is still
 			// unset.
@@ -821,4 +820,67 @@ namespace Sollanex
 
 	}
 
+
+	/****************************************************
+		QuestWorkクラス
+		クエスト一つ分のデータ(ステップ、入場料)
+	*****************************************************/
+	public class QuestWork
+	{
+		public QuestWork()
+		{
+			Init();
+		}
+
+		/// <summary>
+		/// An unset quest: QUEST_ID_NULL, no steps, no fee.
+		/// </summary>
+		public void Init()
+		{
+			questID				= QuestID.ID.QUEST_ID_NULL;
+			iconID				= QuestIconID.ID.TYPE_NULL;
+			bgID				= string.Empty;
+			stepList			= new List<QuestStepParamData>();
+			admissionItem		= new ItemData();
+			rewardDropIDList	= new List<string>();
+			infoList			= new List<ItemData>();
+		}
+
+		public void SetQuest(QuestID.ID _questID)
+		{
+			// A quest the data lacks leaves this quest as it was.
+			QuestParamData param = QuestDataManager.GetQuestData(_questID);
+			if (param == null)
+			{
+				return;
+			}
+			Init();
+
+			questID				= param.questID;
+			iconID				= param.iconID;
+			bgID				= param.bgID;
+			admissionItem		= param.admissionItemData;
+			rewardDropIDList	= param.rewardDropIDList;
+			infoList			= param.infoList;
+
+			// Steps in table order; QuestData indexes this list with execStep.
+			foreach (string stepID in param.stepIDList)
+			{
+				QuestStepParamData step = QuestDataManager.GetStepData(stepID);
+				if (step != null)
+					stepList.Add(step);
+			}
+		}
+
+		public QuestID.ID questID					{ get; private set; }
+		public QuestIconID.ID iconID				{ get; private set; }	// マップの属性アイコン
+		public string bgID							{ get; private set; }	// 演出背景ID
+		public List<QuestStepParamData> stepList	{ get; private set; }
+		public ItemData admissionItem				{ get; private set; }	// 入場に使うアイテム(スタミナ)
+		public List<string> rewardDropIDList		{ get; private set; }
+		public List<ItemData> infoList				{ get; private set; }	// 入手できるかもしれないカード
+
+		public int stepCount		{ get { return stepList.Count;		} }
+		public int admissionFee		{ get { return admissionItem.num;	} }
+	}
 }

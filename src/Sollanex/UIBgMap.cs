@@ -191,7 +191,7 @@ namespace Sollanex
 			mapTextureList_.Clear();
 			IEnumerable<AreaID.ID> areaList = Work.quest.GetAllAreaID();
 			foreach( AreaID.ID areaID in areaList ){
-				if( AreaID.ID.NULL == areaID ){ continue; }
+				if( AreaID.ID.AREA_ID_NULL == areaID ){ continue; }
 				AreaWork area = Work.quest.GetAreaWork( areaID );
 				mapTextureList_.Add( area.bgID );
 			}

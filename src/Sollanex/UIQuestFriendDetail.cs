@@ -127,7 +127,7 @@ namespace Sollanex{
 			QuestSequence.SetSequence(QuestSequence.SEQUENCE.FRIEND_VIEW);
 		}
 		private void GoSelectMap(){
-			QuestSequence.SetSequence(QuestSequence.SEQUENCE.FRIEND_SELECT);
+			QuestSequence.SetSequence(QuestSequence.SEQUENCE.QUEST_SELECT);
 		}
 		public override void Close(EventDelegate.Callback _callback){
 			UIPlayTweenPj tween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();

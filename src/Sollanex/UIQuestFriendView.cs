@@ -186,7 +186,7 @@ namespace Sollanex{
 		/// The name says map, but this returns to stage select.
 		/// </summary>
 		private void GoSelectMap(){
-			QuestSequence.SetSequence(QuestSequence.SEQUENCE.STAGE_SELECT);
+			QuestSequence.SetSequence(QuestSequence.SEQUENCE.QUEST_SELECT);
 		}
 		public override void Close(EventDelegate.Callback _callback){
 			UIPlayTweenPj tween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();

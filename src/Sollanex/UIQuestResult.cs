@@ -162,7 +162,7 @@ public class UIQuestResult : MonoBehaviour
 		// anything past the locator count is dropped without notice.
 		int index = 0;
 		CardSpriteBase addCard = null;
-		ItemData[] rewardCards = Work.quest.execData.GetRewardCard(_type);
+		List<ItemData> rewardCards = Work.quest.execData.GetRewardCard(_type);
 		foreach (ItemData data in rewardCards)
 		{
 			if (index >= _locators.Count)
@@ -196,7 +196,7 @@ public class UIQuestResult : MonoBehaviour
 			Dictionary<string, ItemData> collectItems = new Dictionary<string, ItemData>(_locators.Count);
 			Queue<ItemData> collectQueue = new Queue<ItemData>(_locators.Count);
 
-			ItemData[] rewardItems = Work.quest.execData.GetRewardItem(_type);
+			List<ItemData> rewardItems = Work.quest.execData.GetRewardItem(_type);
 			foreach (ItemData data in rewardItems)
 			{
 				// 既に加算対象に含まれていれば、そっちに加算して追加しない
@@ -238,7 +238,7 @@ public class UIQuestResult : MonoBehaviour
 		{
 			#region それぞれを表示
 
-			ItemData[] items = Work.quest.execData.GetRewardItem(_type);
+			List<ItemData> items = Work.quest.execData.GetRewardItem(_type);
 			foreach (ItemData data in items)
 			{
 				if (index >= _locators.Count)
@@ -475,7 +475,7 @@ public class UIQuestResult : MonoBehaviour
 					}
 				}
 
-				bonusSprite.bonusNameLabel.text = bonusData.bonusName;
+				bonusSprite.bonusNameLabel.text = SolviVik.MsgManager.GetText(bonusData.bonusName, MsgType.ID.MSG_TYPE_QUEST);
 				bonusSprite.bonusExplanationLabel.text = bonusData.bonusExplanation;
 			}
 

@@ -961,11 +961,11 @@ namespace Sollanex
             if ( ( list.Count == 1 ) && ( isMyStageID == false ) )
             {
                 Work.quest.execData.friend  = list[0]; 
-                QuestSequence.SetSequence( QuestSequence.SEQUENCE.FRIEND_SELECT );
+                QuestSequence.SetSequence( QuestSequence.SEQUENCE.FRIEND_DETAIL );
             }
             else if ( list.Count >= 1 )
             {
-                QuestSequence.SetSequence( QuestSequence.SEQUENCE.FRIEND_CONFIRM_LIST );
+                QuestSequence.SetSequence( QuestSequence.SEQUENCE.FRIEND_VIEW );
             }
             else
             {

@@ -75,7 +75,7 @@ namespace SolviVik {
 			steps_ = new List<QuestStep>();
 			// One QuestCost is made per collected entry, in server order.
 			foreach( var _cost in _costInfo ) {
-				var _prepareCost = new QuestCost( _cost.num , _cost.cate , _cost.itemID );
+				var _prepareCost = new QuestCost( _cost.num , ((Sollanex.ItemCategoryType.ID)_cost.cate).ToString() , _cost.itemID );
 				costs_.Add( _prepareCost );
 			}
 			// Each step is itself a JSON string holding an object with a "stepID" string.
