@@ -272,9 +272,8 @@ namespace Sollanex
         /// <returns>ソート結果</returns>
         protected int SortByLoginTime( FriendWork _a, FriendWork _b )
         {
-            // The difference of the login times is cast to int, and its sign decides the order.
-            // The list is therefore ascending by lastLoginTime as a plain number.
-            return ( int )( _a.lastLoginTime - _b.lastLoginTime ); 
+            // Descending by lastLoginTime, so the newest login comes first.
+            return _b.lastLoginTime.CompareTo( _a.lastLoginTime ); 
         }
 
         /// <summary>
