@@ -6,6 +6,8 @@ namespace Sollanex
 	/** サブシーンクラス : デッキ > カード一覧 */
 	public class CardEditSubScene_Deck_SelectDeck : SubSceneBase
 	{
+		public enum TWEEN_TYPE { CLOSE = 1, OPEN = 2 }	// UICardEditDeck_SelectDeck の開閉トゥイーングループ.
+
 		GameObject goUI_;
 		UICardEditDeck_SelectDeck ui_;
 

@@ -36,7 +36,7 @@ namespace Sollanex
 			cs.SetCardWork( _cwb );
 			return cs;
 		}
-		public static CardSprite Create( GameObject _goParent, ItemData _item, int _breakCnt )
+		public static CardSprite Create( GameObject _goParent, ItemData _item, int _breakCnt = 0 )
 		{
 			CardSprite cs = Create_( _goParent );
 			cs.SetItemData( _item, _breakCnt );

@@ -453,7 +453,7 @@ public class CardWork : CardWork_Base
 	/// <param name="_setExp">経験値(必須)</param>
 	/// <param name="_setLv">セットレベル(115以降の引数なし(-1))</param>
 	/// <param name="_bCnt">LIM回数</param>
-	public CardWork(string _cardId, int _setExp, int _setLv, int _bCnt)
+	public CardWork(string _cardId, int _setExp, int _setLv = -1, int _bCnt = 0)
 	{
 		// Init must run before SetByCardID, because SetByCardID writes into the affinity arrays
 		// that Init allocates.

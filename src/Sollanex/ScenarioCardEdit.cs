@@ -15,6 +15,7 @@ namespace Sollanex
 
         private static readonly string URL_PH_WINDOW_CLICK = "Prefab/ui/battle/PH_window_click";    // クリック.
         private static readonly string URL_PH_BTN_COMMON = "Prefab/ui/btn/PH_btn_common";           // シーン移動ボタン.
+        private enum STEP { STEP_NOP = 0 }  // 各段階の最初のステップ.
 
         //*********************************************************
         // メンバ.

@@ -26,7 +26,7 @@ namespace Sollanex
 		//delete前処理
 		public override void Destroy()
 		{
-			Destroy( goUI_ );
+			Object.Destroy( goUI_ );
 			goUI_ = null;
 
 			ui_ = null;

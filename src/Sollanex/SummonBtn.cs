@@ -63,7 +63,7 @@ namespace Sollanex {
 		public void Back () {
 			if (false == isUsable) return;
 			// Leaving is refused while any sub window is open.
-			if (SubUISummon.SubUI.NOP != SolviVik.SingletonMonoBehaviour<UISummon>.instance.activeSubUI) return;
+			if (SubUISummon.SubUI.TOP != SolviVik.SingletonMonoBehaviour<UISummon>.instance.activeSubUI) return;
 			isUsable = false;
 			SceneManager.ReqNextScene(SceneType.ID.HOME);
 		}
@@ -74,7 +74,7 @@ namespace Sollanex {
 		}
 		public void SwitchCrystalWindow () {
 			if (false == isUsable) return;
-			if (SubUISummon.SubUI.NOP != SolviVik.SingletonMonoBehaviour<UISummon>.instance.activeSubUI) return;
+			if (SubUISummon.SubUI.TOP != SolviVik.SingletonMonoBehaviour<UISummon>.instance.activeSubUI) return;
 			isUsable = false;
 			// Until the tutorial summon flag is set, the crystal button opens the tutorial window
 			// with the tutorial summon instead.
@@ -88,7 +88,7 @@ namespace Sollanex {
 		}
 		public void SwitchGuildPointWindow () {
 			if (false == isUsable) return;
-			if (SubUISummon.SubUI.NOP != SolviVik.SingletonMonoBehaviour<UISummon>.instance.activeSubUI) return;
+			if (SubUISummon.SubUI.TOP != SolviVik.SingletonMonoBehaviour<UISummon>.instance.activeSubUI) return;
 			isUsable = false;
 			summonId = "SMN_ID_NORMAL_10101_001";
 			SolviVik.SingletonMonoBehaviour<UISummon>.instance.SwitchGuildPointWindow();

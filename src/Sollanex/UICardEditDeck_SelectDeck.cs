@@ -189,7 +189,7 @@ namespace Sollanex
 			if( step_.IsSubStep( 0 ) )
 			{	/* open */
 				goRoot_.SetActive( true );
-				uiTweenCtrl_.SetTweenGroup( (int)Sollanex.CardEditSubSceneDeckSelect.TWEEN_TYPE.OPEN );
+				uiTweenCtrl_.SetTweenGroup( (int)Sollanex.CardEditSubScene_Deck_SelectDeck.TWEEN_TYPE.OPEN );
 				uiTweenCtrl_.Play();
 
 				isClosed_ = false;
@@ -221,7 +221,7 @@ namespace Sollanex
 				// every close including the title button.
 				ToDeck();
 
-				uiTweenCtrl_.SetTweenGroup( (int)Sollanex.CardEditSubSceneDeckSelect.TWEEN_TYPE.CLOSE );
+				uiTweenCtrl_.SetTweenGroup( (int)Sollanex.CardEditSubScene_Deck_SelectDeck.TWEEN_TYPE.CLOSE );
 				uiTweenCtrl_.Play();
 
 				isOpened_ = false;
@@ -330,7 +330,7 @@ namespace Sollanex
 			btnL_     = transform.SafeFindChildren( "L_PH_btn_common_0" ).SafeFindChildren( "btn_common" ).SafeGetGameObject().SafeAddComponent <UIBtnBase>();
 			btnR_     = transform.SafeFindChildren( "L_PH_btn_common_1" ).SafeFindChildren( "btn_common" ).SafeGetGameObject().SafeAddComponent <UIBtnBase>();
 			uiTweenCtrl_  = gameObject.SafeAddComponent<UIPlayTweenCtrlBase>();
-			uiTweenCtrl_.SetTweenGroup( (int)CardEditSubSceneDeckSelect.TWEEN_TYPE.OPEN );
+			uiTweenCtrl_.SetTweenGroup( (int)CardEditSubScene_Deck_SelectDeck.TWEEN_TYPE.OPEN );
 
 			isEnableBtn = isEnableBtn_;
 		}
@@ -405,7 +405,7 @@ namespace Sollanex
 				{
 					// Left arrow is open unless on the first deck; e.g. with 3 decks and selection
 					// 0 it is closed.
-					uiDeckScrlL_.mode = (0 < selectDeckSet_) ? UICommonDeckScroll.MODE.OPEN : UICommonDeckScroll.MODE.CLOSE;
+					uiDeckScrlL_.mode = (0 < selectDeckSet_) ? UICommonDeckScroll.MODE.ENABLE_ON : UICommonDeckScroll.MODE.ENABLE_OFF;
 				}
 			}
 			if( null != uiDeckScrlR_ )
@@ -418,7 +418,7 @@ namespace Sollanex
 				{
 					// Right arrow is open while a later deck exists; with 3 decks, selection 2
 					// gives 3 < 3 false, so closed.
-					uiDeckScrlR_.mode = ((selectDeckSet_ + 1) < numDeck) ? UICommonDeckScroll.MODE.OPEN : UICommonDeckScroll.MODE.CLOSE;
+					uiDeckScrlR_.mode = ((selectDeckSet_ + 1) < numDeck) ? UICommonDeckScroll.MODE.ENABLE_ON : UICommonDeckScroll.MODE.ENABLE_OFF;
 				}
 			}
 			
@@ -428,7 +428,7 @@ namespace Sollanex
 				// Markers past the deck count are switched off rather than removed.
 				if( i < numDeck )
 				{	// デッキ枚数内
-					uiDeckNum.mode = ( i == selectDeckSet_ ) ? UICommonDeckNum.MODE.SELECT : UICommonDeckNum.MODE.NORMAL;
+					uiDeckNum.mode = ( i == selectDeckSet_ ) ? UICommonDeckNum.MODE.ENABLE_ON : UICommonDeckNum.MODE.ENABLE_OFF;
 				}
 				else
 				{	// デッキ枚数外

@@ -40,6 +40,9 @@ namespace Sollanex
 		/// </summary>
 		static readonly float FX_EXP_PER_SEC = 30.0f;
 
+		private enum SUB_STEP { BEFORE = 0, EXEC = 1 }			// サブステップ(前処理, 実行).
+		private enum TWEEN_GROUP { CLOSE = 1, LV_BEFORE = 2 }	// トゥイーングループ(閉じる, 初期).
+
 		/// <summary>
 		/// ボタン有効フラグ.
 		/// </summary>

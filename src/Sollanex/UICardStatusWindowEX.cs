@@ -108,7 +108,7 @@ namespace Sollanex
         public static int Open(CardWork_Base _cwb,
             float _x, float _y,
             MODE _mode,
-			EventBase.EventCB _eventCB)
+			EventBase.EventCB _eventCB = null)
         {
             // Opens with an initial depth of 100 and the fade overlay on; use the longer overload
             // to change either.

@@ -8,5 +8,6 @@ namespace Sollanex
 	/// </summary>
 	public class UICommonGoodsExchange : UICommonGoodsExchangeBase
 	{
+		public const string UI_BTN_GOODS_EXCHANGE_EVENT_NAME = "BTN_GOODS_EXCHANGE";	// 交換ボタンのイベント名.
 	}
 }

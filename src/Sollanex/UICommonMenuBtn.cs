@@ -213,7 +213,7 @@ namespace Sollanex
 			case TYPE.HOME   : return -1;
 			case TYPE.CARD   : return (int)Sollanex.CardEditSubSceneManager.SUB_SCENE.TOP;
 			case TYPE.SUMMON : return -1;
-			case TYPE.SHOP   : return (int)Sollanex.ShopSubSceneManager.SubScene.TOP;
+			case TYPE.SHOP   : return (int)Sollanex.ShopSubSceneManager.SUB_SCENE.TOP;
 			case TYPE.MENU   : return (int)Sollanex.MenuSubSceneManager.SCENE.TOP;
 			case TYPE.QUEST  : return (int)Sollanex.QuestSequence.SEQUENCE.QUEST_SELECT;
 			default: break;

@@ -6,6 +6,8 @@ namespace Sollanex
 	/// </summary>
 	public class UICommonMenuTitle : UIBase
 	{
+		public const string UI_BTN_MENU_TITLE_EVENT_NAME = "BTN_MENU_TITLE";	// 戻るボタンのイベント名.
+
 		private UILabel labelTitle_;
 		private UIBtnBase btnBack_;
 		private UILabel labelBack_;

@@ -306,9 +306,8 @@ namespace Sollanex
 			{
 				return;
 			}
-			// Redraws only when both rank and exp differ from the cached values; a change in only
-			// one of them is skipped.
-			if( ( _num == _ew.rank ) || ( _exp == _ew.exp ) )
+			// Redraws when rank or exp differs from the cached values.
+			if( ( _num == _ew.rank ) && ( _exp == _ew.exp ) )
 			{
 				return;
 			}
@@ -320,8 +319,8 @@ namespace Sollanex
 			}
 			
 			// Needs a cached rank of at least 1, so the first real value replacing the -1 default
-			// does not open the window.
-			bool isRankUp = (1 <= _num) && (1 < _ew.rank);
+			// does not open the window; an exp change within the same rank does not open it either.
+			bool isRankUp = (1 <= _num) && (_num < _ew.rank);
 
 			_num = _ew.rank;
 			_exp = _ew.exp;
@@ -358,9 +357,8 @@ namespace Sollanex
 			{
 				return;
 			}
-			// Like rank, redraws only when both num and max differ; the cache takes limit, not
-			// max, as its second value.
-			if( ( _num == _sw.num ) || ( _max == _sw.max ) )
+			// Like rank, redraws when num or limit differs; limit is the shown maximum.
+			if( ( _num == _sw.num ) && ( _max == _sw.limit ) )
 			{
 				return;
 			}

@@ -238,7 +238,7 @@ namespace Sollanex
             }
 
             // 次のサブシーンへ進行.
-            ShopSubSceneManager.instance.ReqNextSubScene((int)ShopSubSceneManager.SUB_SCENE.PURCHASE);
+            ShopSubSceneManager.instance.ReqNextSubScene((int)ShopSubSceneManager.SUB_SCENE.SHOP_BUY_ECRYSTAL);
             Close_();
         }
 
@@ -267,8 +267,8 @@ namespace Sollanex
         {
             // サブシーンここまで.
             isEnableBtn = false;
-            // Goes to MONEY_TOP when the previous sub-scene is NONE, otherwise to TOP.
-            ShopSubSceneManager.instance.ReqNextSubScene(ShopSubSceneManager.instance.IsPrevSub((int)ShopSubSceneManager.SUB_SCENE.NONE) ? (int)ShopSubSceneManager.SUB_SCENE.MONEY_TOP : (int)ShopSubSceneManager.SUB_SCENE.TOP);
+            // Goes to TOP whether or not there was a previous sub-scene.
+            ShopSubSceneManager.instance.ReqNextSubScene(ShopSubSceneManager.instance.IsPrevSub((int)ShopSubSceneManager.SUB_SCENE.NULL) ? (int)ShopSubSceneManager.SUB_SCENE.TOP : (int)ShopSubSceneManager.SUB_SCENE.TOP);
         }
 
         //-----------------------
@@ -328,7 +328,7 @@ namespace Sollanex
                 return;
             }
             // 次のサブシーンへ.
-            ShopSubSceneManager.instance.ReqNextSubScene((int)ShopSubSceneManager.SUB_SCENE.PURCHASE);
+            ShopSubSceneManager.instance.ReqNextSubScene((int)ShopSubSceneManager.SUB_SCENE.SHOP_BUY_ECRYSTAL);
 
             Close_();
         }

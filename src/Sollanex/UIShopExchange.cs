@@ -264,8 +264,8 @@ namespace Sollanex
 		private void OnClickCB_MenuTitle()
 		{
 			// Goes back to the previous sub scene, or to the main shop when there is none.
-			if( ! ShopSubSceneManager.instance.IsPrevSub(ShopSubSceneManager.SUB_SCENE_TYPE.NONE) ) ShopSubSceneManager.instance.ReqNextSubScene( ShopSubSceneManager.instance.prevSub );
-			else ShopSubSceneManager.instance.ReqNextSubScene( ShopSubSceneManager.SUB_SCENE_TYPE.SHOP );
+			if( ! ShopSubSceneManager.instance.IsPrevSub((int)ShopSubSceneManager.SUB_SCENE.NULL) ) ShopSubSceneManager.instance.ReqNextSubScene( ShopSubSceneManager.instance.prevSub );
+			else ShopSubSceneManager.instance.ReqNextSubScene( (int)ShopSubSceneManager.SUB_SCENE.TOP );
 			Close_();
 		}
 

@@ -279,8 +279,8 @@ namespace Sollanex
 		{
 			// Returns to the sub scene that opened this screen, or to the main shop when there was
 			// none.
-			if( ! ShopSubSceneManager.instance.IsPrevSub(ShopSubSceneManager.SUB_SCENE_TYPE.NONE) ) ShopSubSceneManager.instance.ReqNextSubScene( ShopSubSceneManager.instance.prevSub );
-			else ShopSubSceneManager.instance.ReqNextSubScene( ShopSubSceneManager.SUB_SCENE_TYPE.SHOP );
+			if( ! ShopSubSceneManager.instance.IsPrevSub((int)ShopSubSceneManager.SUB_SCENE.NULL) ) ShopSubSceneManager.instance.ReqNextSubScene( ShopSubSceneManager.instance.prevSub );
+			else ShopSubSceneManager.instance.ReqNextSubScene( (int)ShopSubSceneManager.SUB_SCENE.TOP );
 			Close_();
 		}
 

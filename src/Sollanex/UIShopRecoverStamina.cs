@@ -266,7 +266,7 @@ public class UIShopRecoverStamina : UIBase
 		if ( !ShopSubSceneManager.instance.IsPrevSub( (int)ShopSubSceneManager.SUB_SCENE.TOP ) ) {
 			ShopSubSceneManager.instance.ReqNextSubScene( ShopSubSceneManager.instance.prevSub );
 		} else {
-			ShopSubSceneManager.instance.ReqNextSubScene( (int)ShopSubSceneManager.SUB_SCENE.SHOP_TOP );
+			ShopSubSceneManager.instance.ReqNextSubScene( (int)ShopSubSceneManager.SUB_SCENE.TOP );
 		}
 		
 		//画面を閉じる

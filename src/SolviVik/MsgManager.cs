@@ -60,7 +60,7 @@ namespace SolviVik
 			return pMM.dicMsgData_[_msgType][_msgID];
 		}
 
-		public static string GetText(string _msgID, Sollanex.MsgType.ID _msgType){ return GetText(_msgID, _msgType, 0, langType); }
+		public static string GetText(string _msgID, Sollanex.MsgType.ID _msgType = Sollanex.MsgType.ID.MSG_TYPE_SYSTEM){ return GetText(_msgID, _msgType, 0, langType); }
 		public static string GetText(string _msgID, Sollanex.MsgType.ID _msgType, int _page){ return GetText(_msgID, _msgType, _page, langType); }
 		public static string GetText(string _msgID, Sollanex.MsgType.ID _msgType, int _page, Sollanex.LangType.ID _langType)
 		{

@@ -603,7 +603,7 @@ namespace SolviVik
 		/// <param name="_deckNo">登録するデッキの番号</param>
 		/// <param name="_decks">登録するデッキの情報のリスト</param>
 		/// <param name="_callback">接続完了時のコールバック</param>
-		public static void Request_UpdateDeck(int _deckNo, List<DeckInfoConverter> _decks, RequestCallback _callback)
+		public static void Request_UpdateDeck(int _deckNo, List<DeckInfoConverter> _decks, RequestCallback _callback = null)
 		{
 			Dictionary<string, object> data = new Dictionary<string, object>();
 			

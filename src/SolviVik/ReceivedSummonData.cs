@@ -89,7 +89,7 @@ namespace SolviVik {
 		public List<DropItemParam> CastSummonedItem() {
 			var returnParamList = new List<DropItemParam>();
 			foreach (var item in summonedItemList) {
-				returnParamList.Add(new DropItemParam(DropType.ID.TYPE_SUMMON, item.cate, item.idName, item.num, 0, null));
+				returnParamList.Add(new DropItemParam(DropType.ID.TYPE_SUMMON, item.cate, item.idName, item.num, 0, new List<ImpOperator>()));
 			}
 			return returnParamList;
 		}

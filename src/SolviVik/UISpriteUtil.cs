@@ -25,7 +25,7 @@ namespace SolviVik
 		(
 			UISprite _uiSp,
 			string _spriteName,
-			CHG_ATLAS_SPRITE_MODE _mode
+			CHG_ATLAS_SPRITE_MODE _mode = CHG_ATLAS_SPRITE_MODE.NOP
 		)
 		{
 			if( null == _uiSp ) 
