@@ -48,7 +48,7 @@ namespace Sollanex
 			summonData_ = data;
 
 			// チュートリアル召喚が済んだらフラグを立ててサーバーへ送る.
-			if (!_receiver.isError && SummonType.ID.TUTORIAL == SummonDataManager.GetSummonParam(summonID_).type)
+			if (!_receiver.isError && SummonType.ID.TYPE_TUTORIAL == SummonDataManager.GetSummonParam(summonID_).type)
 			{
 				Work.flag.SetFlag(UserFlagID.ID.USER_FLAG_TUTORIAL_SUMMON, true);
 				NetworkManager.Request_UpdateFlag(Work.flag.GetUserFlagList(), null);
