@@ -272,9 +272,8 @@ namespace Sollanex
         /// <returns>ソート結果</returns>
         protected int SortByLoginTime( FriendWork _a, FriendWork _b )
         {
-            // The difference of the login times is cast to int, and its sign decides the order.
-            // The list is therefore ascending by lastLoginTime as a plain number.
-            return ( int )( _a.lastLoginTime - _b.lastLoginTime ); 
+            // Descending by lastLoginTime, so the newest login comes first.
+            return _b.lastLoginTime.CompareTo( _a.lastLoginTime ); 
         }
 
         /// <summary>
@@ -961,11 +960,11 @@ namespace Sollanex
             if ( ( list.Count == 1 ) && ( isMyStageID == false ) )
             {
                 Work.quest.execData.friend  = list[0]; 
-                QuestSequence.SetSequence( QuestSequence.SEQUENCE.FRIEND_SELECT );
+                QuestSequence.SetSequence( QuestSequence.SEQUENCE.FRIEND_DETAIL );
             }
             else if ( list.Count >= 1 )
             {
-                QuestSequence.SetSequence( QuestSequence.SEQUENCE.FRIEND_CONFIRM_LIST );
+                QuestSequence.SetSequence( QuestSequence.SEQUENCE.FRIEND_VIEW );
             }
             else
             {
