@@ -1,4 +1,4 @@
-// Stand-in for the host program (the engine's player): one GameObject with the start component, then the frame loop.
+// Stand-in for the host program (the engine's player): the server stand-in, one GameObject with the start component, then the frame loop.
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -23,6 +23,9 @@ static class Program
 		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 		Assembly.Load( "Game" );
 
+		// The game talks to its server in GameConfig's local mode: the stand-in runs beside it.
+		GameServer.Server _server = GameServer.Server.Start();
+
 		bool _stop = false;
 		Console.CancelKeyPress += ( s, e ) => { e.Cancel = true; _stop = true; };
 
@@ -39,6 +42,7 @@ static class Program
 			int _wait = (int)( _due - _clock.Elapsed.TotalMilliseconds );
 			if( _wait > 0 ) Thread.Sleep( _wait );
 		}
+		_server.Stop();
 		return 0;
 	}
 }
