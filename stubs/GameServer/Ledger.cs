@@ -285,7 +285,7 @@ namespace GameServer
 			_ret.Add( "obtainTime", _item.obtainTime );
 			if( ItemCategoryType.ID.CATE_CARD == _item.cate )
 			{
-				_ret.Add( "exp", _item.exp );
+				_ret["exp"] = _item.exp;
 				_ret.Add( "breakCount", 0 );
 			}
 			return _ret;

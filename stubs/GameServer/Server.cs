@@ -154,7 +154,10 @@ namespace GameServer
 		/// </summary>
 		public string Handle( string _path, Dictionary<string, string> _form )
 		{
+			// New login and transfer send a flat payload; they and the debug log are keyed with the
+			// cipher's default key (the debug log answers with it too).
 			bool _isFlat = ( PATH_NEW_LOGIN == _path || PATH_TRANSFER == _path );
+			bool _isDefaultKey = _isFlat || PATH_DEBUG_LOG == _path;
 			if( !_isFlat && PATH_SERVICE != _path && PATH_LOGIN != _path && PATH_DEBUG_LOG != _path ) { return null; }
 			lock( lock_ )
 			{
@@ -162,8 +165,9 @@ namespace GameServer
 				int _keyIndex = MasterData.ToInt( Field( _form, "version" ) );
 				User _user = null;
 				string _json;
-				if( _isFlat )
+				if( _isDefaultKey )
 				{
+					_user = users.FindByUserID( Field( _form, "text" ) );
 					_json = CipherManager.Decrypt( _encrypted, _keyIndex );
 				}
 				else
@@ -178,7 +182,11 @@ namespace GameServer
 				// A retry sends the same request number: the same answer, nothing applied twice.
 				string _number = MasterData.Str( _request, "number" );
 				string _cached;
-				if( 0 < _number.Length && replies_.TryGetValue( _number, out _cached ) ) { return _cached; }
+				if( 0 < _number.Length && replies_.TryGetValue( _number, out _cached ) )
+				{
+					log( "[server] repeated request user=" + ( null != _user ? _user.viewID : "-" ) + " -> same answer" );
+					return _cached;
+				}
 
 				int _method;
 				Dictionary<string, object> _data;
@@ -194,10 +202,9 @@ namespace GameServer
 					Dictionary<string, object> _message = Json.Deserialize( MasterData.Str( _request, "message" ) ) as Dictionary<string, object>;
 					_method = MasterData.Int( _message, "temporally" );
 					_data = Json.Deserialize( MasterData.Str( _message, "greeting" ) ) as Dictionary<string, object> ?? new Dictionary<string, object>();
-					_replyKey = _user.key;
+					_replyKey = _isDefaultKey ? null : _user.key;
 				}
 
-				string _reply;
 				Methods.Result _result;
 				try
 				{
@@ -213,10 +220,10 @@ namespace GameServer
 					return Error( _path, _method, _user, ErrorID.ID.ERR_ID_SVR_SOMETHING );
 				}
 				Dictionary<string, object> _body = new Dictionary<string, object>();
-				_body.Add( "response", CipherManager.Encrypt( Json.Serialize( _result.reply ), _replyKey, _keyIndex ) );
-				_reply = Json.Serialize( _body );
+				string _text = Json.Serialize( _result.reply );
+				_body.Add( "response", ( null != _replyKey ) ? CipherManager.Encrypt( _text, _replyKey, _keyIndex ) : CipherManager.Encrypt( _text, _keyIndex ) );
 				Log( _method, _result.user ?? _user, "ok" + ( string.IsNullOrEmpty( _result.note ) ? string.Empty : " " + _result.note ) );
-				return Remember( _number, _reply );
+				return Remember( _number, Json.Serialize( _body ) );
 			}
 		}
 
