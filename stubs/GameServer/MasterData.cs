@@ -37,6 +37,17 @@ namespace GameServer
 		public class Drop { public string id; public string type; public List<DropRow> items = new List<DropRow>(); public List<DropRow> groups = new List<DropRow>(); public Dictionary<string, List<DropRow>> groupCards = new Dictionary<string, List<DropRow>>(); }
 		public class Quest { public string id; public Goods fee; public List<string> steps = new List<string>(); public List<string> rewardDropIDs = new List<string>(); }
 		public class StageNote { public string questID; public string term; public List<string> param = new List<string>(); }
+		public class StageBonus { public string type; public Goods reward; public List<string> param = new List<string>(); }
+		public class Stage
+		{
+			public string id;
+			public List<StageNote> notes = new List<StageNote>();
+			public List<StageBonus> bonuses = new List<StageBonus>();
+			public Goods completeReward;
+			public string rewardDropID;
+			public string rewardTerm;
+			public List<string> rewardParam = new List<string>();
+		}
 		public class Exchange { public string id; public Goods goods; public List<Goods> mates = new List<Goods>(); }
 		public class Product { public string id; public Goods goods; public float priceJPY; public float priceUSD; }
 		public class AgeLimit { public string id; public float limitJPY; public float limitUSD; }
@@ -56,7 +67,7 @@ namespace GameServer
 		public readonly Dictionary<string, Drop> drops = new Dictionary<string, Drop>();
 		public readonly Dictionary<string, Quest> quests = new Dictionary<string, Quest>();
 		public readonly Dictionary<string, string> stepReward = new Dictionary<string, string>();
-		public readonly Dictionary<string, List<StageNote>> stageNotes = new Dictionary<string, List<StageNote>>();
+		public readonly Dictionary<string, Stage> stages = new Dictionary<string, Stage>();
 		public readonly Dictionary<string, Exchange> exchanges = new Dictionary<string, Exchange>();
 		public readonly Dictionary<string, Product> products = new Dictionary<string, Product>();
 		public readonly Dictionary<string, AgeLimit> ageLimits = new Dictionary<string, AgeLimit>();
@@ -324,18 +335,36 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// stageParam TYPE_QUEST rows: param1 quest ID, param2 term, param3.. term parameters.
+		/// stageParam rows (stageID on the first row of a stage): TYPE_QUEST (param1 quest ID,
+		/// param2 term, param3.. term parameters), TYPE_BONUS (param1 bonus type, param2..4 reward,
+		/// param5.. condition), TYPE_BONUS_COMPLETE (param1..3 reward), TYPE_REWARD (param2 drop ID,
+		/// param3 term, param4.. term parameters).
 		/// </summary>
 		private void ReadStages()
 		{
-			string _stage = null;
+			Stage _stage = null;
 			foreach( Dictionary<string, object> _row in Table( "stageParam" ) )
 			{
 				string _id = Str( _row, "stageID" );
-				if( !string.IsNullOrEmpty( _id ) ) { _stage = _id; }
-				if( null == _stage || "TYPE_QUEST" != Str( _row, "type" ) ) { continue; }
-				if( !stageNotes.ContainsKey( _stage ) ) { stageNotes.Add( _stage, new List<StageNote>() ); }
-				stageNotes[_stage].Add( new StageNote { questID = Str( _row, "param1" ), term = Str( _row, "param2" ), param = Params( _row, 3 ) } );
+				if( !string.IsNullOrEmpty( _id ) && !stages.TryGetValue( _id, out _stage ) ) { _stage = new Stage { id = _id }; stages.Add( _id, _stage ); }
+				if( null == _stage ) { continue; }
+				switch( Str( _row, "type" ) )
+				{
+				case "TYPE_QUEST":
+					_stage.notes.Add( new StageNote { questID = Str( _row, "param1" ), term = Str( _row, "param2" ), param = Params( _row, 3 ) } );
+					break;
+				case "TYPE_BONUS":
+					_stage.bonuses.Add( new StageBonus { type = Str( _row, "param1" ), reward = GoodsOf( _row, "param2", "param3", "param4" ), param = Params( _row, 5 ) } );
+					break;
+				case "TYPE_BONUS_COMPLETE":
+					_stage.completeReward = GoodsOf( _row, "param1", "param2", "param3" );
+					break;
+				case "TYPE_REWARD":
+					_stage.rewardDropID = Str( _row, "param2" );
+					_stage.rewardTerm = Str( _row, "param3" );
+					_stage.rewardParam = Params( _row, 4 );
+					break;
+				}
 			}
 		}
 

@@ -18,7 +18,7 @@ namespace GameServer
 		/// <summary>
 		/// QUEST_START (QuestStartReceiver): questID (the stage ID the player picked; a quest ID is
 		/// read too), deckNo, helper (the helper's leader card JSON, optional). The stage's quest is
-		/// its first stageParam TYPE_QUEST note whose term holds. Checks: the deck has a leader and
+		/// picked by FindQuest. Checks: the deck has a leader and
 		/// keeps to the rank's cost limit (DECKCOST_OVER), the bag is not over its capacity
 		/// (HAVELIMIT), the admission fee is held (COST_NOT_ENOUGH); then the fee is taken. Reply:
 		/// costData (item info, tag QUEST_START: the fee), stepData (JSON list of JSON {stepID},
@@ -54,32 +54,87 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The quest of a stage: its first TYPE_QUEST note whose term holds (none holding: the last
-		/// note). A term TYPE_NULL (or none) always holds; a term whose name ends in NOT_CLEAR holds
-		/// while the target stage (param3, else this stage) is not cleared, one ending in CLEAR once
-		/// it is; other terms do not hold. An ID that is no stage but a quest is that quest.
+		/// The quest of a stage, as the client's StageWork picks it: the first TYPE_QUEST note whose
+		/// term holds (StageTermType: TYPE_NOT_CLEAR while the target stage, param3 or else this
+		/// stage, is not cleared; TYPE_CLEAR once it is; any other term always). An ID that is no
+		/// stage but a quest is that quest.
 		/// </summary>
 		private MasterData.Quest FindQuest( User _user, string _id, out string _stageID )
 		{
 			_stageID = _id;
-			List<MasterData.StageNote> _notes;
+			MasterData.Stage _stage;
 			MasterData.Quest _quest;
-			if( !master.stageNotes.TryGetValue( _id, out _notes ) || 0 == _notes.Count )
+			if( !master.stages.TryGetValue( _id, out _stage ) || 0 == _stage.notes.Count )
 			{
 				_stageID = string.Empty;
 				return master.quests.TryGetValue( _id, out _quest ) ? _quest : null;
 			}
-			MasterData.StageNote _pick = _notes[_notes.Count - 1];
-			foreach( MasterData.StageNote _note in _notes )
+			foreach( MasterData.StageNote _note in _stage.notes )
 			{
-				string _target = ( 0 < _note.param.Count && 0 < _note.param[0].Length ) ? _note.param[0] : _id;
-				StageState _stage;
-				bool _isClear = _user.stages.TryGetValue( _target, out _stage ) && 0 < _stage.clearCnt;
-				bool _holds = string.IsNullOrEmpty( _note.term ) || "TYPE_NULL" == _note.term
-					|| ( _note.term.EndsWith( "NOT_CLEAR" ) ? !_isClear : ( _note.term.EndsWith( "CLEAR" ) && _isClear ) );
-				if( _holds ) { _pick = _note; break; }
+				bool _isClear = IsClear( _user, ( 0 < _note.param.Count ) ? _note.param[0] : _id );
+				bool _holds = ( StageTermType.ID.TYPE_NOT_CLEAR.ToString() == _note.term ) ? !_isClear
+					: ( StageTermType.ID.TYPE_CLEAR.ToString() == _note.term ) ? _isClear : true;
+				if( _holds ) { return master.quests.TryGetValue( _note.questID, out _quest ) ? _quest : null; }
 			}
-			return master.quests.TryGetValue( _pick.questID, out _quest ) ? _quest : null;
+			return null;
+		}
+
+		private static bool IsClear( User _user, string _stageID )
+		{
+			StageState _stage;
+			return _user.stages.TryGetValue( _stageID, out _stage ) && 0 < _stage.clearCnt;
+		}
+
+		/// <summary>
+		/// A clear of a stage: its clear count and best evaluation; the quest bonuses it earns now
+		/// (QuestBonusType: CLEAR; NO_DEAD with no card down; EVALUATE with the evaluation at least
+		/// param5; CLEAR_COUNT with param5 clears) with their rewards and, once all are owned, the
+		/// complete reward (QUEST_RANK_REWARD); the stage's reward drop once its term is met
+		/// (StageRewardTermType: TYPE_BONUS_COMPLETE, TYPE_CLEAR_COUNT param4 clears, else the first
+		/// clear) (QUEST_CLEAR_REWARD).
+		/// </summary>
+		private void ClearStage( User _user, Ledger _ledger, string _stageID, Dictionary<string, object> _log )
+		{
+			if( string.IsNullOrEmpty( _stageID ) ) { return; }
+			StageState _state;
+			if( !_user.stages.TryGetValue( _stageID, out _state ) ) { _state = new StageState { stageID = _stageID }; _user.stages.Add( _stageID, _state ); }
+			_state.clearCnt++;
+			Dictionary<string, object> _eval = _log.ContainsKey( "evaluateData" ) ? _log["evaluateData"] as Dictionary<string, object> : null;
+			int _point = Int( _eval, "totalPoint" );
+			_state.evalPoint = Math.Max( _state.evalPoint, _point );
+			MasterData.Stage _stage;
+			if( !master.stages.TryGetValue( _stageID, out _stage ) ) { return; }
+			bool _wasComplete = IsComplete( _state, _stage );
+			foreach( MasterData.StageBonus _bonus in _stage.bonuses )
+			{
+				if( _state.bonus.Contains( _bonus.type ) ) { continue; }
+				int _param = ( 0 < _bonus.param.Count ) ? MasterData.ToInt( _bonus.param[0] ) : 0;
+				bool _holds = ( QuestBonusType.ID.QUEST_BONUS_TYPE_CLEAR.ToString() == _bonus.type )
+					|| ( QuestBonusType.ID.QUEST_BONUS_TYPE_NO_DEAD.ToString() == _bonus.type && 0 == Int( _log, "pcDeadCount" ) )
+					|| ( QuestBonusType.ID.QUEST_BONUS_TYPE_EVALUATE.ToString() == _bonus.type && _point >= _param )
+					|| ( QuestBonusType.ID.QUEST_BONUS_TYPE_CLEAR_COUNT.ToString() == _bonus.type && _state.clearCnt >= _param );
+				if( !_holds ) { continue; }
+				_state.bonus.Add( _bonus.type );
+				_ledger.Give( "QUEST_RANK_REWARD", _bonus.reward );
+			}
+			bool _isComplete = IsComplete( _state, _stage );
+			if( _isComplete && !_wasComplete ) { _ledger.Give( "QUEST_RANK_REWARD", _stage.completeReward ); }
+			if( !_state.isRewarded && !string.IsNullOrEmpty( _stage.rewardDropID ) )
+			{
+				bool _earned = ( StageRewardTermType.ID.TYPE_BONUS_COMPLETE.ToString() == _stage.rewardTerm ) ? _isComplete
+					: ( StageRewardTermType.ID.TYPE_CLEAR_COUNT.ToString() == _stage.rewardTerm ) ? _state.clearCnt >= ( 0 < _stage.rewardParam.Count ? MasterData.ToInt( _stage.rewardParam[0] ) : 1 )
+					: true;
+				if( _earned )
+				{
+					_state.isRewarded = true;
+					GiveRoll( _ledger, "QUEST_CLEAR_REWARD", Roll( _stage.rewardDropID ) );
+				}
+			}
+		}
+
+		private static bool IsComplete( StageState _state, MasterData.Stage _stage )
+		{
+			return 0 < _stage.bonuses.Count && _stage.bonuses.TrueForAll( b => _state.bonus.Contains( b.type ) );
 		}
 
 		/// <summary>
@@ -101,9 +156,9 @@ namespace GameServer
 		/// log (JSON: core, cardExp, rewards [{itemID, cate, num, param}], pcDeadCount,
 		/// evaluateData {totalPoint}, questLog). On clear or quit the step rewards the log reports
 		/// are granted (QUEST_BATTLE_REWARD): the core, the card exp to each card of the deck, the
-		/// cards and items of the master data. On clear: the stage's clear count and best
-		/// evaluation, one roll of each reward table of the quest (TYPE_REWARD) and of each step
-		/// (questStepParam rewardID) (QUEST_CLEAR_REWARD), friend points for a helper
+		/// cards and items of the master data. On clear: the stage (ClearStage), one roll of each
+		/// reward table of the quest (TYPE_REWARD) and of each step (questStepParam rewardID)
+		/// (QUEST_CLEAR_REWARD), friend points for a helper
 		/// (QUEST_FRIEND_POINT: TYPE_GET_FP_FROM_FRIEND / _GUEST) and a thank-you gift of the same
 		/// points to the helper's owner. Cards met in the quest log are seen in the album. Reply:
 		/// rewards (item info; "user" carries the stages).
@@ -142,14 +197,7 @@ namespace GameServer
 			}
 			if( QUEST_RESULT_CLEAR == _result )
 			{
-				if( !string.IsNullOrEmpty( _quest.stageID ) )
-				{
-					StageState _stage;
-					if( !_user.stages.TryGetValue( _quest.stageID, out _stage ) ) { _stage = new StageState { stageID = _quest.stageID }; _user.stages.Add( _stage.stageID, _stage ); }
-					_stage.clearCnt++;
-					Dictionary<string, object> _eval = _log.ContainsKey( "evaluateData" ) ? _log["evaluateData"] as Dictionary<string, object> : null;
-					_stage.evalPoint = Math.Max( _stage.evalPoint, Int( _eval, "totalPoint" ) );
-				}
+				ClearStage( _user, _ledger, _quest.stageID, _log );
 				MasterData.Quest _param;
 				if( master.quests.TryGetValue( _quest.questID, out _param ) ) { foreach( string _dropID in _param.rewardDropIDs ) { GiveRoll( _ledger, "QUEST_CLEAR_REWARD", Roll( _dropID ) ); } }
 				foreach( string _stepID in _quest.steps )

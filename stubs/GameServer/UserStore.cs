@@ -40,7 +40,8 @@ namespace GameServer
 		public string stageID;
 		public int clearCnt;
 		public int evalPoint;
-		public List<string> bonus = new List<string>();
+		public List<string> bonus = new List<string>();		// QuestBonusType names owned.
+		public bool isRewarded;								// the stage's reward drop given.
 	}
 
 	public class Message
