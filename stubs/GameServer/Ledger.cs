@@ -140,7 +140,7 @@ namespace GameServer
 			{
 				for( int i = 0; i < _num; i++ )
 				{
-					BagItem _item = new BagItem { innerID = user_.NewInnerID(), cate = _cate, itemID = _itemID, obtainTime = ( now_ - DateTime.UnixEpoch.Ticks ) / TimeSpan.TicksPerSecond };
+					BagItem _item = new BagItem { innerID = user_.NewInnerID(), cate = _cate, itemID = _itemID, obtainTime = ( now_ - DateTime.UnixEpoch.Ticks ) / TimeSpan.TicksPerMillisecond };
 					if( ItemCategoryType.ID.CATE_CARD == _cate )
 					{
 						_item.exp = master_.CardLvExp( _itemID, _lv );

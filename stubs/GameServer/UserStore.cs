@@ -16,7 +16,7 @@ namespace GameServer
 		public string itemID;
 		public int exp;
 		public bool isLocked;
-		public long obtainTime;		// Unix seconds.
+		public long obtainTime;		// Unix milliseconds, as TimeUtil reads it.
 	}
 
 	public class Deck
