@@ -298,7 +298,8 @@ namespace GameServer
 		/// ACHIEVEMENT_REWARD (AchievementRewardReceiver): reward, the item info of the trophy's
 		/// reward and sub reward. The trophy must be the root's current one with its threshold
 		/// reached (NOT_ACHIEVED) and not received (OBTAINED_YET); the root then moves to the next
-		/// trophy, or is received at the end of the chain.
+		/// trophy, or is received at the end of the chain. The player's friends get a TYPE_MISSION
+		/// activity naming the trophy.
 		/// </summary>
 		private Result AchievementReward( User _user, Dictionary<string, object> _data )
 		{
@@ -319,6 +320,7 @@ namespace GameServer
 			if( !string.IsNullOrEmpty( _trophy.nextID ) && master.trophies.ContainsKey( _trophy.nextID ) ) { _state.dataID = _trophy.nextID; }
 			else { _state.received = true; }
 			_ledger.AchievementsChanged();
+			PostActivity( _user, ActivityType.ID.TYPE_MISSION, ReplaceParam( _dataID, (int)MsgReplaceRuleType.ID.REPLACE_TYPE_ACV_NAME ) );
 			return Done( new Dictionary<string, object> { { "reward", Json.Serialize( _ledger.Info() ) } }, _user, _dataID );
 		}
 

@@ -15,6 +15,8 @@ namespace GameServer
 		/// SUMMON (SummonReceiver): summonID, count. Takes the summonParam cost times count
 		/// (COST_NOT_ENOUGH), needs a free bag slot (HAVELIMIT), and draws count cards from the
 		/// summon's drop table: a group by its rate, then one of its cards. Item info tag SUMMON.
+		/// The summon counts for its achievement root; the player's friends get a TYPE_PHANTOM
+		/// activity naming the rarest card drawn.
 		/// </summary>
 		private Result Summon( User _user, Dictionary<string, object> _data )
 		{
@@ -34,6 +36,10 @@ namespace GameServer
 				GiveRoll( _ledger, "SUMMON", _roll );
 				foreach( KeyValuePair<MasterData.DropRow, int> _p in _roll ) { _drawn.Add( _p.Key.itemID ); }
 			}
+			_ledger.Count( _summon.acvRootID, _count );
+			string _best = null;
+			foreach( string _cardID in _drawn ) { if( null == _best || Rarity( _cardID ) > Rarity( _best ) ) { _best = _cardID; } }
+			if( null != _best ) { PostActivity( _user, ActivityType.ID.TYPE_PHANTOM, ReplaceParam( _best, (int)MsgReplaceRuleType.ID.REPLACE_TYPE_CARD_NAME ) ); }
 			return Done( _ledger.Info(), _user, _summon.id + " x" + _count + ": " + string.Join( ",", _drawn ) );
 		}
 
@@ -59,6 +65,13 @@ namespace GameServer
 			}
 			_ledger.Give( "SELL_CARD", ItemCategoryType.ID.CATE_CORE, MasterData.ITEM_ID_CORE, _price, 1 );
 			return Done( _ledger.Info(), _user, _targets.Count + " sold for " + _price );
+		}
+
+		private RarityType.ID Rarity( string _cardID )
+		{
+			MasterData.Card _card = master.GetCard( _cardID );
+			RarityType.ID _rare;
+			return ( null != _card && Enum.TryParse( _card.rare, out _rare ) ) ? _rare : RarityType.ID.RARE_NULL;
 		}
 
 		private int SellPrice( BagItem _item )
@@ -263,15 +276,15 @@ namespace GameServer
 		private string Month( User _user ) { return new DateTime( now ).ToString( "yyyy-MM", CultureInfo.InvariantCulture ) + " " + _user.currency; }
 
 		/// <summary>
-		/// Whether the month's purchases plus _add pass the confirmed band's limit (a limit of 0 or
-		/// less: none); a band reached exactly counts as over when nothing more is added.
+		/// Whether the month's purchases plus _add pass the confirmed band's limit (a limit below 0:
+		/// none; 0: no purchase); a limit reached exactly counts as over when nothing more is added.
 		/// </summary>
 		private bool IsOverLimit( User _user, float _add )
 		{
 			MasterData.AgeLimit _limit;
 			if( null == _user.ageID || !master.ageLimits.TryGetValue( _user.ageID, out _limit ) ) { return false; }
 			float _max = "JPY" == _user.currency ? _limit.limitJPY : _limit.limitUSD;
-			if( 0f >= _max ) { return false; }
+			if( 0f > _max ) { return false; }
 			float _spent;
 			_user.spent.TryGetValue( Month( _user ), out _spent );
 			return ( 0f < _add ) ? _spent + _add > _max : _spent >= _max;

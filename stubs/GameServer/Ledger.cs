@@ -18,6 +18,7 @@ namespace GameServer
 	{
 		public const string ACV_ROOT_CORE = "ACV_ROOT_CORE";
 		public const string ACV_ROOT_PHANTOM_LEVEL_UP = "ACV_ROOT_PHANTOM_LEVEL_UP";
+		public const string ACV_ROOT_QUEST_CLEAR = "ACV_ROOT_QUEST_CLEAR";
 
 		private readonly User user_;
 		private readonly MasterData master_;

@@ -32,7 +32,7 @@ namespace GameServer
 		public class Card { public string id; public int maxLv; public string expID; public int lvupExp; public int sellPrice; public string attr; public string rare; public int cost; }
 		public class Item { public string id; public ItemCategoryType.ID cate; public int lvupExp; public int sellPrice; public int stackMax; }
 		public class Goods { public ItemCategoryType.ID cate; public string itemID; public int num; }
-		public class Summon { public string id; public string dropID; public Goods cost; }
+		public class Summon { public string id; public string dropID; public string acvRootID; public Goods cost; }
 		public class DropRow { public ItemCategoryType.ID cate; public string itemID; public int num; public int rate; public List<string> param = new List<string>(); }
 		public class Drop { public string id; public string type; public List<DropRow> items = new List<DropRow>(); public List<DropRow> groups = new List<DropRow>(); public Dictionary<string, List<DropRow>> groupCards = new Dictionary<string, List<DropRow>>(); }
 		public class Quest { public string id; public Goods fee; public List<string> steps = new List<string>(); public List<string> rewardDropIDs = new List<string>(); }
@@ -265,7 +265,7 @@ namespace GameServer
 		{
 			foreach( Dictionary<string, object> _row in Table( "summonParam" ) )
 			{
-				Summon _s = new Summon { id = Str( _row, "smnID" ), dropID = Str( _row, "dropID" ), cost = GoodsOf( _row, "costItemCate", "costItemID", "costNum" ) };
+				Summon _s = new Summon { id = Str( _row, "smnID" ), dropID = Str( _row, "dropID" ), acvRootID = Str( _row, "achievementID" ), cost = GoodsOf( _row, "costItemCate", "costItemID", "costNum" ) };
 				if( !string.IsNullOrEmpty( _s.id ) && !summons.ContainsKey( _s.id ) ) { summons.Add( _s.id, _s ); }
 			}
 		}

@@ -227,54 +227,79 @@ namespace GameServer
 			return new List<object> { new Dictionary<string, object> { { "value", _value }, { "type", _type } } };
 		}
 
+		//	TYPE_SUMの確率の母数 (the game's DropItem.RATE_MAX).
+		public const int DROP_RATE_MAX = 1000000;
+
 		/// <summary>
-		/// One roll of a drop table: a summon table draws a group by its rate, then one of its cards;
-		/// TYPE_SUM gives each row with a chance of rate percent; other tables give one row drawn by
-		/// rate. A card's level is drawn between the row's param1 and param2.
+		/// One roll of a drop table, as the game's DropItem draws it: a summon table draws a group
+		/// by its rate, then one of its cards; TYPE_ONE one row by rate out of the rates' total;
+		/// TYPE_SUM one row by rate out of 1000000 (past the rates' total: nothing). A row without
+		/// an item is a miss. A card's level is drawn between the row's param1 and param2.
 		/// </summary>
 		private List<KeyValuePair<MasterData.DropRow, int>> Roll( string _dropID )
 		{
 			List<KeyValuePair<MasterData.DropRow, int>> _ret = new List<KeyValuePair<MasterData.DropRow, int>>();
 			MasterData.Drop _drop;
 			if( string.IsNullOrEmpty( _dropID ) || !master.drops.TryGetValue( _dropID, out _drop ) ) { return _ret; }
+			MasterData.DropRow _row = null;
 			if( 0 < _drop.groups.Count )
 			{
-				MasterData.DropRow _group = Pick( _drop.groups );
+				MasterData.DropRow _group = Pick( _drop.groups, draw_.Next( Math.Max( 1, TotalRate( _drop.groups ) ) ) );
 				List<MasterData.DropRow> _cards;
-				if( null != _group && 3 <= _group.param.Count && _drop.groupCards.TryGetValue( _group.param[2], out _cards ) && 0 < _cards.Count )
-				{
-					MasterData.DropRow _card = _cards[draw_.Next( _cards.Count )];
-					_ret.Add( new KeyValuePair<MasterData.DropRow, int>( _card, DrawLv( _card ) ) );
-				}
-				return _ret;
+				if( null != _group && 3 <= _group.param.Count && _drop.groupCards.TryGetValue( _group.param[2], out _cards ) && 0 < _cards.Count ) { _row = _cards[draw_.Next( _cards.Count )]; }
 			}
-			if( "TYPE_SUM" == _drop.type )
+			else
 			{
-				foreach( MasterData.DropRow _row in _drop.items ) { if( draw_.Next( 100 ) < _row.rate ) { _ret.Add( new KeyValuePair<MasterData.DropRow, int>( _row, DrawLv( _row ) ) ); } }
-				return _ret;
+				int _max = RollMax( _drop );
+				if( 0 < _max ) { _row = Pick( _drop.items, draw_.Next( _max ) ); }
 			}
-			MasterData.DropRow _one = Pick( _drop.items );
-			if( null != _one ) { _ret.Add( new KeyValuePair<MasterData.DropRow, int>( _one, DrawLv( _one ) ) ); }
+			if( null != _row && !string.IsNullOrEmpty( _row.itemID ) ) { _ret.Add( new KeyValuePair<MasterData.DropRow, int>( _row, DrawLv( _row ) ) ); }
 			return _ret;
 		}
 
-		private MasterData.DropRow Pick( List<MasterData.DropRow> _rows )
+		/// <summary>
+		/// The row a TYPE_ONE / TYPE_SUM table gives for a random value the client drew (the
+		/// quest log's randVal); null for a miss.
+		/// </summary>
+		private MasterData.DropRow Replay( string _dropID, int _randVal )
+		{
+			MasterData.Drop _drop;
+			if( string.IsNullOrEmpty( _dropID ) || !master.drops.TryGetValue( _dropID, out _drop ) || 0 > _randVal || _randVal >= RollMax( _drop ) ) { return null; }
+			MasterData.DropRow _row = Pick( _drop.items, _randVal );
+			return ( null != _row && !string.IsNullOrEmpty( _row.itemID ) ) ? _row : null;
+		}
+
+		private static int RollMax( MasterData.Drop _drop )
+		{
+			return ( "TYPE_ONE" == _drop.type ) ? TotalRate( _drop.items ) : ( "TYPE_SUM" == _drop.type ) ? DROP_RATE_MAX : 0;
+		}
+
+		private static int TotalRate( List<MasterData.DropRow> _rows )
 		{
 			int _total = 0;
-			foreach( MasterData.DropRow _r in _rows ) { _total += Math.Max( 0, _r.rate ); }
-			if( 0 >= _total ) { return null; }
-			int _n = draw_.Next( _total );
+			foreach( MasterData.DropRow _r in _rows ) { _total += _r.rate; }
+			return _total;
+		}
+
+		/// <summary>
+		/// The first row whose running rate total passes the value; null past the end.
+		/// </summary>
+		private static MasterData.DropRow Pick( List<MasterData.DropRow> _rows, int _value )
+		{
+			int _sum = 0;
 			foreach( MasterData.DropRow _r in _rows )
 			{
-				_n -= Math.Max( 0, _r.rate );
-				if( 0 > _n ) { return _r; }
+				_sum += _r.rate;
+				if( _value < _sum ) { return _r; }
 			}
 			return null;
 		}
 
+		private int MinLv( MasterData.DropRow _row ) { return ( 1 <= _row.param.Count ) ? Math.Max( 1, MasterData.ToInt( _row.param[0] ) ) : 1; }
+
 		private int DrawLv( MasterData.DropRow _row )
 		{
-			int _min = ( 1 <= _row.param.Count ) ? Math.Max( 1, MasterData.ToInt( _row.param[0] ) ) : 1;
+			int _min = MinLv( _row );
 			int _max = ( 2 <= _row.param.Count ) ? Math.Max( _min, MasterData.ToInt( _row.param[1] ) ) : _min;
 			return draw_.Next( _min, _max + 1 );
 		}

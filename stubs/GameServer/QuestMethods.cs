@@ -14,6 +14,8 @@ namespace GameServer
 		//	コンティニュー費用 (the game's constant: 10 crystals).
 		public const int CONTINUE_CRYSTAL = 10;
 		public const int HELPER_NUM = 10;
+		//	EnemyDataConverter.Status.BEATED.
+		public const int ENEMY_BEATED = 1;
 
 		/// <summary>
 		/// QUEST_START (QuestStartReceiver): questID (the stage ID the player picked; a quest ID is
@@ -154,9 +156,11 @@ namespace GameServer
 		/// <summary>
 		/// QUEST_END (QuestEndReceiver): questDataID, result (9001 clear, 9002 quit, 9004 failed),
 		/// log (JSON: core, cardExp, rewards [{itemID, cate, num, param}], pcDeadCount,
-		/// evaluateData {totalPoint}, questLog). On clear or quit the step rewards the log reports
-		/// are granted (QUEST_BATTLE_REWARD): the core, the card exp to each card of the deck, the
-		/// cards and items of the master data. On clear: the stage (ClearStage), one roll of each
+		/// evaluateData {totalPoint}, questLog). On clear or quit the step rewards are granted
+		/// (QUEST_BATTLE_REWARD): the core and card exp the log reports (the exp to each card of the
+		/// deck), and the drop of every enemy the quest log shows beaten, replayed from its drop
+		/// table with the random value the client drew (a card at the level the reported rewards
+		/// give it, within the row's levels). On clear: the stage (ClearStage), one roll of each
 		/// reward table of the quest (TYPE_REWARD) and of each step (questStepParam rewardID)
 		/// (QUEST_CLEAR_REWARD), friend points for a helper
 		/// (QUEST_FRIEND_POINT: TYPE_GET_FP_FROM_FRIEND / _GUEST) and a thank-you gift of the same
@@ -186,18 +190,25 @@ namespace GameServer
 					}
 					_ledger.Note( "QUEST_BATTLE_REWARD", ItemCategoryType.ID.CATE_CARD_EXP, MasterData.ITEM_ID_CARD_EXP, _cardExp );
 				}
-				foreach( object _o in ( _log.ContainsKey( "rewards" ) ? _log["rewards"] as List<object> : null ) ?? new List<object>() )
+				List<Dictionary<string, object>> _reported = new List<Dictionary<string, object>>();
+				foreach( object _o in ( _log.ContainsKey( "rewards" ) ? _log["rewards"] as List<object> : null ) ?? new List<object>() ) { if( _o is Dictionary<string, object> ) { _reported.Add( (Dictionary<string, object>)_o ); } }
+				foreach( Dictionary<string, object> _enemy in QuestLogEnemies( _log ) )
 				{
-					Dictionary<string, object> _reward = _o as Dictionary<string, object>;
-					string _itemID = Str( _reward, "itemID" );
-					ItemCategoryType.ID _cate = MasterData.Cate( Str( _reward, "cate" ) );
-					bool _isKnown = ( ItemCategoryType.ID.CATE_CARD == _cate ) ? null != master.GetCard( _itemID ) : null != master.GetItem( _itemID );
-					if( _isKnown ) { _ledger.Give( "QUEST_BATTLE_REWARD", _cate, _itemID, Int( _reward, "num" ), Math.Max( 1, Int( _reward, "param" ) ) ); }
+					MasterData.DropRow _row = ( ENEMY_BEATED == Int( _enemy, "status" ) ) ? Replay( Str( _enemy, "dropID" ), Int( _enemy, "randVal" ) ) : null;
+					if( null == _row ) { continue; }
+					int _minLv = MinLv( _row );
+					int _maxLv = ( 2 <= _row.param.Count ) ? Math.Max( _minLv, MasterData.ToInt( _row.param[1] ) ) : _minLv;
+					int _lv = _minLv;
+					Dictionary<string, object> _seen = _reported.Find( r => Str( r, "itemID" ) == _row.itemID );
+					if( null != _seen ) { _lv = Math.Min( _maxLv, Math.Max( _minLv, Int( _seen, "param" ) ) ); _reported.Remove( _seen ); }
+					ItemCategoryType.ID _cate = ( ItemCategoryType.ID.CATE_NULL == _row.cate && null != master.GetCard( _row.itemID ) ) ? ItemCategoryType.ID.CATE_CARD : _row.cate;
+					_ledger.Give( "QUEST_BATTLE_REWARD", _cate, _row.itemID, Math.Max( 1, _row.num ), _lv );
 				}
 			}
 			if( QUEST_RESULT_CLEAR == _result )
 			{
 				ClearStage( _user, _ledger, _quest.stageID, _log );
+				_ledger.Count( Ledger.ACV_ROOT_QUEST_CLEAR, 1 );
 				MasterData.Quest _param;
 				if( master.quests.TryGetValue( _quest.questID, out _param ) ) { foreach( string _dropID in _param.rewardDropIDs ) { GiveRoll( _ledger, "QUEST_CLEAR_REWARD", Roll( _dropID ) ); } }
 				foreach( string _stepID in _quest.steps )
@@ -216,7 +227,7 @@ namespace GameServer
 						_helper.messages.Add( new Message { id = users.NewHex( 16 ), title = "MSG_ID_SYS_MESSAGE_TITLE_RECV_GIFT", text = "MSG_ID_SYS_SEND_THX_GIFT_FOR_SUPPORT_FRIEND",
 							textType = 2, senderID = _user.viewID, senderType = 2, contentType = 1, created = now,
 							item = new MasterData.Goods { cate = ItemCategoryType.ID.CATE_GUILD_POINT, itemID = MasterData.ITEM_ID_GUILD_POINT, num = _fp },
-							param = ListOfDic( ReplaceParam( _user.viewID, 6 ) ) } );
+							param = ListOfDic( ReplaceParam( MasterData.ITEM_ID_GUILD_POINT, (int)MsgReplaceRuleType.ID.REPLACE_TYPE_ITEM_NAME ) ) } );
 					}
 				}
 				_ledger.userExtra["stages"] = StagesJson( _user );
@@ -231,18 +242,29 @@ namespace GameServer
 		/// </summary>
 		private void SeeEnemies( User _user, Ledger _ledger, Dictionary<string, object> _log )
 		{
+			foreach( Dictionary<string, object> _enemy in QuestLogEnemies( _log ) )
+			{
+				string _cardID = Str( _enemy, "cardID" );
+				if( null != master.GetCard( _cardID ) && !_user.album.ContainsKey( _cardID ) ) { _user.album.Add( _cardID, 0 ); _ledger.AlbumChanged(); }
+			}
+		}
+
+		/// <summary>
+		/// The enemies of the QUEST_END log's questLog ({steps: [{step, enemies: [{enemyID, cardID,
+		/// dropID, lv, randVal, status}]}]}, a JSON text).
+		/// </summary>
+		private static List<Dictionary<string, object>> QuestLogEnemies( Dictionary<string, object> _log )
+		{
+			List<Dictionary<string, object>> _ret = new List<Dictionary<string, object>>();
 			Dictionary<string, object> _questLog = Json.Deserialize( Str( _log, "questLog" ) ) as Dictionary<string, object>;
 			List<object> _steps = ( null != _questLog && _questLog.ContainsKey( "steps" ) ) ? _questLog["steps"] as List<object> : null;
 			foreach( object _step in _steps ?? new List<object>() )
 			{
 				Dictionary<string, object> _s = _step as Dictionary<string, object>;
 				List<object> _enemies = ( null != _s && _s.ContainsKey( "enemies" ) ) ? _s["enemies"] as List<object> : null;
-				foreach( object _e in _enemies ?? new List<object>() )
-				{
-					string _cardID = Str( _e as Dictionary<string, object>, "cardID" );
-					if( null != master.GetCard( _cardID ) && !_user.album.ContainsKey( _cardID ) ) { _user.album.Add( _cardID, 0 ); _ledger.AlbumChanged(); }
-				}
+				foreach( object _e in _enemies ?? new List<object>() ) { if( _e is Dictionary<string, object> ) { _ret.Add( (Dictionary<string, object>)_e ); } }
 			}
+			return _ret;
 		}
 
 		private static List<Dictionary<string, object>> ListOfDic( List<object> _list )
@@ -279,20 +301,14 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// NOTICE_AHEAD: friends (JSON list of view IDs), stageID. Each of the player's friends
-		/// listed gets an activity of the first activityParam row of type TYPE_AHEAD.
+		/// NOTICE_AHEAD: friends (JSON list of view IDs), stageID. The player's friends listed get a
+		/// TYPE_AHEAD activity (when activityParam has one).
 		/// </summary>
 		private Result NoticeAhead( User _user, Dictionary<string, object> _data )
 		{
-			MasterData.Activity _row = master.activities.Find( a => "TYPE_AHEAD" == a.type );
-			int _num = 0;
-			foreach( object _o in JsonList( _data, "friends" ) )
-			{
-				User _friend = users.FindByViewID( Convert.ToString( _o ) );
-				if( null == _row || null == _friend || !_user.friends.Contains( _friend.viewID ) ) { continue; }
-				_friend.activities.Add( new Activity { id = users.NewHex( 16 ), fromViewID = _user.viewID, dataID = _row.id, createdTime = now, param = ListOfDic( ReplaceParam( _user.viewID, 6 ) ) } );
-				_num++;
-			}
+			List<string> _to = new List<string>();
+			foreach( object _o in JsonList( _data, "friends" ) ) { _to.Add( Convert.ToString( _o ) ); }
+			int _num = PostActivity( _user, ActivityType.ID.TYPE_AHEAD, ReplaceParam( _user.viewID, (int)MsgReplaceRuleType.ID.REPLACE_TYPE_FRIEND_NAME ), _to );
 			return Done( new Dictionary<string, object>(), _user, Str( _data, "stageID" ) + " to " + _num );
 		}
 	}

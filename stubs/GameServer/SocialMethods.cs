@@ -18,6 +18,7 @@ namespace GameServer
 		private const int EXEC_CONSENT = 1;
 		private const int EXEC_CANCEL = 2;
 		private const int EXEC_DELETE = 3;
+		public const int ACTIVITY_NUM = 50;
 
 		//	SEARCH_FRIEND (FriendSearchReceiver): searchID -> the player found, as the reply itself (USER_NOT_FOUND).
 		private Result SearchFriend( User _user, Dictionary<string, object> _data )
@@ -40,7 +41,7 @@ namespace GameServer
 			}
 			CheckFriendLimit( _user, _target );
 			_target.messages.Add( new Message { id = users.NewHex( 16 ), title = "MSG_ID_SYS_MESSAGE_TITLE_FRIEND_APPLY", text = "MSG_ID_SYS_MESSAGE_TEXT_FRIEND_INVITE", textType = 2,
-				senderID = _user.viewID, senderType = SENDER_GUILD, contentType = CONTENTS_FRIEND_REQUEST, created = now, param = ListOfDic( ReplaceParam( _user.viewID, 6 ) ) } );
+				senderID = _user.viewID, senderType = SENDER_GUILD, contentType = CONTENTS_FRIEND_REQUEST, created = now } );
 			return Done( new Dictionary<string, object>(), _user, "to " + _target.viewID );
 		}
 
@@ -106,6 +107,26 @@ namespace GameServer
 			MasterData.Activity _row = master.activities.Find( r => r.id == _a.dataID );
 			if( null != _row ) { _ledger.Give( "LIKE_ACTIVITY", _row.item ); }
 			return Done( new Dictionary<string, object> { { "result", Json.Serialize( _ledger.Info() ) } }, _user, _a.id );
+		}
+
+		/// <summary>
+		/// An activity of the first activityParam row of the type, sent to the player's friends (or
+		/// to those of them listed); each keeps its latest ACTIVITY_NUM. Returns how many got it.
+		/// </summary>
+		private int PostActivity( User _user, ActivityType.ID _type, List<object> _param, List<string> _to = null )
+		{
+			MasterData.Activity _row = master.activities.Find( a => _type.ToString() == a.type );
+			if( null == _row ) { return 0; }
+			int _num = 0;
+			foreach( string _viewID in _user.friends )
+			{
+				User _friend = users.FindByViewID( _viewID );
+				if( null == _friend || ( null != _to && !_to.Contains( _viewID ) ) ) { continue; }
+				_friend.activities.Add( new Activity { id = users.NewHex( 16 ), fromViewID = _user.viewID, dataID = _row.id, createdTime = now, param = ListOfDic( _param ) } );
+				if( ACTIVITY_NUM < _friend.activities.Count ) { _friend.activities.RemoveAt( 0 ); }
+				_num++;
+			}
+			return _num;
 		}
 
 		//========== ========== ========== ========== ==========
