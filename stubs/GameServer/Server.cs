@@ -18,7 +18,8 @@ namespace GameServer
 	/// CipherManager and the user's key (new login and transfer: CipherManager's default key),
 	/// hands the method to Methods and answers {"response": encrypted JSON} (keyed like the
 	/// request; new login and transfer: with the GUID the request sent as "userID") or
-	/// {"error": ErrorID code}. A repeated request number (a client retry) gets the same answer.
+	/// {"error": ErrorID code}. A request number already answered (a client retry) gets the same
+	/// answer again, with nothing applied twice.
 	/// One log line per request.
 	/// Start: Server.Start(seed) in-process (the Player, the tests), or the console (Program).
 	/// </summary>
