@@ -139,7 +139,7 @@ namespace Sollanex
 
             // Casting-area markers are drawn only for skills with a casting time that target the
             // other side; otherwise listAriaEffect_ keeps its previous value.
-            if (bwCard.countSkill.ariaTime > 0 &&
+            if (bwCard.countSkill.ariaTime > 0 && actionSkill_ != null &&
                 actionSkill_.param.group == TargetType.ID.THEM)
             {
                 List<BattleWorkCardBase> listTarget = actionSkill_.GetTargetOmen();     //  対象のキャラクター情報
@@ -284,12 +284,12 @@ namespace Sollanex
         public void UseSkill()
         {
             // The count is used before the action is registered, so the gauge empties even when
-            // ACT_STOP blocks the skill.
+            // paralysis blocks the skill.
             bwCard.countSkill.Use();
 
             uiCard.FxGaugeSkill(false);
             uiCard.InitSpGaugeColor((AttrType.ID)bwCard.attr);
-            if( myCardObj_.bwCard.abnormal[(int)BattleWorkCardBase.ABNORMAL.ACT_STOP] == false )actionSkill_.Regist(CardBattle.isRunEffect);
+            if( myCardObj_.bwCard.abnormal[(int)AbnormalType.ID.PARALYSIS] == false )actionSkill_.Regist(CardBattle.isRunEffect);
         }
         /// <summary>
         /// スキルを使って良いかチェック

@@ -35,11 +35,11 @@ namespace Sollanex
         public override bool CanAttack()
         {
             // Attacks only from STAY, when the attack count is full, the battle is not paused, and
-            // ACT_STOP is not set.
+            // the card is not paralysed.
             return step.IsStep((int)STEP.STAY)
                 && myCardObj_.bwCard.countAction.isCanUse
                 && !CardBattle.isPause
-                && !myCardObj_.bwCard.abnormal[(int)BattleWorkCardBase.ABNORMAL.ACT_STOP];
+                && !myCardObj_.bwCard.abnormal[(int)AbnormalType.ID.PARALYSIS];
         }
 
         /// <summary>

@@ -44,10 +44,10 @@ namespace Sollanex
 
             ProgressCount();                // カウントの進行
 
-            // ACT_STOP blocks casting here as well as attacking.
+            // Paralysis blocks casting here as well as attacking.
             if (actionSkill_ != null &&                                                 // スキルが打てる
                 bwCard.countSkill.isCanUse &&
-                myCardObj_.bwCard.abnormal[(int)BattleWorkCardBase.ABNORMAL.ACT_STOP] == false)
+                myCardObj_.bwCard.abnormal[(int)AbnormalType.ID.PARALYSIS] == false)
             {
                 uiCard.FxFullSp();
                 AriaSkill();                                                 // 詠唱開始

@@ -50,7 +50,7 @@ namespace Sollanex
 
             if ( actionSkill_ != null &&                                             // スキルが打てる
                  bwCard.countSkill.isCanUse &&
-                myCardObj_.bwCard.abnormal[(int)BattleWorkCardBase.ABNORMAL.ACT_STOP] == false)
+                myCardObj_.bwCard.abnormal[(int)AbnormalType.ID.PARALYSIS] == false)
             {
                 uiCard.FxFullSp();
                 AriaSkill();                                           // 詠唱開始

@@ -116,7 +116,7 @@ namespace Sollanex
             return step.IsStep((int)STEP.STAY) &&
                    Work.flag.GetFlag(LocalFlagID.ID.LOCAL_FLAG_BATTLE_STOP_PLAYER_ATK) == false &&
                    !CardBattle.isPause &&
-                   !myCardObj_.bwCard.abnormal[(int)BattleWorkCardBase.ABNORMAL.ACT_STOP];
+                   !myCardObj_.bwCard.abnormal[(int)AbnormalType.ID.PARALYSIS];
         }
 
         /// <summary>

@@ -113,7 +113,7 @@ namespace Sollanex {
 				step_.subStep = (int)STEP.HIT;
 			}
 			else if( startCard_.bwCard.isShowDead || 
-				( endCard_.bwCard.type != BattleCardWork.TYPE.PLAYER && endCard_.bwCard.isShowDead ) ){
+				( endCard_.bwCard.type != BattleWorkCardBase.CARD_TYPE.TYPE_NULL && endCard_.bwCard.isShowDead ) ){
 				step_.subStep = (int)STEP.HIT;
 			}
 			switch(step_.subStep){

@@ -218,7 +218,7 @@ public class BatEff_Act : BatEff {
 			foreach( var c in list ) {
 				// A stand position is only found when _isLive is true; with false the method
 				// always returns an empty list.
-				if( c.type != TargetPlace.TARGET_PLACE_NID && _isLive == true && c.isDead == false ) {
+				if( c.type != BattleWorkCardBase.CARD_TYPE.TYPE_NULL && _isLive == true && c.isDead == false ) {
 					standPos = GetCardPos( c.isEnemy, c.idx );
 					break;
 				}
@@ -257,7 +257,7 @@ public class BatEff_Act : BatEff {
 			Vector2 standPos = Vector2.zero;
 
 			foreach( var c in list ) {
-				if( c.type != TargetPlace.TARGET_PLACE_NID && _isLive == true && c.isDead == false ) {
+				if( c.type != BattleWorkCardBase.CARD_TYPE.TYPE_NULL && _isLive == true && c.isDead == false ) {
 					standPos = GetCardPos( c.isEnemy, c.idx );
 					break;
 				}
@@ -290,7 +290,7 @@ public class BatEff_Act : BatEff {
 			Vector2 standPos = Vector2.zero;
 
 			foreach( var c in list ) {
-				if( c.type != TargetPlace.TARGET_PLACE_NID && _isLive == true && c.isDead == false ) {
+				if( c.type != BattleWorkCardBase.CARD_TYPE.TYPE_NULL && _isLive == true && c.isDead == false ) {
 					standPos = GetCardPos( c.isEnemy, c.idx );
 					break;
 				}
@@ -438,9 +438,9 @@ public class BatEff_Act : BatEff {
 		var ret = new List<BattleWorkCardBase>();
 
 		foreach( var c in _list ) {
-			// Cards of place type TARGET_PLACE_NID are always dropped before the attribute and
+			// Empty slots are always dropped before the attribute and
 			// category test.
-			if( c.type == TargetPlace.TARGET_PLACE_NID) {
+			if( c.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL) {
 				continue;
 			}
 			// A card passes only when both its attribute bit and its category bit are set in the

@@ -18,7 +18,12 @@ namespace Sollanex {
 			base.TimeOutCB();
 			
 			// Clears the forced target only when time runs out, not when the buff is replaced.
-			CardBattle.playerMng.SetTargetCard(null);
+			// The provoker set its own side's target.
+			if(myCardWork_.isEnemy){
+				CardBattle.enemyMng.SetTargetCard(null);
+			}else{
+				CardBattle.playerMng.SetTargetCard(null);
+			}
 		}
 		
 		/// <summary>

@@ -42,7 +42,7 @@ namespace Sollanex
 				{
 					// Empty slots are skipped; every other card, alive or not, is restored to full
 					// HP.
-					if(_card.type == BattleWorkCardBase.TYPE.NONE)
+					if(_card.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL)
 					{
 						continue;
 					}

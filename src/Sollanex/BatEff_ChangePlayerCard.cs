@@ -4,6 +4,10 @@ namespace Sollanex {
 	/// </summary>
 	public class BatEff_ChangePlayerCard : BatEff
 	{
+		/** サブステップ(RUNになると0から). */
+		protected enum STEP_SUB {
+			STEP_MAIN = 0,	// 離されるまで待つ.
+		}
 		//================================================.
 		// メインコード.
 		//================================================.

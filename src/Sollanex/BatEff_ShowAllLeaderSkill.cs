@@ -9,6 +9,19 @@ namespace Sollanex {
 		//================================================.
 		/** ウィンドウフェードインにかかるフレーム. */
 		protected const float	FADE_FRAME = 0.16f;
+		/** サブステップ(RUNになると0から). */
+		protected enum STEP_SUB {
+			INIT = 0,				// 準備.
+			FADEIN,					// フェードイン.
+			PLAYER_EFFECT,			// プレイヤのリーダー演出.
+			PLAYER_EFFECT_WAIT,		// プレイヤのリーダー演出待ち.
+			FRIEND_EFFECT,			// フレンドのリーダー演出.
+			FRIEND_EFFECT_WAIT,		// フレンドのリーダー演出待ち.
+			FRIEND_EFFECT_END,		// フレンドのリーダー演出終了.
+			FADEOUT,				// フェードアウト.
+			END,					// 終了.
+			FINISH,					// 完了.
+		}
 		
 		//================================================.
 		// 内部データ.

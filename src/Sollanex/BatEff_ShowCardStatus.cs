@@ -7,6 +7,11 @@ namespace Sollanex {
 	{
 		// 定数
 		protected const float	FADE_FRAME = 0.16f;
+		// サブステップ(RUNになると0から)
+		protected enum STEP_SUB {
+			INIT = 0,		// フェードイン
+			WAIT_INPUT,		// 入力待ち
+		}
 		
 		//================================================
 		// メインコード

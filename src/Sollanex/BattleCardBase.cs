@@ -47,8 +47,8 @@ namespace Sollanex
 
         public void Reset()
         {
-            // Starter cards have no AI, so the reset is skipped for them.
-            if (bwCard_.type == BattleWorkCardBase.CARD_TYPE.TYPE_STARTER)
+            // Empty slots have no AI, so the reset is skipped for them.
+            if (bwCard_.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL)
             {
                 return;
             }

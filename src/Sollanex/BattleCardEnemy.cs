@@ -21,8 +21,8 @@ namespace Sollanex
             uiCard_ = CardBattle.GetUIEnemyCard( _idx );
             base.Init( _idx, _field );
             
-            // Starter cards get no AI, so their ai_ stays null.
-            if ( bwCard_.type == BattleWorkCardBase.CARD_TYPE.TYPE_STARTER )
+            // Empty slots get no AI, so their ai_ stays null.
+            if ( bwCard_.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL )
             {
                 return;
             }

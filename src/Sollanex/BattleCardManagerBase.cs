@@ -100,7 +100,7 @@ namespace Sollanex {
 		public void Resurrection() {
 			foreach (BattleCardBase battleCardBase in listCard_) {
 				// Empty slots are skipped; only real cards get the effect and go back to full HP.
-				if (battleCardBase.bwCard.type == BattleDefine.CARD_NONE) {
+				if (battleCardBase.bwCard.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL) {
 					continue;
 				}
 				battleCardBase.ResurrectionFx();

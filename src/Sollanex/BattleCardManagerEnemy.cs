@@ -63,7 +63,7 @@ namespace Sollanex {
 		public bool IsAllAppeAnimEnd() {
 			// The cast in foreach needs every item to be a BattleCardEnemy, which Init guarantees.
 			foreach(BattleCardEnemy battleCardBase in listCard_){
-				if(battleCardBase.bwCard.type == BattleDefine.CARD_NONE){
+				if(battleCardBase.bwCard.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL){
 					continue;
 				}
 				

@@ -40,7 +40,7 @@ namespace Sollanex {
 			for (int i=0; i<listCard.Count; i++) {
 				battleCard = listCard[i];
 
-				if (battleCard.bwCard.type == BattleDefine.CARD_NONE) {
+				if (battleCard.bwCard.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL) {
 					continue;
 				}
 				

@@ -20,7 +20,7 @@ namespace Sollanex {
 			base.Init(_idx, _field);
 
 			// Empty slots get no position update and no AI, so ai_ stays unset for them.
-			if (bwCard_.type == BattleDefine.CARD_NONE) {
+			if (bwCard_.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL) {
 				return;
 			}
 

@@ -54,10 +54,10 @@ namespace Sollanex
 			
 			// カードのスキルから読む
             CardSkillParamData skilldata = null;
-			// Cards of type NEXT contribute no art or effects.
+			// Empty slots contribute no art or effects.
 			foreach( BattleWorkCardBase work in Work.battle.fieldPlayer.listCard )
 			{
-				if( work.type == BattleWorkCardBase.CARD_TYPE.NEXT ) { continue; }
+				if( work.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL ) { continue; }
 				
 				// カードの画像
 				preloadUrl.Add( CardSpriteBase.CARD_GRAPHIC_PATH + work.cardWork.GetCardParam().cardImgFileM + ".prefab" );

@@ -145,7 +145,7 @@ public class BattleWorkCalcResult
 			defCardObj_ = null;
 			damage_ = 0;
 			calcDamage_ = 0;
-			hitType_ = (int)HitType.ID.DMG_HIT;
+			hitType_ = (int)HitType.ID.DMG_NORMAL;
 		}
 
 		//----------------------------------------------------------------------------------------------------

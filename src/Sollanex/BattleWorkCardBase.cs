@@ -230,7 +230,7 @@ public class BattleWorkCardBase
 	//----------------------------------------------------------------------------------------------------
 	protected void ResetAbnormal()
 	{
-		abnormal = new bool[(int)CardBattleAbnormal.TYPE.MAX];
+		abnormal = new bool[(int)AbnormalType.ID.MAX];
 		for ( int i = 0; i < abnormal.Length; i++ )
 		{
 			abnormal[i] = false;

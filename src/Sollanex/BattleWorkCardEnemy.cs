@@ -46,14 +46,14 @@ public class BattleWorkCardEnemy : BattleWorkCardBase
 		// コア
 		//----------------------------------------
 		int core			= GetRewardCore();
-		ItemData item		= new ItemData( ItemCategoryType.ID.CATE_CORE, "ITEM_ID_100002_00", core );
+		ItemData item		= new ItemData( ItemCategoryType.ID.CATE_CORE, "ITEM_ID_100002_00", core, 0 );
 		Work.quest.execData.AddStepReward( item );
 
 		//----------------------------------------
 		// 経験値
 		//----------------------------------------
 		int exp				= GetRewardExp();
-		item				= new ItemData( ItemCategoryType.ID.CATE_CARD_EXP, "ITEM_ID_100006_00", exp );
+		item				= new ItemData( ItemCategoryType.ID.CATE_CARD_EXP, "ITEM_ID_100006_00", exp, 0 );
 		Work.quest.execData.AddStepReward( item );
 
 		//----------------------------------------

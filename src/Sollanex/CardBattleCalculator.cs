@@ -91,7 +91,7 @@ namespace Sollanex
 			//-----------------------
 			// 攻撃力
 			//-----------------------
-			if( _defBw.type != CardType.ID.SKILL ){
+			if( _defBw.type != BattleWorkCardBase.CARD_TYPE.TYPE_NULL ){
 				float atk = (_isMagic)? _atkBw.intelligence : _atkBw.atk;
 				// Clamped to at least 1 so the atk/def division never divides by zero.
 				if( atk < 1 ){
@@ -106,7 +106,7 @@ namespace Sollanex
 
 				// 攻撃力計算
 				float rate = 		(int)( 	(( (float)_atkBw.lv * 5 / 5 + 2 )
-													 * ( ((int)_atkBw.nowCardWork.GetCardParam().rare-1) * 2 / 10 + 1 )
+													 * ( ((int)_atkBw.nowCardWork.GetCardParam().rare-1) * 2 / 10f + 1 )
 													 * _pow * atk / def / 50 + 2 ) * UnityEngine.Random.Range(0.85f, 1.0f) ) ;	// php/battleWork/math/dmgcalcbase.phpの関数を参考
 
 				// 相性テーブル

@@ -284,9 +284,9 @@ namespace Sollanex
     }
     public static float[] GetAttrAffinityAtk(AttrType.ID _attr)
     {
-      // The array is indexed by attribute ID and is NUM_ATTR_TYPE long. The null attribute slot is
+      // The array is indexed by attribute ID and is ATTR_MAX long. The null attribute slot is
       // always 0.
-      var ret = new float[(int)AttrType.ID.NUM_ATTR_TYPE];
+      var ret = new float[(int)AttrType.ID.ATTR_MAX];
       ret[(int)AttrType.ID.ATTR_NULL]     = 0f;
       // The table values are percentages: a stored 150 becomes a multiplier of 1.5.
       ret[(int)AttrType.ID.ATTR_FIRE]     = (float)AttrType.ID_TO_ATKFIRE_IMP(_attr) / 100f;

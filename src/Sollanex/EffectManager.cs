@@ -54,6 +54,10 @@ namespace Sollanex
             return null;
         }
         /// <summary>
+        /// エフェクトを生成(素材はエフェクトのクラスが決める)
+        /// </summary>
+        public static T CreateEffect<T>(Transform _transRoot, Transform _transParent) where T : EffectBase { return CreateEffect<T>(_transRoot, _transParent, null, null, false); }
+        /// <summary>
         /// エフェクトを生成
         /// </summary>
         public static T CreateEffect<T>(Transform _transRoot, Transform _transParent, string _url, string _clipName, bool _isLoop) where T : EffectBase

@@ -129,7 +129,8 @@ namespace Sollanex
 				transform.localPosition = pos;
 			}
 
-            if (null == anim_) { return; }
+            // アニメの無い素材(空のプレハブ)は長さ0のアニメとして再生する
+            if (null == anim_) { UpdatePlayInstant(listEvent_, listEventFinish_); return; }
 
 			// 再生
 			if (isAutoPlay_ && !isInitComplete_)
@@ -234,6 +235,7 @@ namespace Sollanex
 			// Setting isInitComplete_ here stops UpdatePlay's delayed auto-start from restarting
 			// the clip.
 			isInitComplete_ = true;
+			if (null == anim_) { return; }
 			anim_.gameObject.SetActive(true);
 			// The time is reset to 0 so a replay starts from the beginning even if the clip had
 			// finished.

@@ -430,7 +430,7 @@ namespace Sollanex
                     // An empty slot still gets a card object, a list entry and a drag slot, so
                     // slot indexes stay in step with fieldPlayer.listCard; it is kept almost
                     // invisible instead of being deactivated.
-                    if (Work.battle.fieldPlayer.listCard[i].type == CHARA_TYPE.NONE)
+                    if (Work.battle.fieldPlayer.listCard[i].type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL)
                     {
                         UIWidget uiWidget = goTmp1.GetComponent<UIWidget>();
                         // An alpha of 0.01 rather than 0 keeps the widget present while showing
@@ -530,11 +530,11 @@ namespace Sollanex
             }
 
             // カードのObjが取得できなければ処理を抜ける
-            GameObject goUI = _e.param[SolviVik.UIDragDropItemPj.EVENT_CB_KEY_SELF] as GameObject;
+            GameObject goUI = _e.param[UIDragDropItemPj.EVENT_CB_KEY_SELF] as GameObject;
 
             BattleCardPlayer card = CardBattle.cardMng.GetCard(goUI) as BattleCardPlayer;
             // Empty slots and objects that are not player cards do not open a window.
-            if (card == null || card.bwCard.type == CHARA_TYPE.NONE)
+            if (card == null || card.bwCard.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL)
             {
                 return;
             }
@@ -567,9 +567,9 @@ namespace Sollanex
         // 使用
         private void UseSkill(EventBase _e)
         {
-            // A skill can be used only in the card main step, and not while the battle flag
+            // A skill can be used only in the play step, and not while the battle flag
             // blocking player skills is set.
-            if (!CardBattle.step.IsStep((int)CardBattle.STEP.CARD_MAIN))
+            if (!CardBattle.step.IsStep((int)CardBattle.STEP.PLAY))
             {
                 return;
             }
@@ -620,7 +620,7 @@ namespace Sollanex
                 return;
             }
             // A dead card or one under silence does nothing on tap.
-            if (card.bwCard.isDead || card.bwCard.abnormal[(int)CardAbnormalInfo.KIND.SILENCE]) // 死体か沈黙状態かどうか
+            if (card.bwCard.isDead || card.bwCard.abnormal[(int)AbnormalType.ID.SKILL_SEALING]) // 死体か沈黙状態かどうか
             {
                 return;
             }
@@ -651,16 +651,16 @@ namespace Sollanex
         private void DropFunc(EventBase _e)
         {
             // カードのObjが取得できなければ処理を抜ける
-            object objStart = _e.param[SolviVik.UIDragDropPj.EVENT_CB_KEY_GAMEOBJ_START];
+            object objStart = _e.param[UIDragDropPj.EVENT_CB_KEY_GAMEOBJ_START];
             // Start and end objects are looked up on their own; either can give null, and only the
             // cards found are given their new index.
             BattleCardBase cardStart = CardBattle.cardMng.GetCard((GameObject)objStart);
-            object objEnd = _e.param[SolviVik.UIDragDropPj.EVENT_CB_KEY_GAMEOBJ_END];
+            object objEnd = _e.param[UIDragDropPj.EVENT_CB_KEY_GAMEOBJ_END];
             BattleCardBase cardEnd = CardBattle.cardMng.GetCard((GameObject)objEnd);
 
 
-            int iEndNo = (int)_e.param[SolviVik.UIDragDropPj.EVENT_CB_KEY_IDX_END];
-            int iStartNo = (int)_e.param[SolviVik.UIDragDropPj.EVENT_CB_KEY_IDX_START];
+            int iEndNo = (int)_e.param[UIDragDropPj.EVENT_CB_KEY_IDX_END];
+            int iStartNo = (int)_e.param[UIDragDropPj.EVENT_CB_KEY_IDX_START];
             if (cardStart != null)
             {
                 cardStart.idx = iStartNo;

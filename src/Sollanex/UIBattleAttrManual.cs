@@ -79,7 +79,7 @@ namespace Sollanex
 			// 汎用的なUIパラメータ以外の設定
 			param.isMulti_ = false;
 			param.isUseGoUI_ = true;
-			return SolviVik.UIManager.CreateUI(param);
+			return UIManager.CreateUI(param);
 		}		
 	}
 }

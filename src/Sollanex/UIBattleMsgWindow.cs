@@ -172,7 +172,7 @@ namespace Sollanex
 			
 			param.isMulti_ = false;
 			param.isUseGoUI_ = true;
-			return SolviVik.UIManager.CreateUI(param);
+			return UIManager.CreateUI(param);
 		}
 	}
 }

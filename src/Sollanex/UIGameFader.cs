@@ -191,7 +191,7 @@ namespace Sollanex
             foreach (BattleWorkCardBase cardWork in listTagCardWork)
             {
                 // Skip blank slots because they have no battle card to mark.
-                if (cardWork.type == BattleWorkCardBase.TYPE.BLANK)
+                if (cardWork.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL)
                     continue;
 
                 listCardBat.Add(CardBattle.cardMng.GetCard(cardWork));
@@ -211,7 +211,7 @@ namespace Sollanex
             for (int i = 0; i < _listCard.Count; i++)
             {
                 cardBat = _listCard[i];
-                if (cardBat.bwCard.type == BattleWorkCardBase.TYPE.BLANK)
+                if (cardBat.bwCard.type == BattleWorkCardBase.CARD_TYPE.TYPE_NULL)
                     continue;
 
                 // Enemy targets get the red marker and player targets get the green one.

@@ -107,7 +107,7 @@ namespace Sollanex
             up = new UIParam();
 
             string url = "Prefab/ui/window/PH_battle_boss01_root";
-            up.Init( _id, url, typeof( UIBattleStartWindow ), "panel20_UI", _param );
+            up.Init( _id, url, typeof( UIBattleBossStartWindow ), "panel20_UI", _param );
           }
           break;
         case UIName.ID.BATTLE_RESULT_WINDOW_WIN:

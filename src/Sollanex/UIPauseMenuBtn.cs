@@ -17,11 +17,11 @@ namespace Sollanex
         }
 
 		/// <summary>
-		/// The pause menu opens only during the active phase. Taps at other times do nothing.
+		/// The pause menu opens only during the play step. Taps at other times do nothing.
 		/// </summary>
 		protected override void OnClick()
 		{
-            if (!CardBattle.step.IsStep(CardBattle.STEP.ACTIVE_PHASE))
+            if (!CardBattle.step.IsStep((int)CardBattle.STEP.PLAY))
                 return;
             
             base.OnClick();
