@@ -68,8 +68,8 @@ namespace Sollanex
 
             // SsSpriteコンポ取得
             ssSprite_ = go.GetComponentInChildren<SsSprite>();
-            // 空の素材(アニメの無いプレハブ)はプレイヤーを付けて空のアニメを数える
-            if (null == ssSprite_) { ssSprite_ = go.AddComponent<SsSprite>(); }
+            // 空の素材(アニメの無いプレハブ)はプレイヤーを付けて空のアニメを数える(描画はレンダラー経由、ChangeRenderQueueが読む)
+            if (null == ssSprite_) { ssSprite_ = go.AddComponent<SsSprite>(); go.AddComponent<MeshRenderer>(); }
 
             // 初期化
             ssSprite_.PlayCount = isLoop ? 0 : 1;
