@@ -23,7 +23,7 @@ public class CardCheck : MonoBehaviour {
             foreach( string id in CardDataManager.GetCardIDList() ){
                 CardSprite wk = NGUITools.AddChild<CardSprite>(gameObject);
                 wk.CreateBundle(
-                    new ItemData(ItemCategoryType.ID.CATE_CARD, id)
+                    new ItemData(ItemCategoryType.ID.CATE_CARD, id, 1, 0)
                     );
                 wk.transform.localPosition = new Vector3(px, py, 0);
                 wk.name = CardDataManager.GetCardParam(id).cardName;

@@ -47,21 +47,20 @@ public class CardViewerMain : SingletonMonoBehaviour<CardViewerMain>
 	}
 
 	/// <summary>
-	/// Each check yields only one frame, so Init may run before a manager that needs more than one
-	/// frame has finished.
+	/// Waits until every manager has finished loading before Init.
 	/// </summary>
 	IEnumerator InitCoroutine()
 	{
-		if( MsgManager.IsComplete() == false ){
+		while( MsgManager.IsComplete() == false ){
 			yield return 0;
 		}
-        if (CardDataManager.IsComplete() == false) {
+        while (CardDataManager.IsComplete() == false) {
             yield return 0;
         }
-        if (ItemDataManager.IsComplete() == false) {
+        while (ItemDataManager.IsComplete() == false) {
             yield return 0;
         }
-        if (EnemyManager.IsComplete() == false) {
+        while (EnemyManager.IsComplete() == false) {
             yield return 0;
         }
 		Init();

@@ -57,12 +57,11 @@ public class DeckEditor : SingletonMonoBehaviour<DeckEditor> {
 	//===========================================================================
 	IEnumerator InitCoroutine()
 	{
-		// Each check waits one frame at most and is never re-tested, so Init can run before a slow
-		// manager reports complete.
-		if (!MsgManager      .IsComplete()) { yield return 0; }
-		if (!CardDataManager .IsComplete()) { yield return 0; }
-		if (!ItemDataManager .IsComplete()) { yield return 0; }
-		if (!EnemyManager    .IsComplete()) { yield return 0; }
+		// Waits until every manager reports complete.
+		while (!MsgManager      .IsComplete()) { yield return 0; }
+		while (!CardDataManager .IsComplete()) { yield return 0; }
+		while (!ItemDataManager .IsComplete()) { yield return 0; }
+		while (!EnemyManager    .IsComplete()) { yield return 0; }
 		Init();
 	}
 

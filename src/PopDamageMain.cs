@@ -29,13 +29,12 @@ public class PopDamageMain : SolviVik.SingletonMonoBehaviour<PopDamageMain> {
 
 	private IEnumerator InitCoroutine()
 	{
-		// Each check waits at most one frame and does not loop, so Init can run before a manager
-		// is complete.
-		if (!SolviVik.ParamDataManagerBase<SolviVik.MsgManager>.IsComplete()) { yield return 0; }
+		// Waits until every manager is complete.
+		while (!SolviVik.ParamDataManagerBase<SolviVik.MsgManager>.IsComplete()) { yield return 0; }
 		
-		if (!Sollanex.CardDataManager.IsComplete()) { yield return 0; }
-		if (!Sollanex.ItemDataManager.IsComplete()) { yield return 0; }
-		if (!Sollanex.EnemyManager.IsComplete()) { yield return 0; }
+		while (!Sollanex.CardDataManager.IsComplete()) { yield return 0; }
+		while (!Sollanex.ItemDataManager.IsComplete()) { yield return 0; }
+		while (!Sollanex.EnemyManager.IsComplete()) { yield return 0; }
 		
 		Init();
 	}

@@ -23,8 +23,11 @@ static class Program
 		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 		Assembly.Load( "Game" );
 
-		// The game talks to its server in GameConfig's local mode: the stand-in runs beside it.
-		GameServer.Server _server = GameServer.Server.Start();
+		// The game talks to its server in GameConfig's local mode: the stand-in runs beside it,
+		// unless one (the console) already listens there and keeps its users between runs.
+		GameServer.Server _server = null;
+		try { _server = GameServer.Server.Start(); }
+		catch( System.Net.HttpListenerException ) { Console.WriteLine( "[player] using the server already running at " + GameServer.Server.ROOT_URL ); }
 
 		bool _stop = false;
 		Console.CancelKeyPress += ( s, e ) => { e.Cancel = true; _stop = true; };
@@ -42,7 +45,7 @@ static class Program
 			int _wait = (int)( _due - _clock.Elapsed.TotalMilliseconds );
 			if( _wait > 0 ) Thread.Sleep( _wait );
 		}
-		_server.Stop();
+		if( _server != null ) _server.Stop();
 		return 0;
 	}
 }
