@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using Sollanex;
+using SolviVik;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Helpers of the social tests: a request through NetworkManager answered, and another player.
+	/// </summary>
+	static class Social
+	{
+		public static BaseReceiver Send( BootedGame _game, Action<NetworkManager.RequestCallback> _request )
+		{
+			BaseReceiver _ret = null;
+			_request( _r => _ret = _r );
+			Assert.True( _game.Run( () => null != _ret, 600 ), "no answer" );
+			return _ret;
+		}
+
+		/// <summary>Another player, made as the server makes one at a new login.</summary>
+		public static GameServer.User NewPlayer( BootedGame _game, string _name )
+		{
+			GameServer.User _user = _game.server.methods.Call( GameServer.Methods.Code.NEW_LOGIN, null, new Dictionary<string, object> { { "lang", "English" } } ).user;
+			_user.name = _name;
+			return _user;
+		}
+
+		public static void MakeFriends( GameServer.User _a, GameServer.User _b ) { _a.friends.Add( _b.viewID ); _b.friends.Add( _a.viewID ); }
+	}
+
+	[Collection( "game" )]
+	public class FriendTests
+	{
+		readonly BootedGame game_;
+		public FriendTests( BootedGame _game ) { game_ = _game; }
+
+		// UISearchFriendWindow -> UIFriendView -> request; the other accepts; FriendListWork.FriendUpdate; UIFriendView removes.
+		[Fact]
+		public void SearchRequestListAndRemoveAFriend()
+		{
+			GameServer.User _other = Social.NewPlayer( game_, "Searched" );
+
+			ReceivedFriendSearchData _found = (ReceivedFriendSearchData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_FriendSearch( _other.viewID, _cb ) ) );
+			Assert.Equal( _other.viewID, _found.findFrined.gameID );
+			Assert.Equal( "Searched", _found.findFrined.name );
+			Assert.False( _found.findFrined.leader.isNull );
+
+			Assert.True( Work.friendList.IsAddFriend( 1 ) );
+			ReceivedFriendApplyData _applied = (ReceivedFriendApplyData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_FriendApply( _found.findFrined.gameID, _cb ) ) );
+			Assert.False( _applied.IsReceiveFailed() );
+			GameServer.Message _request = _other.messages.Find( _m => _m.senderID == UserManager.viewID );
+			Assert.NotNull( _request );
+
+			game_.server.methods.Call( GameServer.Methods.Code.EXEC_MESSAGE, _other, new Dictionary<string, object> { { "execCode", "1" }, { "messageIDs", MiniJSON.Json.Serialize( new List<object> { _request.id } ) } } );
+			bool _updated = false;
+			Work.friendList.FriendUpdate( () => _updated = true );
+			Assert.True( game_.Run( () => _updated, 600 ) );
+			FriendWork _friend = Work.friendList.GetFriend( _other.viewID );
+			Assert.NotNull( _friend );
+			Assert.Equal( "Searched", _friend.name );
+
+			NetworkManager.Request_RemoveFriend( _friend.gameID, null );
+			Work.friendList.RemoveFriend( _friend );
+			Assert.True( game_.Run( () => !game_.user.friends.Contains( _other.viewID ), 600 ) );
+			Assert.DoesNotContain( UserManager.viewID, _other.friends );
+			Assert.Equal( -1, Work.friendList.FindFriend( _other.viewID ) );
+		}
+
+		// A player whose list is at the rank's limit: the client refuses to add and the server answers FRIEND_OVER.
+		[Fact]
+		public void AFullFriendListAnswersFriendOver()
+		{
+			GameServer.User _me = game_.user;
+			int _limit = GameDataManager.GetRankFriendLimit( Work.player.rank );
+			List<GameServer.User> _added = new List<GameServer.User>();
+			while( _me.friends.Count < _limit ) { GameServer.User _f = Social.NewPlayer( game_, "F" + _added.Count ); Social.MakeFriends( _me, _f ); _added.Add( _f ); }
+			try
+			{
+				bool _updated = false;
+				Work.friendList.FriendUpdate( () => _updated = true );
+				Assert.True( game_.Run( () => _updated, 600 ) );
+				Assert.Equal( _limit, Work.friendList.friendCount );
+				Assert.False( Work.friendList.IsAddFriend( 1 ) );
+
+				GameServer.User _other = Social.NewPlayer( game_, "One too many" );
+				ReceivedFriendApplyData _applied = (ReceivedFriendApplyData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_FriendApply( _other.viewID, _cb ) ) );
+				Assert.True( _applied.IsReceiveFailed() );
+				Assert.Equal( ErrorID.ID.ERR_ID_SVR_FRIEND_OVER, _applied.GetErrorCode() );
+				Assert.Empty( _other.messages );
+			}
+			finally
+			{
+				foreach( GameServer.User _f in _added ) { _me.friends.Remove( _f.viewID ); _f.friends.Remove( _me.viewID ); }
+				bool _updated = false;
+				Work.friendList.FriendUpdate( () => _updated = true );
+				game_.Run( () => _updated, 600 );
+			}
+		}
+	}
+}
