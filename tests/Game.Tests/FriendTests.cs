@@ -28,6 +28,14 @@ namespace Game.Tests
 		}
 
 		public static void MakeFriends( GameServer.User _a, GameServer.User _b ) { _a.friends.Add( _b.viewID ); _b.friends.Add( _a.viewID ); }
+
+		/// <summary>Work.friendList refreshed from the server, as the friend screens do.</summary>
+		public static void UpdateFriends( BootedGame _game )
+		{
+			bool _updated = false;
+			Work.friendList.FriendUpdate( () => _updated = true );
+			Assert.True( _game.Run( () => _updated, 600 ) );
+		}
 	}
 
 	[Collection( "game" )]
@@ -54,9 +62,7 @@ namespace Game.Tests
 			Assert.NotNull( _request );
 
 			game_.server.methods.Call( GameServer.Methods.Code.EXEC_MESSAGE, _other, new Dictionary<string, object> { { "execCode", "1" }, { "messageIDs", MiniJSON.Json.Serialize( new List<object> { _request.id } ) } } );
-			bool _updated = false;
-			Work.friendList.FriendUpdate( () => _updated = true );
-			Assert.True( game_.Run( () => _updated, 600 ) );
+			Social.UpdateFriends( game_ );
 			FriendWork _friend = Work.friendList.GetFriend( _other.viewID );
 			Assert.NotNull( _friend );
 			Assert.Equal( "Searched", _friend.name );
@@ -78,9 +84,7 @@ namespace Game.Tests
 			while( _me.friends.Count < _limit ) { GameServer.User _f = Social.NewPlayer( game_, "F" + _added.Count ); Social.MakeFriends( _me, _f ); _added.Add( _f ); }
 			try
 			{
-				bool _updated = false;
-				Work.friendList.FriendUpdate( () => _updated = true );
-				Assert.True( game_.Run( () => _updated, 600 ) );
+				Social.UpdateFriends( game_ );
 				Assert.Equal( _limit, Work.friendList.friendCount );
 				Assert.False( Work.friendList.IsAddFriend( 1 ) );
 
@@ -93,10 +97,38 @@ namespace Game.Tests
 			finally
 			{
 				foreach( GameServer.User _f in _added ) { _me.friends.Remove( _f.viewID ); _f.friends.Remove( _me.viewID ); }
-				bool _updated = false;
-				Work.friendList.FriendUpdate( () => _updated = true );
-				game_.Run( () => _updated, 600 );
+				Social.UpdateFriends( game_ );
 			}
+		}
+
+		// UIFriendTop: a friend's activity (here: went ahead to a new stage) with its texts, then a like that pays the row's item once.
+		[Fact]
+		public void AFriendsActivityIsShownAndLiked()
+		{
+			GameServer.User _other = Social.NewPlayer( game_, "Ahead" );
+			Social.MakeFriends( game_.user, _other );
+			Social.UpdateFriends( game_ );
+			game_.server.methods.Call( GameServer.Methods.Code.NOTICE_AHEAD, _other, new Dictionary<string, object> { { "friends", MiniJSON.Json.Serialize( new List<object> { UserManager.viewID } ) }, { "stageID", "STAGE_M002" } } );
+
+			ReceivedFriendActivityData _data = (ReceivedFriendActivityData)ReceivedDataManager.Convert( Social.Send( game_, NetworkManager.Request_FriendActivity ) );
+			ActivityWindowData _awd = _data.awdList.Find( _a => _a.senderID == _other.viewID );
+			Assert.False( _awd.isIllegal );
+			Assert.False( _awd.isLiked );
+			string _itemName = ItemDataManager.GetItemParam( GuildPointWork.ITEM_ID ).itemName;
+			Assert.Equal( MsgManager.GetText( "MSG_ID_SYS_ACTIVITY_AHEAD", MsgType.ID.MSG_TYPE_SYSTEM ).Replace( "$$_NAME_$$", "Ahead" ), _awd.dispMessage );
+			Assert.Equal( MsgManager.GetText( "MSG_ID_SYS_ACTIVITY_AHEAD_WIN", MsgType.ID.MSG_TYPE_SYSTEM ).Replace( "$$_NAME1_$$", "Ahead" ).Replace( "$$_NAME2_$$", _itemName ), _awd.dispWindowText );
+
+			int _points = game_.user.StackNum( GuildPointWork.ITEM_ID ) + ActivityDataManager.GetActivityParam( _awd.activityID ).itemNum;
+			ReceivedSendLikeData _liked = (ReceivedSendLikeData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_LikeActivity( _awd.senderID, _awd.innerID, _cb ) ) );
+			Assert.False( _liked.IsReceiveFailed() );
+			Assert.Equal( _points, game_.user.StackNum( GuildPointWork.ITEM_ID ) );
+			Assert.True( game_.user.activities.Find( _a => _a.id == _awd.innerID ).isLiked );
+			_liked = (ReceivedSendLikeData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_LikeActivity( _awd.senderID, _awd.innerID, _cb ) ) );
+			Assert.Equal( ErrorID.ID.ERR_ID_SVR_DATA_SETTLED, _liked.GetErrorCode() );
+			Assert.Equal( _points, game_.user.StackNum( GuildPointWork.ITEM_ID ) );
+
+			game_.user.friends.Remove( _other.viewID );
+			Social.UpdateFriends( game_ );
 		}
 	}
 }
