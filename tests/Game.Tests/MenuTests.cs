@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using Sollanex;
+using SolviVik;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// What the menu's windows are shown on and made of beyond the code: the panel "panel20_UI" and
+	/// the parts of the window prefabs (art, not written) that the windows look up. Taken away at
+	/// the end.
+	/// </summary>
+	sealed class WindowScene : IDisposable
+	{
+		readonly GameObject panel_ = new GameObject( "panel20_UI" );
+		readonly List<GameObject> parts_ = new List<GameObject>();
+
+		public WindowScene()
+		{
+			Part( "Prefab/ui/window/PH_info_root", "L_PH_btn_common", null );
+			Part( "Prefab/ui/window/PH_info_root", "bg_text", typeof( UISprite ) );
+			Part( Part( "Prefab/ui/window/PH_window_name", "name", null ).transform, "bg", typeof( UISprite ) );
+			for( int i = 0; i < 3; i++ ) { Part( "Prefab/ui/window/PH_window_01", "L_PH_btn_common_" + i, null ); }
+			Part( "Prefab/ui/btn/PH_btn_common", "btn", typeof( BoxCollider ) );
+			Part( "Prefab/ui/btn/PH_btn_common1", "btn", typeof( BoxCollider ) );
+		}
+
+		GameObject Part( string _prefab, string _name, Type _component ) { return Part( ( (GameObject)Resources.Load( _prefab ) ).transform, _name, _component ); }
+
+		GameObject Part( Transform _parent, string _name, Type _component )
+		{
+			GameObject _part = new GameObject( _name );
+			_part.transform.parent = _parent;
+			if( null != _component ) { _part.AddComponent( _component ); }
+			parts_.Add( _part );
+			return _part;
+		}
+
+		/// <summary>The newest window of the type open on the panel.</summary>
+		public T Window<T>() where T : UIBase
+		{
+			T[] _all = panel_.GetComponentsInChildren<T>();
+			return ( 0 < _all.Length ) ? _all[_all.Length - 1] : null;
+		}
+
+		/// <summary>A tap on the button under the window's anchor.</summary>
+		public static void Press( UIBase _window, string _anchor )
+		{
+			_window.transform.SafeFindChildren( _anchor ).GetComponentInChildren<UIBtnBase>().SendMessage( "OnClick" );
+		}
+
+		public void Dispose()
+		{
+			for( int i = parts_.Count - 1; i >= 0; --i ) { UnityEngine.Object.DestroyImmediate( parts_[i], true ); }
+			UnityEngine.Object.Destroy( panel_ );
+		}
+	}
+
+	[Collection( "game" )]
+	public class MenuTests
+	{
+		readonly BootedGame game_;
+		public MenuTests( BootedGame _game ) { game_ = _game; }
+
+		// UIMenuTop's notice button: the press is logged (Request_Log) and UIInfoWindow shows the notice page in the web view.
+		[Fact]
+		public void TheNoticeButtonIsLoggedAndOpensTheNewsPage()
+		{
+			List<string> _log = new List<string>();
+			Action<string> _serverLog = game_.server.log;
+			game_.server.log = _line => { lock( _log ) { _log.Add( _line ); } _serverLog( _line ); };
+			try
+			{
+				using( WindowScene _scene = new WindowScene() )
+				{
+					GameNet.Log_PressButton( "Infomation" );
+					UIInfoWindow.Open( UIInfoWindow.BTN_MODE.ONE, "http://game.example/en/news/#mainContents", MenuSubSceneManager.MSG_CLOSE, null );
+					WebViewObject _view = null;
+					Assert.True( game_.Run( () => null != _scene.Window<UIInfoWindow>() && null != ( _view = _scene.Window<UIInfoWindow>().GetComponentInChildren<WebViewObject>() ), 300 ) );
+					Assert.Equal( "http://game.example/en/news/#mainContents", _view.url );
+					Assert.True( _view.visible );
+
+					WindowScene.Press( _scene.Window<UIInfoWindow>(), "L_PH_btn_common" );
+					Assert.False( _view.visible );
+					Assert.True( game_.Run( () => null == _scene.Window<UIInfoWindow>(), 300 ) );
+				}
+				lock( _log ) { Assert.Contains( _log, _l => _l.Contains( "LOG" ) && _l.Contains( "action=" + (int)LogActionCode.ID.PRESS_BUTTON + " {\"btnID\":\"Infomation\"}" ) ); }
+			}
+			finally { game_.server.log = _serverLog; }
+		}
+
+		/// <summary>The flags of Work and of the server put back after a test.</summary>
+		sealed class KeptFlags : IDisposable
+		{
+			readonly BootedGame game_;
+			readonly List<byte> user_ = Work.flag.GetUserFlagList();
+			readonly List<byte> local_ = Work.flag.GetLocalFlagList();
+			readonly List<byte> server_;
+			public KeptFlags( BootedGame _game ) { game_ = _game; server_ = ( null != _game.user.flags ) ? new List<byte>( _game.user.flags ) : null; }
+			public void Dispose() { Work.flag.SetUserFlagList( user_ ); Work.flag.SetLocalFlagList( local_ ); game_.user.flags = server_; }
+		}
+
+		// ScenarioHome and the tutorials: a flag of Work.flag uploaded by Request_UpdateFlag comes back with GET_ALL after a new start.
+		[Fact]
+		public void FlagsAreKeptByTheServerAndComeBackWithGetAll()
+		{
+			using( new KeptFlags( game_ ) )
+			{
+				bool _end = !Work.flag.GetFlag( UserFlagID.ID.USER_FLAG_TUTORIAL_END );
+				Work.flag.SetFlag( UserFlagID.ID.USER_FLAG_TUTORIAL_END, _end );
+				Social.Send( game_, _cb => NetworkManager.Request_UpdateFlag( Work.flag.GetUserFlagList(), _cb ) );
+				Work.flag.Init();
+				Social.Send( game_, NetworkManager.Request_GetAll );
+				Assert.Equal( _end, Work.flag.GetFlag( UserFlagID.ID.USER_FLAG_TUTORIAL_END ) );
+			}
+		}
+
+		// FlagWork: userFlagParam's bit gives the byte and bit on the wire (flag 0 = lowest bit of byte 0); local flags are apart;
+		// a shorter list from the server reads as cleared flags.
+		[Fact]
+		public void FlagBits()
+		{
+			using( new KeptFlags( game_ ) )
+			{
+				int _bit = FlagDataManager.GetFlagBit( UserFlagID.ID.USER_FLAG_LINK_FB_PHANTOM );
+				Work.flag.SetFlag( UserFlagID.ID.USER_FLAG_LINK_FB_PHANTOM, true );
+				Work.flag.SetFlag( LocalFlagID.ID.LOCAL_FLAG_FORCE_NAME_CHAGE_REQUEST, false );
+				List<byte> _bytes = Work.flag.GetUserFlagList();
+				Assert.Equal( FlagWork.USER_FLAG_NUM / 8, _bytes.Count );
+				Assert.NotEqual( 0, _bytes[_bit / 8] & ( 1 << ( _bit % 8 ) ) );
+				Social.Send( game_, _cb => NetworkManager.Request_UpdateFlag( _bytes, _cb ) );
+				Assert.Equal( _bytes, game_.user.flags );
+
+				Work.flag.SetFlag( LocalFlagID.ID.LOCAL_FLAG_FORCE_NAME_CHAGE_REQUEST, true );
+				Assert.Equal( _bytes, Work.flag.GetUserFlagList() );
+
+				game_.user.flags = new List<byte> { (byte)( 1 << FlagDataManager.GetFlagBit( UserFlagID.ID.USER_FLAG_SCENARIO_OPENING ) ) };
+				Social.Send( game_, NetworkManager.Request_GetAll );
+				Assert.True( Work.flag.GetFlag( UserFlagID.ID.USER_FLAG_SCENARIO_OPENING ) );
+				Assert.False( Work.flag.GetFlag( UserFlagID.ID.USER_FLAG_LINK_FB_PHANTOM ) );
+				Assert.Equal( _bytes.Count, Work.flag.GetUserFlagList().Count );
+			}
+		}
+
+		void SetLanguage( LangType.ID _lang )
+		{
+			Work.config.SetLangType( _lang );
+			NetworkManager.Request_UpdateConfig( new ConfigDataConverter() { lang = Work.config.langType } );
+			MsgManager.Reload();
+			Assert.True( game_.Run( () => MsgManager.IsComplete() && (int)_lang == game_.user.lang, 600 ) );
+		}
+
+		// UIMenuConfig's language button: Work.config's language goes to the server as the options close (Request_UpdateConfig),
+		// and the title's MsgManager.Reload loads the texts of that language.
+		[Fact]
+		public void TheLanguageChangeReachesTheServerAndTheTexts()
+		{
+			LangType.ID _old = Work.config.langType;
+			bool _toJapanese = LangType.ID.MSG_LANG_TYPE_JPN != _old;
+			try
+			{
+				SetLanguage( _toJapanese ? LangType.ID.MSG_LANG_TYPE_JPN : LangType.ID.MSG_LANG_TYPE_ENG );
+				Assert.Equal( _toJapanese ? "フレンド申請" : "Friend Request", MsgManager.GetText( "MSG_ID_SYS_MESSAGE_TITLE_FRIEND_APPLY", MsgType.ID.MSG_TYPE_SYSTEM ) );
+			}
+			finally { SetLanguage( _old ); }
+		}
+	}
+}
