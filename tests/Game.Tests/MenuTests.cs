@@ -166,5 +166,77 @@ namespace Game.Tests
 			}
 			finally { SetLanguage( _old ); }
 		}
+
+		ReceivedFacebookOauthData LinkFacebook()
+		{
+			FBResult _api = null;
+			FB.Login( "", _r => FB.API( "/me?fields=token_for_business", Facebook.HttpMethod.GET, _a => _api = _a ) );
+			Dictionary<string, object> _dic = MiniJSON.Json.Deserialize( _api.Text ) as Dictionary<string, object>;
+			FacebookAcountInfoConverter _info = new FacebookAcountInfoConverter() { fbID = FB.UserId, accessToken = FB.AccessToken, businessToken = _dic["token_for_business"].ToString() };
+			return (ReceivedFacebookOauthData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_FacebookAuth( _info, _cb ) ) );
+		}
+
+		// UIMenuAccount's link: the Facebook stand-in logs in, its token for business goes to the server (Request_FacebookAuth);
+		// the first link's reward (the one the screen's banner shows) reaches Work, a second link gets none.
+		[Fact]
+		public void LinkingFacebookGrantsTheRewardOnce()
+		{
+			game_.user.fbID = null;
+			FB.Logout();
+			ItemData _reward = GameDataManager.GetLinkFacebookReward();
+			int _crystals = Work.eCrystal.num;
+
+			ReceivedFacebookOauthData _first = LinkFacebook();
+			Assert.Equal( _reward.idName, _first.linkFBReward.idName );
+			Assert.Equal( _reward.num, _first.linkFBReward.num );
+			Assert.Equal( _crystals + _reward.num, Work.eCrystal.num );
+			Assert.Equal( FB.UserId, game_.user.fbID );
+
+			ReceivedFacebookOauthData _second = LinkFacebook();
+			Assert.False( _second.IsReceiveFailed() );
+			Assert.True( _second.linkFBReward.IsNull() );
+			Assert.Equal( _crystals + _reward.num, Work.eCrystal.num );
+		}
+
+		void Transfer( string _viewID, string _serverPass, string _userPass )
+		{
+			UserManager.DataTransfer( _viewID, _serverPass, _userPass, null, null );
+			Assert.True( game_.Run( () => UserManager.isLoginComplete || UserManager.isLoginFailed, 600 ) );
+		}
+
+		// UIMenuDataMigtation: the pass shown (Request_GetTransferPass) and the player's own (Request_SetupTransfer) take the
+		// account to another device (UserManager.DataTransfer): its save file then holds that account and the next login is it.
+		// The booted player takes over another account, then its own account back (new credentials, same player).
+		[Fact]
+		public void AnAccountTransferMovesTheSaveFileAndTheLogin()
+		{
+			GameServer.User _me = game_.user;
+			string _myPass = ( (ReceivedTransferPassData)ReceivedDataManager.Convert( Social.Send( game_, NetworkManager.Request_GetTransferPass ) ) ).pass;
+			Social.Send( game_, _cb => NetworkManager.Request_SetupTransfer( "my own pass", _cb ) );
+
+			GameServer.User _other = Social.NewPlayer( game_, "Moved" );
+			string _otherPass = (string)game_.server.methods.Call( GameServer.Methods.Code.GET_PASS, _other, null ).reply["transferPass"];
+			game_.server.methods.Call( GameServer.Methods.Code.SETUP_TRANSFER, _other, new Dictionary<string, object> { { "pass", "its pass" } } );
+			try
+			{
+				Transfer( _other.viewID, _otherPass, "its pass" );
+				Assert.Equal( _other.viewID, UserManager.viewID );
+				string _save = System.Text.Encoding.UTF8.GetString( FileManager.ReadSaveBinary( "user/localhost/userinfo.bin" ) );
+				Assert.Contains( _other.userID, _save );
+				Assert.Contains( _other.key, _save );
+
+				bool _login = false;
+				UserManager.ServerLogin( () => _login = true, null );
+				Assert.True( game_.Run( () => _login, 600 ) );
+				Assert.Equal( _other.connectID, UserManager.connectID );
+			}
+			finally
+			{
+				Transfer( _me.viewID, _myPass, "my own pass" );
+			}
+			Assert.Equal( _me.viewID, UserManager.viewID );
+			Assert.Equal( _me.userID, UserManager.userID );
+			Assert.False( Social.Send( game_, NetworkManager.Request_GetAll ).isError );
+		}
 	}
 }
