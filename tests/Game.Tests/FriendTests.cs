@@ -130,5 +130,34 @@ namespace Game.Tests
 			game_.user.friends.Remove( _other.viewID );
 			Social.UpdateFriends( game_ );
 		}
+
+		// ActivityWindowData: a TYPE_PHANTOM activity names the card in its message but not in its window text (the row's
+		// item instead); an activity without an activityParam row is illegal (no row shown).
+		[Fact]
+		public void ActivityTexts()
+		{
+			GameServer.User _other = Social.NewPlayer( game_, "Summoner" );
+			Social.MakeFriends( game_.user, _other );
+			const string CARD_ID = "CARD_ID_10000001_1000";
+			foreach( string _dataID in new[] { "ACTIVITY_ID_0001", "ACTIVITY_ID_9999" } )
+			{
+				game_.user.activities.Add( new GameServer.Activity { id = _dataID, fromViewID = _other.viewID, dataID = _dataID, createdTime = game_.server.nowTicks,
+					param = new List<Dictionary<string, object>> { new Dictionary<string, object> { { "value", CARD_ID }, { "type", (int)MsgReplaceRuleType.ID.REPLACE_TYPE_CARD_NAME } } } } );
+			}
+			try
+			{
+				List<ActivityWindowData> _list = ( (ReceivedFriendActivityData)ReceivedDataManager.Convert( Social.Send( game_, NetworkManager.Request_FriendActivity ) ) ).awdList;
+				ActivityWindowData _phantom = _list.Find( _a => _a.innerID == "ACTIVITY_ID_0001" );
+				string _card = CardDataManager.GetCardParam( CARD_ID ).cardName;
+				Assert.Equal( MsgManager.GetText( "MSG_ID_SYS_ACTIVITY_PHANTOM", MsgType.ID.MSG_TYPE_SYSTEM ).Replace( "$$_NAME_$$", _card ), _phantom.dispMessage );
+				Assert.Equal( MsgManager.GetText( "MSG_ID_SYS_ACTIVITY_PHANTOM_WIN", MsgType.ID.MSG_TYPE_SYSTEM ).Replace( "$$_NAME_$$", ItemDataManager.GetItemParam( GuildPointWork.ITEM_ID ).itemName ), _phantom.dispWindowText );
+				Assert.True( _list.Find( _a => _a.innerID == "ACTIVITY_ID_9999" ).isIllegal );
+			}
+			finally
+			{
+				game_.user.activities.RemoveAll( _a => _a.fromViewID == _other.viewID );
+				game_.user.friends.Remove( _other.viewID );
+			}
+		}
 	}
 }

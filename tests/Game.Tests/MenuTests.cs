@@ -38,11 +38,19 @@ namespace Game.Tests
 			return _part;
 		}
 
-		/// <summary>The newest window of the type open on the panel.</summary>
+		/// <summary>The newest window of the type (not a subtype) on the panel.</summary>
 		public T Window<T>() where T : UIBase
 		{
-			T[] _all = panel_.GetComponentsInChildren<T>();
+			T[] _all = Array.FindAll( panel_.GetComponentsInChildren<T>(), _w => _w.GetType() == typeof( T ) );
 			return ( 0 < _all.Length ) ? _all[_all.Length - 1] : null;
+		}
+
+		/// <summary>Frames until a message window with the text is open, which is returned.</summary>
+		public UIMessageWindow Message( BootedGame _game, string _text )
+		{
+			UIMessageWindow _w = null;
+			Assert.True( _game.Run( () => null != ( _w = Window<UIMessageWindow>() ) && _w.isOpened && _text == (string)_w.param[UIMessageWindow.UI_STR_TEXT_PARAM_KEY], 300 ), "no window: " + _text );
+			return _w;
 		}
 
 		/// <summary>A tap on the button under the window's anchor.</summary>
@@ -54,7 +62,7 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			for( int i = parts_.Count - 1; i >= 0; --i ) { UnityEngine.Object.DestroyImmediate( parts_[i], true ); }
-			UnityEngine.Object.Destroy( panel_ );
+			UnityEngine.Object.DestroyImmediate( panel_ );
 		}
 	}
 
@@ -237,6 +245,75 @@ namespace Game.Tests
 			Assert.Equal( _me.viewID, UserManager.viewID );
 			Assert.Equal( _me.userID, UserManager.userID );
 			Assert.False( Social.Send( game_, NetworkManager.Request_GetAll ).isError );
+		}
+
+		/// <summary>The name window opened as UIMenuUserInfo opens it, once it takes input.</summary>
+		UIInput OpenNameWindow( WindowScene _scene, Action _onSet, out int _id )
+		{
+			_id = UIInputNameWindow.Open( "", "", "", _e => _onSet() );
+			UIInputNameWindow _window = null;
+			Assert.True( game_.Run( () => null != ( _window = _scene.Window<UIInputNameWindow>() ) && _window.isOpened, 300 ) );
+			return _window.GetComponentInChildren<UIInput>();
+		}
+
+		static string Text( string _msgID, string _name ) { return MsgManager.ReplaceName( MsgManager.GetText( _msgID, MsgType.ID.MSG_TYPE_SYSTEM ), _name ); }
+
+		// UIMenuUserInfo's name change: UIInputNameWindow takes the name, asks, sends it (Request_UpdateName), then sets Work.player.
+		[Fact]
+		public void TheNameChangeReachesWorkAndTheServer()
+		{
+			string _old = Work.player.name;
+			try
+			{
+				using( WindowScene _scene = new WindowScene() )
+				{
+					bool _set = false;
+					int _id;
+					UIInput _input = OpenNameWindow( _scene, () => _set = true, out _id );
+					_input.value = "Ｎｅｗ ネーム";
+					_input.Submit();
+					WindowScene.Press( _scene.Message( game_, Text( "MSG_ID_SYS_NAME_ENTRY_CHECK", "Ｎｅｗ ネーム" ) ), "L_PH_btn_common_0" );
+					UIMessageWindow _done = _scene.Message( game_, Text( "MSG_ID_SYS_NAME_ENTRY_DONE", "Ｎｅｗ ネーム" ) );
+					Assert.Equal( "Ｎｅｗ ネーム", game_.user.name );
+					WindowScene.Press( _done, "L_PH_btn_common_2" );
+					Assert.True( game_.Run( () => _set && null == _scene.Window<UIInputNameWindow>(), 300 ) );
+					Assert.Equal( "Ｎｅｗ ネーム", Work.player.name );
+				}
+			}
+			finally { Work.player.Set( _old ); game_.user.name = _old; }
+		}
+
+		// UIInputNameWindow's rules: only the characters of its table are taken, 16 at most; fewer than 3 without the spaces
+		// is refused with the error window; "no" on the question sends nothing.
+		[Fact]
+		public void NameRules()
+		{
+			string _server = game_.user.name;
+			using( WindowScene _scene = new WindowScene() )
+			{
+				int _id;
+				UIInput _input = OpenNameWindow( _scene, () => { }, out _id );
+				try
+				{
+					_input.value = "名前a b";
+					Assert.Equal( "a b", _input.value );
+					_input.Submit();
+					WindowScene.Press( _scene.Message( game_, Text( "MSG_ID_SYS_NAME_ENTRY_ERROR", "a b" ) ), "L_PH_btn_common_2" );
+
+					_input.value = "abcdefghijklmnopqrstu";
+					Assert.Equal( "abcdefghijklmnop", _input.value );
+					Assert.True( game_.Run( () => null == _scene.Window<UIMessageWindow>(), 300 ) );
+					_input.Submit();
+					WindowScene.Press( _scene.Message( game_, Text( "MSG_ID_SYS_NAME_ENTRY_CHECK", "abcdefghijklmnop" ) ), "L_PH_btn_common_1" );
+					Assert.True( game_.Run( () => null == _scene.Window<UIMessageWindow>(), 300 ) );
+					Assert.Equal( _server, game_.user.name );
+				}
+				finally
+				{
+					UIManager.DestroyUI( _id );
+					game_.Run( () => null == _scene.Window<UIInputNameWindow>(), 300 );
+				}
+			}
 		}
 	}
 }

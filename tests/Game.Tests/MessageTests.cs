@@ -66,6 +66,7 @@ namespace Game.Tests
 			MsgWindowData _refuse = _list.Find( _m => _m.senderID == _refused.viewID );
 			Assert.Equal( MsgWindowData.CONTENTS_TYPE.TYPE_FRIEND_REQUEST, _approve.contentsType );
 			Assert.Equal( "Asking", _approve.senderData.name );
+			Assert.Equal( MsgManager.GetText( "MSG_ID_SYS_MESSAGE_TEXT_FRIEND_INVITE", MsgType.ID.MSG_TYPE_SYSTEM ), _approve.text );
 
 			Execute( _approve, MsgWindowData.MessageExecuteCode.MESSAGE_CONCENT );
 			Execute( _refuse, MsgWindowData.MessageExecuteCode.MESSAGE_DELETE );
