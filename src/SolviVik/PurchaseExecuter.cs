@@ -97,8 +97,9 @@ namespace SolviVik {
 
         private void PreparePurchase(BaseReceiver _receiver) {
             var receiver = _receiver as PurchaseStartReceiver;
-            // On a server error nothing is reported and finishDelegate_ is not called.
+            // A server error (e.g. PURCHASE_OVER) goes to the caller and finishes the executer.
             if (receiver.isError) {
+                Error(receiver.error);
                 return;
             }
 
