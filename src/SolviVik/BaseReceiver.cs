@@ -448,9 +448,9 @@ namespace SolviVik{
 					phantomList.Add(item as PhantomDataConverter);
 				}
 				else if (type.Equals(typeof(ItemDataConverter))) {
-					// Core and stamina-recovery items go to the stack list instead of the bag.
-					if (item.cate == (int)ItemCategoryType.ID.CATE_CORE ||
-					    item.cate == (int)ItemCategoryType.ID.CATE_STAMINA_RECOVERY) {
+					// Items counted in StackItemWork (cores, points, tickets, stamina recovery,
+					// fragments) go to the stack list instead of the bag.
+					if (null != Work.stackItem.GetStackItem(item.itemID)) {
 						stackItemList.Add(item);
 					}
 					else {

@@ -58,6 +58,11 @@ namespace SolviVik{
 			case Sollanex.ItemCategoryType.ID.CATE_EQUIP:
 			case Sollanex.ItemCategoryType.ID.CATE_EVOLVE:
 			case Sollanex.ItemCategoryType.ID.CATE_STAMINA_RECOVERY:
+			case Sollanex.ItemCategoryType.ID.CATE_RED_CORE:
+			case Sollanex.ItemCategoryType.ID.CATE_RAID_POINT:
+			case Sollanex.ItemCategoryType.ID.CATE_ARENA_POINT:
+			case Sollanex.ItemCategoryType.ID.CATE_CARD_FRAGMENT:
+			case Sollanex.ItemCategoryType.ID.CATE_SUMMON_TICKET:
 				return new ItemDataConverter(_json);
 			case Sollanex.ItemCategoryType.ID.CATE_NULL:
 				break;

@@ -9,10 +9,10 @@ namespace GameServer
 	/// <summary>
 	/// Applies gains and costs to a user and records them for the reply, in the shape
 	/// BaseReceiver.ParseItemInfo reads: addItemInfo / collectItemInfo (JSON {tag: JSON list of
-	/// item JSON}), current (JSON list of item JSON: the bag entries changed, and the core and
-	/// stamina-recovery totals, the stack items the receivers set from it), user (player JSON),
+	/// item JSON}), current (JSON list of item JSON: the bag entries changed, and the stack totals
+	/// changed but crystals, which the receivers set in StackItemWork), user (player JSON),
 	/// achievements and album (when they changed). Crystals, stamina, rank exp, bag level and deck
-	/// sets reach the client through "user"; other stack totals through the next GET_ALL.
+	/// sets reach the client through "user".
 	/// </summary>
 	public class Ledger
 	{
@@ -235,7 +235,7 @@ namespace GameServer
 			{
 				MasterData.Item _ip = master_.GetItem( _itemID );
 				ItemCategoryType.ID _cate = ( null != _ip ) ? _ip.cate : ( MasterData.ITEM_ID_CORE == _itemID ? ItemCategoryType.ID.CATE_CORE : ItemCategoryType.ID.CATE_NULL );
-				if( ItemCategoryType.ID.CATE_CORE == _cate || ItemCategoryType.ID.CATE_STAMINA_RECOVERY == _cate ) { _current.Add( Json.Serialize( GoodsDic( _cate, _itemID, user_.StackNum( _itemID ) ) ) ); }
+				if( ItemCategoryType.ID.CATE_CRYSTAL != _cate && IsReadable( _cate ) ) { _current.Add( Json.Serialize( GoodsDic( _cate, _itemID, user_.StackNum( _itemID ) ) ) ); }
 			}
 			_ret.Add( "current", Json.Serialize( _current ) );
 			Dictionary<string, object> _player = PlayerDic( user_ );
@@ -322,6 +322,11 @@ namespace GameServer
 			case ItemCategoryType.ID.CATE_EQUIP:
 			case ItemCategoryType.ID.CATE_EVOLVE:
 			case ItemCategoryType.ID.CATE_STAMINA_RECOVERY:
+			case ItemCategoryType.ID.CATE_RED_CORE:
+			case ItemCategoryType.ID.CATE_RAID_POINT:
+			case ItemCategoryType.ID.CATE_ARENA_POINT:
+			case ItemCategoryType.ID.CATE_CARD_FRAGMENT:
+			case ItemCategoryType.ID.CATE_SUMMON_TICKET:
 				return true;
 			}
 			return false;

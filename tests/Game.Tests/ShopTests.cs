@@ -18,6 +18,10 @@ namespace Game.Tests
 		// The shop's crystal packs, cheapest first (json/shopListParam).
 		static List<string> packs { get { return ShopDataManager.GetShopListParam( ShopType.ID.E_CRYSTAL ).listShopItemID; } }
 
+		static ExchangeParamData Row( ExchangeType.ID _type ) { return ExchangeDataManager.GetParamList( _type, true )[0]; }
+
+		static int Num( ItemData _item ) { return ItemManager.GetNum( _item.cate, _item.idName ); }
+
 		BaseReceiver Send( Action<NetworkManager.RequestCallback> _request )
 		{
 			BaseReceiver _got = null;
@@ -25,6 +29,10 @@ namespace Game.Tests
 			Assert.True( game_.Run( () => null != _got ) );
 			return _got;
 		}
+
+		void Refresh() { Send( NetworkManager.Request_GetAll ); }
+
+		BaseReceiver Exchange( ExchangeParamData _row ) { return Send( cb => NetworkManager.Request_Exchange( _row.exchangeID, cb ) ); }
 
 		// As UIShopBuyECrystal buys: PurchaseManager.Purchase with its result callback.
 		PurchaseResult Buy( string _sku )
@@ -94,6 +102,58 @@ namespace Game.Tests
 			Assert.Equal( ErrorID.ID.ERR_ID_SVR_PURCHASE_OVER, _over.error );
 			Assert.Equal( ErrorID.ID.ERR_ID_SVR_PURCHASE_CANCELED, Buy( packs[0] ).error );
 			game_.user.ageID = null;
+		}
+
+		// J13: crystal -> item and item -> item move the stores in Work by their row.
+		[Fact]
+		public void ExchangesMoveTheStoresByTheirRow()
+		{
+			game_.user.stack[ECrystalWork.ITEM_ID_FREE] = 50;
+			foreach( ExchangeType.ID _type in new[] { ExchangeType.ID.ECRYSTAL_TO_ITEM, ExchangeType.ID.ITEM_TO_ITEM } )
+			{
+				ExchangeParamData _row = Row( _type );
+				ItemData _mate = _row.listMate[0], _goods = _row.goods;
+				if( ItemCategoryType.ID.CATE_CRYSTAL != _mate.cate ) { game_.user.stack[_mate.idName] = _mate.num; }
+				Refresh();
+				int _mateNum = Num( _mate ), _goodsNum = Num( _goods );
+
+				Assert.False( Exchange( _row ).isError );
+				Assert.Equal( _mateNum - _mate.num, Num( _mate ) );
+				Assert.Equal( _goodsNum + _goods.num, Num( _goods ) );
+			}
+		}
+
+		// J13: too little to pay answers COST_NOT_ENOUGH with its message, and nothing moves.
+		[Fact]
+		public void ExchangeWithTooLittleToPayAnswersCostNotEnough()
+		{
+			ExchangeParamData _row = Row( ExchangeType.ID.ITEM_TO_ITEM );
+			ItemData _mate = _row.listMate[0], _goods = _row.goods;
+			game_.user.stack[_mate.idName] = _mate.num - 1;
+			Refresh();
+			int _goodsNum = Num( _goods );
+
+			Assert.Equal( ErrorID.ID.ERR_ID_SVR_COST_NOT_ENOUGH, WithWindow( UIName.ID.ERROR_WINDOW, "panel00_Debug", () => Exchange( _row ) ).error );
+			Assert.Equal( _mate.num - 1, game_.user.StackNum( _mate.idName ) );
+			Assert.Equal( _mate.num - 1, Num( _mate ) );
+			Assert.Equal( _goodsNum, Num( _goods ) );
+		}
+
+		// J13 stamina: the recovery exchange pays its item and fills Work.stamina to the rank's limit.
+		[Fact]
+		public void RecoveryExchangeFillsStamina()
+		{
+			ExchangeParamData _row = Row( ExchangeType.ID.STAMINA );
+			ItemData _mate = _row.listMate[0];
+			game_.user.stamina = 0;
+			game_.user.staminaTime = game_.server.nowTicks;
+			game_.user.stack[_mate.idName] = 1;
+			Refresh();
+			Assert.False( Work.stamina.isLimit );
+
+			Assert.False( Exchange( _row ).isError );
+			Assert.Equal( 0, Num( _mate ) );
+			Assert.True( Work.stamina.isLimit );
 		}
 	}
 }
