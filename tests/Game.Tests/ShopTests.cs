@@ -155,5 +155,67 @@ namespace Game.Tests
 			Assert.Equal( 0, Num( _mate ) );
 			Assert.True( Work.stamina.isLimit );
 		}
+
+		// Work.stamina, as a reply sets it, gains one point per recovery time in the running game and stops
+		// at the rank's limit.
+		[Fact]
+		public void StaminaRecoversOnePointPerRecoveryTimeUpToTheRankLimit()
+		{
+			long _interval = GameDataManager.GetStaminaRecoverTime();
+			int _limit = GameDataManager.GetRankStaminaLimit( Work.exp.rank );
+			Work.stamina.Set( _limit - 3 );
+			Work.stamina.SetRecoverTime( GameTime.ticks - _interval * 5 / 2 );
+			Assert.True( game_.Run( () => _limit - 3 != Work.stamina.num, 5 ) );
+			Assert.Equal( _limit - 1, Work.stamina.num );
+			Assert.InRange( Work.stamina.remainTime, 1, _interval / 2 );
+
+			Work.stamina.SetRecoverTime( GameTime.ticks - _interval * 5 );
+			Assert.True( game_.Run( () => _limit - 1 != Work.stamina.num, 5 ) );
+			Assert.Equal( _limit, Work.stamina.num );
+			Refresh();
+		}
+
+		// J16: each store takes what it is given up to its limit, pays only what it holds, and says why not.
+		[Fact]
+		public void EachStoreAddsPaysAndStopsAtItsLimit()
+		{
+			string[] _ids = { CoreWork.ITEM_ID, RedCoreWork.ITEM_ID, SilverCoreWork.ITEM_ID, GuildPointWork.ITEM_ID, RaidPointWork.ITEM_ID,
+				ArenaPointWork.ITEM_ID, StaminaWork.ITEM_ID, "ITEM_ID_019", "ITEM_ID_048", "ITEM_ID_015" };
+			foreach( string _id in _ids )
+			{
+				ItemCategoryType.ID _cate = ItemDataManager.GetItemParam( _id ).cate;
+				int _num = ItemManager.GetNum( _cate, _id ), _limit = ItemManager.GetLimitNum( _cate, _id );
+				Assert.True( ItemManager.IsCalcEx( _cate, _id, _limit - _num ) );
+				Assert.False( ItemManager.IsCalcEx( _cate, _id, _limit - _num + 1 ) );
+				Assert.False( ItemManager.CalcEx( _cate, _id, -( _num + 1 ) ) );
+				Assert.NotNull( ItemManager.reasonText );
+				Assert.Equal( _num, ItemManager.GetNum( _cate, _id ) );
+
+				Assert.False( ItemManager.CalcEx( _cate, _id, _limit - _num + 5 ) );
+				Assert.Equal( _limit, ItemManager.GetNum( _cate, _id ) );
+				Assert.True( ItemManager.CalcEx( _cate, _id, _num - _limit ) );
+				Assert.Equal( _num, ItemManager.GetNum( _cate, _id ) );
+			}
+			Refresh();
+		}
+
+		// J16 crystals: paying spends free crystals first and no more than held; a pack must fit under the
+		// limit (the buy screen's check before a purchase).
+		[Fact]
+		public void CrystalsPayFreeFirstAndAPackMustFitTheLimit()
+		{
+			game_.user.stack[ECrystalWork.ITEM_ID_FREE] = 20;
+			game_.user.stack[ECrystalWork.ITEM_ID_TOLL] = 10;
+			Refresh();
+			Assert.False( ItemManager.CalcEx( ItemCategoryType.ID.CATE_CRYSTAL, ECrystalWork.ITEM_ID_FREE, -31 ) );
+			Assert.True( ItemManager.CalcEx( ItemCategoryType.ID.CATE_CRYSTAL, ECrystalWork.ITEM_ID_FREE, -25 ) );
+			Assert.Equal( 0, Work.eCrystal.GetNum( ECrystalWork.ITEM_ID_FREE ) );
+			Assert.Equal( 5, Work.eCrystal.GetNum( ECrystalWork.ITEM_ID_TOLL ) );
+
+			int _room = Work.eCrystal.limit - Work.eCrystal.num;
+			Assert.True( ItemManager.IsCalcECrystalEx( ECrystalWork.ITEM_ID_TOLL, _room ) );
+			Assert.False( ItemManager.IsCalcECrystalEx( ECrystalWork.ITEM_ID_TOLL, _room + 1 ) );
+			Refresh();
+		}
 	}
 }
