@@ -24,8 +24,9 @@ namespace SolviVik {
 			ParseItemInfo(_response);
 			
 			var _cost =GetCollectInfo ("SELL_CARD");
-			// A null collect list is skipped; stored values are never updated here.
+			// A null collect list is skipped; the core total arrives with the current items.
 			if (_cost != null) CollectItem (_cost);
+			SetReceivedValue(currentItems);
 			SetUserData();
 		}
 	}
