@@ -1,3 +1,4 @@
+using System;
 using Sollanex;
 using SolviVik;
 using Xunit;
@@ -29,9 +30,10 @@ namespace Game.Tests
 			public void Dispose() { state_.dataID = old_.dataID; state_.count = old_.count; state_.received = old_.received; Social.Send( game_, NetworkManager.Request_GetAll ); }
 		}
 
-		ReceivedAchievementRewardData Claim( TrophyWork _tw )
+		ReceivedAchievementRewardData Claim( TrophyWork _tw, bool _refused = false )
 		{
-			return (ReceivedAchievementRewardData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_GetAchievementReward( _tw.trophyParam.cond, _tw.trophyParam.trophyID, _cb ) ) );
+			Action<NetworkManager.RequestCallback> _request = _cb => NetworkManager.Request_GetAchievementReward( _tw.trophyParam.cond, _tw.trophyParam.trophyID, _cb );
+			return (ReceivedAchievementRewardData)ReceivedDataManager.Convert( _refused ? Social.SendRefused( game_, _request ) : Social.Send( game_, _request ) );
 		}
 
 		// UINormalAchievement: a cleared trophy of Work.trophy is claimed; its reward reaches Work and the root moves on to the next trophy.
@@ -56,8 +58,8 @@ namespace Game.Tests
 				Assert.False( _next.IsMine() );
 				Assert.False( _next.IsClear() );
 
-				Assert.Equal( ErrorID.ID.ERR_ID_SVR_OBTAINED_YET, Claim( _tw ).GetErrorCode() );
-				Assert.Equal( ErrorID.ID.ERR_ID_SVR_NOT_ACHIEVED, Claim( _next ).GetErrorCode() );
+				Assert.Equal( ErrorID.ID.ERR_ID_SVR_OBTAINED_YET, Claim( _tw, true ).GetErrorCode() );
+				Assert.Equal( ErrorID.ID.ERR_ID_SVR_NOT_ACHIEVED, Claim( _next, true ).GetErrorCode() );
 				Assert.Equal( _crystals + _tw.trophyParam.itemReward.num, Work.eCrystal.num );
 			}
 		}

@@ -30,8 +30,6 @@ namespace Game.Tests
 			UnityEngine.Random.seed = 1;
 
 			server = GameServer.Server.Start( 1 );
-			//	the start scene's lasting panel that error and wait windows open on.
-			UnityEngine.Object.DontDestroyOnLoad( new GameObject( "panel00_Debug" ) );
 			new GameObject( "SystemMain" ).AddComponent<SystemMain>();
 			if( !Run( () => GameRootManager.isRun, 3000 ) ) throw new InvalidOperationException( "the game did not boot" );
 		}

@@ -19,6 +19,27 @@ namespace Game.Tests
 			return _ret;
 		}
 
+		/// <summary>
+		/// A request the server refuses, whose receiver opens the error window: the start scene's panel
+		/// it hangs on stands in meanwhile (no engine scenes are written); the window is closed after.
+		/// </summary>
+		public static BaseReceiver SendRefused( BootedGame _game, Action<NetworkManager.RequestCallback> _request )
+		{
+			UnityEngine.GameObject _panel = new UnityEngine.GameObject( "panel00_Debug" );
+			try
+			{
+				BaseReceiver _ret = Send( _game, _request );
+				Assert.True( _ret.isError );
+				Assert.True( UIManager.IsExist( UIName.ID.ERROR_WINDOW ) );
+				return _ret;
+			}
+			finally
+			{
+				UIManager.DestroyUI( UIName.ID.ERROR_WINDOW );
+				UnityEngine.Object.DestroyImmediate( _panel );
+			}
+		}
+
 		/// <summary>Another player, made as the server makes one at a new login.</summary>
 		public static GameServer.User NewPlayer( BootedGame _game, string _name )
 		{
@@ -89,8 +110,7 @@ namespace Game.Tests
 				Assert.False( Work.friendList.IsAddFriend( 1 ) );
 
 				GameServer.User _other = Social.NewPlayer( game_, "One too many" );
-				ReceivedFriendApplyData _applied = (ReceivedFriendApplyData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_FriendApply( _other.viewID, _cb ) ) );
-				Assert.True( _applied.IsReceiveFailed() );
+				ReceivedFriendApplyData _applied = (ReceivedFriendApplyData)ReceivedDataManager.Convert( Social.SendRefused( game_, _cb => NetworkManager.Request_FriendApply( _other.viewID, _cb ) ) );
 				Assert.Equal( ErrorID.ID.ERR_ID_SVR_FRIEND_OVER, _applied.GetErrorCode() );
 				Assert.Empty( _other.messages );
 			}
@@ -123,7 +143,7 @@ namespace Game.Tests
 			Assert.False( _liked.IsReceiveFailed() );
 			Assert.Equal( _points, game_.user.StackNum( GuildPointWork.ITEM_ID ) );
 			Assert.True( game_.user.activities.Find( _a => _a.id == _awd.innerID ).isLiked );
-			_liked = (ReceivedSendLikeData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_LikeActivity( _awd.senderID, _awd.innerID, _cb ) ) );
+			_liked = (ReceivedSendLikeData)ReceivedDataManager.Convert( Social.SendRefused( game_, _cb => NetworkManager.Request_LikeActivity( _awd.senderID, _awd.innerID, _cb ) ) );
 			Assert.Equal( ErrorID.ID.ERR_ID_SVR_DATA_SETTLED, _liked.GetErrorCode() );
 			Assert.Equal( _points, game_.user.StackNum( GuildPointWork.ITEM_ID ) );
 
