@@ -121,7 +121,7 @@ namespace Game.Tests
 			}
 		}
 
-		// UIFriendTop: a friend's activity (here: went ahead to a new stage) with its texts, then a like that pays the row's item once.
+		// UIFriendTop: a friend's activity (here: went ahead to a new stage) with its texts, then a like that pays the row's item into Work once.
 		[Fact]
 		public void AFriendsActivityIsShownAndLiked()
 		{
@@ -142,6 +142,7 @@ namespace Game.Tests
 			ReceivedSendLikeData _liked = (ReceivedSendLikeData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_LikeActivity( _awd.senderID, _awd.innerID, _cb ) ) );
 			Assert.False( _liked.IsReceiveFailed() );
 			Assert.Equal( _points, game_.user.StackNum( GuildPointWork.ITEM_ID ) );
+			Assert.Equal( _points, Work.guildPoint.num );
 			Assert.True( game_.user.activities.Find( _a => _a.id == _awd.innerID ).isLiked );
 			_liked = (ReceivedSendLikeData)ReceivedDataManager.Convert( Social.SendRefused( game_, _cb => NetworkManager.Request_LikeActivity( _awd.senderID, _awd.innerID, _cb ) ) );
 			Assert.Equal( ErrorID.ID.ERR_ID_SVR_DATA_SETTLED, _liked.GetErrorCode() );
