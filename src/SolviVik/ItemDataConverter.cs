@@ -115,7 +115,7 @@ namespace SolviVik{
 			returnDic.Add("obtainTime", obtainTime);
 			returnDic.Add("num", num);
 			returnDic.Add("category", cate);
-			returnDic.Add("isLock", isLock);
+			returnDic.Add("isLocked", isLock);
 			return returnDic;
 		}
 	}
