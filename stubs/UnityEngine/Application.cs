@@ -106,14 +106,13 @@ namespace UnityEngine
 	{
 		public int width;
 		public int height;
-		public int refreshRate;
 	}
 
 	public static class Screen
 	{
 		public static int width { get { return 720; } }
 		public static int height { get { return 1280; } }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 
 	public static class QualitySettings
@@ -139,7 +138,6 @@ namespace UnityEngine
 		public static bool GetKeyUp( KeyCode _key ) { return false; }
 		public static bool GetMouseButton( int _button ) { return false; }
 		public static bool GetMouseButtonDown( int _button ) { return false; }
-		public static bool GetMouseButtonUp( int _button ) { return false; }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 	}
 

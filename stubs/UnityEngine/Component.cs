@@ -55,8 +55,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return enabled_ && (object)gameObject_ != null && gameObject_.activeInHierarchy; } }
-
 		internal bool awoken_;
 		internal bool started_;
 	}
@@ -118,8 +116,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine( IEnumerator _routine )
 		{
 			Coroutine _co = new Coroutine( this, _routine );
@@ -134,9 +130,6 @@ namespace UnityEngine
 			return StartCoroutine( (IEnumerator)GetType().GetMethod( _methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic ).Invoke( this, null ) );
 		}
 
-		public void StopCoroutine( Coroutine _co ) { Engine.StopCoroutines( c => c == _co ); }
-		public void StopCoroutine( IEnumerator _routine ) { Engine.StopCoroutines( c => c.routine_ == _routine ); }
-		public void StopAllCoroutines() { Engine.StopCoroutines( c => c.owner_ == this ); }
 
 		public void Invoke( string _methodName, float _time ) { Engine.AddInvoke( this, _methodName, _time ); }
 		public bool IsInvoking() { return Engine.IsInvoking( this, null ); }

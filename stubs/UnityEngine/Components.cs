@@ -47,7 +47,6 @@ namespace UnityEngine
 		Material[] materials_;
 
 		public bool enabled = true;
-		public Material sharedMaterial { get { return material_; } set { material_ = value; } }
 		public Material material
 		{
 			get { if( material_ == null ) material_ = new Material(); return material_; }
@@ -98,7 +97,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool loop;
 		public float pan;
-		public bool mute;
 		bool playing_;
 
 		public bool isPlaying { get { return playing_ && clip != null && ( loop || clip.length > 0f ); } }

@@ -80,11 +80,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void RunFrames( int _count )
-		{
-			for( int i = 0; i < _count; i++ ) RunFrame();
-		}
-
 		/// <summary>Runs frames until the condition holds; false if it did not within the given frames.</summary>
 		public static bool RunUntil( Func<bool> _condition, int _maxFrames )
 		{
@@ -125,8 +120,6 @@ namespace UnityEngine
 		internal static void RemoveRoot( GameObject _go ) { roots_.Remove( _go ); }
 		internal static List<GameObject> Roots() { return roots_.ToList(); }
 
-		/// <summary>The root objects of the scene, for the host and tests.</summary>
-		public static GameObject[] GetRootObjects() { return roots_.Where( g => g ).ToArray(); }
 
 		// Runs Awake (and OnEnable) on a component that has just become part of an active object.
 		internal static void Awaken( Component _c )

@@ -188,7 +188,6 @@ namespace UnityEngine
 		public static Color grey { get { return gray; } }
 		public static Color red { get { return new Color( 1, 0, 0, 1 ); } }
 		public static Color green { get { return new Color( 0, 1, 0, 1 ); } }
-		public static Color blue { get { return new Color( 0, 0, 1, 1 ); } }
 		public static Color yellow { get { return new Color( 1, 0.92156863f, 0.015686275f, 1 ); } }
 		public static Color clear { get { return new Color( 0, 0, 0, 0 ); } }
 
@@ -230,12 +229,6 @@ namespace UnityEngine
 
 		public Rect( float _x, float _y, float _width, float _height ) { x = _x; y = _y; width = _width; height = _height; }
 
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
-		public Vector2 center { get { return new Vector2( x + width / 2f, y + height / 2f ); } }
-		public bool Contains( Vector2 _p ) { return _p.x >= xMin && _p.x < xMax && _p.y >= yMin && _p.y < yMax; }
 
 		public static bool operator ==( Rect a, Rect b ) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
 		public static bool operator !=( Rect a, Rect b ) { return !( a == b ); }
@@ -252,7 +245,6 @@ namespace UnityEngine
 
 		public Vector3 center { get { return center_; } set { center_ = value; } }
 		public Vector3 size { get { return extents_ * 2f; } set { extents_ = value * 0.5f; } }
-		public Vector3 extents { get { return extents_; } set { extents_ = value; } }
 		public Vector3 min { get { return center_ - extents_; } }
 		public Vector3 max { get { return center_ + extents_; } }
 
@@ -283,10 +275,7 @@ namespace UnityEngine
 		public static float Sin( float f ) { return (float)Math.Sin( f ); }
 		public static float Cos( float f ) { return (float)Math.Cos( f ); }
 		public static float Atan2( float y, float x ) { return (float)Math.Atan2( y, x ); }
-		public static float Sqrt( float f ) { return (float)Math.Sqrt( f ); }
-		public static float Pow( float f, float p ) { return (float)Math.Pow( f, p ); }
 		public static float Floor( float f ) { return (float)Math.Floor( f ); }
-		public static float Ceil( float f ) { return (float)Math.Ceiling( f ); }
 		public static float Round( float f ) { return (float)Math.Round( f ); }
 		public static int FloorToInt( float f ) { return (int)Math.Floor( f ); }
 		public static int CeilToInt( float f ) { return (int)Math.Ceiling( f ); }
@@ -299,7 +288,6 @@ namespace UnityEngine
 		public static int Clamp( int v, int min, int max ) { return v < min ? min : ( v > max ? max : v ); }
 		public static float Clamp01( float v ) { return Clamp( v, 0f, 1f ); }
 		public static float Lerp( float a, float b, float t ) { return a + ( b - a ) * Clamp01( t ); }
-		public static bool Approximately( float a, float b ) { return Math.Abs( b - a ) < Math.Max( 1e-6f * Math.Max( Math.Abs( a ), Math.Abs( b ) ), Epsilon * 8f ); }
 	}
 
 	public static class Random

@@ -102,7 +102,6 @@ namespace UnityEngine
 		{
 			if( _x >= 0 && _y >= 0 && _x < width && _y < height ) pixels_[_y * width + _x] = _color;
 		}
-		public Color GetPixel( int _x, int _y ) { return pixels_[Mathf.Clamp( _y, 0, height - 1 ) * width + Mathf.Clamp( _x, 0, width - 1 )]; }
 		public void SetPixels32( Color32[] _colors ) { Array.Copy( _colors, pixels_, Math.Min( _colors.Length, pixels_.Length ) ); }
 		public void Apply() { }
 	}

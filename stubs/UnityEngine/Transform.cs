@@ -16,11 +16,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return localPosition_; } set { localPosition_ = value; } }
 		public Quaternion localRotation { get { return localRotation_; } set { localRotation_ = value; } }
 		public Vector3 localScale { get { return localScale_; } set { localScale_ = value; } }
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation_.eulerAngles; }
-			set { localRotation_ = Quaternion.Euler( value ); }
-		}
 
 		public Vector3 position
 		{
