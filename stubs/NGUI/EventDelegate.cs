@@ -24,12 +24,6 @@ public class EventDelegate
 	}
 
 	public MonoBehaviour target { get { return target_; } }
-	public string methodName { get { return methodName_; } }
-
-	public bool isValid
-	{
-		get { return callback_ != null || ( target_ != null && !string.IsNullOrEmpty( methodName_ ) ); }
-	}
 
 	bool Matches( Callback _call ) { return callback_ != null && callback_.Equals( _call ); }
 
@@ -100,16 +94,6 @@ public class EventDelegate
 			}
 			i++;
 		}
-	}
-
-	public static bool IsValid( List<EventDelegate> _list )
-	{
-		if( _list == null ) return false;
-		foreach( EventDelegate _del in _list )
-		{
-			if( _del != null && _del.isValid ) return true;
-		}
-		return false;
 	}
 
 	public static EventDelegate Set( List<EventDelegate> _list, Callback _call )

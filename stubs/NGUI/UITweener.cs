@@ -98,7 +98,6 @@ public abstract class UITweener : MonoBehaviour
 		enabled = true;
 	}
 
-	public void PlayForward() { Play( true ); }
 	public void PlayReverse() { Play( false ); }
 
 	/// <summary>Back to the start of the current direction; the delay counts again.</summary>
