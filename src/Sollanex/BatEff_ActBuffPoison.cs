@@ -9,9 +9,6 @@ namespace Sollanex {
 				
 		public int pow { get; set; }
 		
-		// 毒を与えたカード
-		protected BattleWorkCardBase atkCardWork_ = null;
-		
 		public BatEff_ActBuffPoison() : base() {
 			// Reset runs before the base class sets anything up.
 			Reset();
@@ -40,18 +37,15 @@ namespace Sollanex {
 			
 			// Poison damages the card that carries it, not another target.
 			BattleWorkCardBase defCardWork = myCardWork_;
-			// The card that poisoned it is the attacker; if that card is no longer in the battle
-			// (an enemy of an earlier step), the poisoned card stands in for it.
-			BattleWorkCardBase atkCardWork = (null != CardBattle.cardMng.GetCard(atkCardWork_)) ? atkCardWork_ : defCardWork;
 			
 			defCard = CardBattle.cardMng.GetCard(defCardWork);
 
 			result_ = new BattleWorkCalcResult();
 			result_.Init();
 									
-			result_.Set(CardBattle.cardMng.GetCard(atkCardWork), BattleWorkCalcResult.ATK_TYPE.NORMAL);
+			result_.Set(myCardObj, BattleWorkCalcResult.ATK_TYPE.NORMAL);
 			// The true flag differs from ArrowRain, which passes false for the same calculation.
-			CardBattleCalculator.CalcPoisonDmg(atkCardWork, defCardWork, pow, true, result_);
+			CardBattleCalculator.CalcPoisonDmg(myCardWork_, defCardWork, pow, true, result_);
 			
 			//ダメージエフェクトを生成
 			dmg = new BatEff_Damage();
@@ -93,8 +87,6 @@ namespace Sollanex {
 			}
  
 
-			// Set gave the caster; from here on myCardWork_ is the poisoned card.
-			atkCardWork_ = myCardWork_;
 			myCardWork_ = _card;
 			_card.buffMng.Add(this);
 			Init();

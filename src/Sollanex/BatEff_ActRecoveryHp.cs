@@ -36,9 +36,7 @@ namespace Sollanex
 				targetCard = listTargetBw_[i];
 				// Results are recorded only when effects run; otherwise recovery is calculated
 				// without building display results.
-				// 対象ごとに元の回復量から計算する
-				int recoveryHp = recoveryHp_;
-				CardBattleCalculator.CalcRecvHp(myCardWork_,targetCard,ref recoveryHp,(true == _isRunEff) ? result_ : null);
+				CardBattleCalculator.CalcRecvHp(myCardWork_,targetCard,ref recoveryHp_,(true == _isRunEff) ? result_ : null);
 			}
 		}
 		

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using QuestMapEditor;
 
 ///////////////////////////////////////////////////////////////////////////////////////////
 
@@ -42,6 +41,42 @@ namespace Sollanex
 		bool isInit = false;
 
 
+		public class MapConnection
+		{
+			/// <summary>
+			/// Length of the unscaled line sprite; the Y scale is distance divided by this, so 16
+			/// units apart gives scale 2.
+			/// </summary>
+			public const float LINE_LENGTH = 8.0f;
+			public MapConnection(StageHandle _from, StageHandle _to, Transform _line)
+			{
+				from = _from;
+				to = _to;
+				line = _line;
+			}
+			public StageHandle from
+			{
+				get;
+				set;
+			}
+			public StageHandle to
+			{
+				get;
+				set;
+			}
+			public Transform line
+			{
+				get;
+				set;
+			}
+			public void ConnectLine()
+			{
+				// Atan2 gives the angle from the x-axis; adding 90 degrees turns a sprite that
+				// runs along its Y axis toward the target.
+				line.SetEulerAngleZ( Mathf.Atan2(to.transform.position.y - from.transform.position.y, to.transform.position.x - from.transform.position.x)*Mathf.Rad2Deg + 90 );
+				line.SetLocalScaleY( Vector3.Distance(from.transform.localPosition, to.transform.localPosition) / LINE_LENGTH );
+			}
+		}
 
 		
 
@@ -292,48 +327,6 @@ namespace Sollanex
 			{
 				uiBgMap.ForceSetScroll(0);
 			}
-		}
-	}
-}
-
-///////////////////////////////////////////////////////////////////////////////////////////
-// マップのステージ間のつながり(QuestMapEditorが作り、StageHandleが持つ)
-namespace QuestMapEditor
-{
-	public class MapConnection
-	{
-		/// <summary>
-		/// Length of the unscaled line sprite; the Y scale is distance divided by this, so 16
-		/// units apart gives scale 2.
-		/// </summary>
-		public const float LINE_LENGTH = 8.0f;
-		public MapConnection(StageHandle _from, StageHandle _to, Transform _line)
-		{
-			from = _from;
-			to = _to;
-			line = _line;
-		}
-		public StageHandle from
-		{
-			get;
-			set;
-		}
-		public StageHandle to
-		{
-			get;
-			set;
-		}
-		public Transform line
-		{
-			get;
-			set;
-		}
-		public void ConnectLine()
-		{
-			// Atan2 gives the angle from the x-axis; adding 90 degrees turns a sprite that
-			// runs along its Y axis toward the target.
-			line.SetEulerAngleZ( Mathf.Atan2(to.transform.position.y - from.transform.position.y, to.transform.position.x - from.transform.position.x)*Mathf.Rad2Deg + 90 );
-			line.SetLocalScaleY( Vector3.Distance(from.transform.localPosition, to.transform.localPosition) / LINE_LENGTH );
 		}
 	}
 }

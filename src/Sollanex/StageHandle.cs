@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using QuestMapEditor;
+using static Sollanex.QuestMapEditor;
 
 namespace Sollanex
 {

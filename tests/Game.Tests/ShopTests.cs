@@ -67,7 +67,7 @@ namespace Game.Tests
 			return true;
 		}
 
-		// J12: unpaid (the store's answer) is cancelled with no crystals; paid (this test's call) is granted,
+		// Unpaid (the store's answer) is cancelled with no crystals; paid (this test's call) is granted,
 		// consumed, and the pending-purchase file is emptied.
 		[Fact]
 		public void BuyECrystalsCancelsUnpaidAndGrantsPaid()
@@ -89,7 +89,7 @@ namespace Game.Tests
 			Assert.Null( FileManager.ReadSaveText( PENDING ) );
 		}
 
-		// J11: the confirmed band is kept; a pack past its limit answers PURCHASE_OVER with the limit window,
+		// The confirmed band is kept; a pack past its limit answers PURCHASE_OVER with the limit window,
 		// and the shop can buy again after it.
 		[Fact]
 		public void ConfirmAgeKeepsTheLimitThatStopsAPurchasePastIt()
@@ -104,7 +104,7 @@ namespace Game.Tests
 			game_.user.ageID = null;
 		}
 
-		// J13: crystal -> item and item -> item move the stores in Work by their row.
+		// Crystal -> item and item -> item move the stores in Work by their row.
 		[Fact]
 		public void ExchangesMoveTheStoresByTheirRow()
 		{
@@ -123,7 +123,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J13: too little to pay answers COST_NOT_ENOUGH with its message, and nothing moves.
+		// Too little to pay answers COST_NOT_ENOUGH with its message, and nothing moves.
 		[Fact]
 		public void ExchangeWithTooLittleToPayAnswersCostNotEnough()
 		{
@@ -139,7 +139,7 @@ namespace Game.Tests
 			Assert.Equal( _goodsNum, Num( _goods ) );
 		}
 
-		// J13 stamina: the recovery exchange pays its item and fills Work.stamina to the rank's limit.
+		// The recovery exchange pays its item and fills Work.stamina to the rank's limit.
 		[Fact]
 		public void RecoveryExchangeFillsStamina()
 		{
@@ -175,7 +175,7 @@ namespace Game.Tests
 			Refresh();
 		}
 
-		// J16: each store takes what it is given up to its limit, pays only what it holds, and says why not.
+		// Each store takes what it is given up to its limit, pays only what it holds, and says why not.
 		[Fact]
 		public void EachStoreAddsPaysAndStopsAtItsLimit()
 		{
@@ -199,7 +199,7 @@ namespace Game.Tests
 			Refresh();
 		}
 
-		// J16 crystals: paying spends free crystals first and no more than held; a pack must fit under the
+		// Paying spends free crystals first and no more than held; a pack must fit under the
 		// limit (the buy screen's check before a purchase).
 		[Fact]
 		public void CrystalsPayFreeFirstAndAPackMustFitTheLimit()
