@@ -9,7 +9,9 @@ namespace Game.Tests
 	[Collection( "game" )]
 	public class HomeTests
 	{
-		const string SCHEDULE = "DAILY_BONUS_7DAYS_01";
+		// The schedules and the calendar each opens (UILoginBonusManager picks UILoginBonus_7 or _28 by uiType).
+		static readonly string[] SCHEDULES = { "DAILY_BONUS_7DAYS_01", "DAILY_BONUS_28DAYS_01" };
+		static readonly DailyBonusUIType.ID[] UI_TYPES = { DailyBonusUIType.ID.TYPE_7DAYS, DailyBonusUIType.ID.TYPE_28DAYS };
 
 		readonly BootedGame game_;
 		public HomeTests( BootedGame _game ) { game_ = _game; }
@@ -28,37 +30,45 @@ namespace Game.Tests
 			Assert.True( game_.Run( () => _done && UserManager.isLoginComplete, 600 ) );
 		}
 
-		// The first login of a new day: the server grants the schedule's next day; the login reply's
-		// bonus list (UserManager.loginBonus, which UIHomeTop queues) names it, and UILoginBonus finds
-		// the day in dailyBonusParam (GetIdx), its reward and the next day's. A second login that day
-		// brings no bonus, so home shows no calendar.
+		// The first login of a new day: the server grants each schedule's next day (the 7-day and the
+		// 28-day one); the login reply's bonus list (UserManager.loginBonus, which UIHomeTop queues)
+		// names them, and UILoginBonus finds each day in dailyBonusParam (GetIdx), its reward and the
+		// next day's. A second login that day brings no bonus, so home shows no calendar.
 		[Fact]
 		public void ANewDayLoginGivesTheNextBonusDay()
 		{
-			DailyBonusParamData _param = DailyBonusDataManager.GetDailyBonusParam( SCHEDULE );
-			int _before = _param.GetIdx( game_.user.loginBonus[SCHEDULE] );
-			ItemData _reward = _param.dayParamList[_before + 1].loginReward;
-			int _held = Held( game_.user, _reward );
+			DailyBonusParamData[] _params = SCHEDULES.Select( _s => DailyBonusDataManager.GetDailyBonusParam( _s ) ).ToArray();
+			int[] _before = SCHEDULES.Select( ( _s, _i ) => _params[_i].GetIdx( game_.user.loginBonus[_s] ) ).ToArray();
+			ItemData[] _rewards = SCHEDULES.Select( ( _s, _i ) => _params[_i].dayParamList[_before[_i] + 1].loginReward ).ToArray();
+			// What each reward's store holds after the day (two schedules may give the same item).
+			var _expected = new System.Collections.Generic.Dictionary<string, int>();
+			foreach( ItemData _reward in _rewards )
+			{
+				if( !_expected.ContainsKey( _reward.idName ) ) { _expected[_reward.idName] = Held( game_.user, _reward ); }
+				_expected[_reward.idName] += _reward.num;
+			}
 			DateTime _now = DateTime.UtcNow;
 			game_.server.clock = () => _now.AddDays( 1 );
 			try
 			{
 				Login();
-				LoginBonusStructure _bonus = Assert.Single( UserManager.loginBonus.bonusList );
-				Assert.Equal( SCHEDULE, _bonus.bonusGroupID );
-				Assert.Equal( 1, _bonus.bonusState );
+				Assert.Equal( SCHEDULES, UserManager.loginBonus.bonusList.Select( _b => _b.bonusGroupID ) );
 				Assert.True( UserManager.isDispInfo );
-
-				DailyBonusParamData _shown = DailyBonusDataManager.GetDailyBonusParam( _bonus.bonusGroupID );
-				Assert.Equal( DailyBonusUIType.ID.TYPE_7DAYS, _shown.uiType );
-				int _day = _shown.GetIdx( _bonus.bonusID );
-				Assert.Equal( _before + 1, _day );
-				Assert.Equal( _held + _reward.num, Held( game_.user, _reward ) );
-				Assert.Equal( _shown.dayParamList[_day + 1].stateID, _shown.dayParamList[_day].nextStateID );
+				for( int _i = 0; _i < SCHEDULES.Length; _i++ )
+				{
+					LoginBonusStructure _bonus = UserManager.loginBonus.bonusList[_i];
+					Assert.Equal( 1, _bonus.bonusState );
+					DailyBonusParamData _shown = DailyBonusDataManager.GetDailyBonusParam( _bonus.bonusGroupID );
+					Assert.Equal( UI_TYPES[_i], _shown.uiType );
+					int _day = _shown.GetIdx( _bonus.bonusID );
+					Assert.Equal( _before[_i] + 1, _day );
+					Assert.Equal( _expected[_rewards[_i].idName], Held( game_.user, _rewards[_i] ) );
+					Assert.Equal( _shown.dayParamList[_day + 1].stateID, _shown.dayParamList[_day].nextStateID );
+				}
 
 				Login();
 				Assert.Empty( UserManager.loginBonus.bonusList );
-				Assert.Equal( _held + _reward.num, Held( game_.user, _reward ) );
+				Assert.All( _rewards, _r => Assert.Equal( _expected[_r.idName], Held( game_.user, _r ) ) );
 			}
 			finally
 			{
