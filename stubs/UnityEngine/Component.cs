@@ -55,8 +55,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal bool awoken_;
-		internal bool started_;
+		// A clone is a new object: it wakes and starts on its own (Instantiate copies no such field).
+		[NonSerialized] internal bool awoken_;
+		[NonSerialized] internal bool started_;
 	}
 
 	public class YieldInstruction { }

@@ -50,6 +50,8 @@ namespace UnityEngine
 					string _file = Path.Combine( root, _path + _ext );
 					if( File.Exists( _file ) ) return new TextAsset { name = _name, bytes_ = File.ReadAllBytes( _file ) };
 				}
+				// A sound file (blank) loads as a blank clip, as the engine answers with the asset's type.
+				if( _type == typeof( Object ) && File.Exists( Path.Combine( root, _path + ".ogg" ) ) ) return new AudioClip { name = _name };
 				// A missing text asset is null, as in the engine.
 				if( _type == typeof( TextAsset ) ) return null;
 				return GameObject.CreateAsset( _name );

@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using Sollanex;
 using SolviVik;
 using Xunit;
@@ -11,7 +12,8 @@ namespace Game.Tests
 		readonly BootedGame game_;
 		public StartTests( BootedGame _game ) { game_ = _game; }
 
-		// SystemMain -> GameMain (new login, master data, GET_ALL) -> GameRootManager -> the title scene.
+		// SystemMain -> GameMain (new login, master data, GET_ALL) -> GameRootManager -> the title scene,
+		// whose music loads its clip (sound/BGM/<file>) and plays on.
 		[Fact]
 		public void BootFillsWorkFromTheServerAndOpensTheTitle()
 		{
@@ -25,6 +27,11 @@ namespace Game.Tests
 			Assert.Equal( _user.stamina, Work.stamina.num );
 			Assert.True( MsgManager.IsComplete() );
 			Assert.True( game_.Run( () => SceneManager.IsNowSceneType( SceneType.ID.TITLE ), 100 ) );
+
+			SoundHandle _bgm = SoundManager.instance.GetHandle( GameSound.PlayBGM( SoundID.ID.BGM_TITLE_01 ) );
+			game_.Run( () => false, 30 );
+			Assert.True( _bgm.isPlay );
+			Assert.Contains( SoundManager.instance.GetComponents<AudioSource>(), _s => _s.isPlaying && "bgm_title_01" == _s.clip.name );
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Sollanex;
 using SolviVik;
 using UnityEngine;
@@ -75,6 +76,7 @@ namespace Game.Tests
 			GameObject _panel = new GameObject( "panel20_UI" );
 			GameObject _click = new GameObject( "L_PH_window_click" );
 			_click.transform.parent = ( (GameObject)Resources.Load( "Prefab/ui/window/PH_window_tuta" ) ).transform;
+			GameObject _footer = new GameObject( "L_PH_btn_menu_3" );
 			using( new TutorialFlags( game_ ) )
 			{
 				try
@@ -87,9 +89,26 @@ namespace Game.Tests
 					Assert.True( game_.Run( () => { _home.Update(); return UserFlagID.ID.USER_FLAG_TUTORIAL_BACK_HOME != _home.stage; }, 300 ) );
 					Assert.True( Work.flag.GetFlag( UserFlagID.ID.USER_FLAG_TUTORIAL_BACK_HOME ) );
 					Assert.Equal( UserFlagID.ID.USER_FLAG_TUTORIAL_NAME_SET, _home.stage );
+
+					// The summon stage copies the footer's summon button over its window at the last
+					// line: the copy is a new button that wakes on its own, and a click on it ends the stage.
+					UIManager.DestroyUI( UIName.ID.BATTLE_MESSAGE_WINDOW_T );
+					UIManager.DestroyUI( UIName.ID.FADE_WINDOW );
+					_footer.AddComponent<BoxCollider>();
+					_footer.AddComponent<UIBtn>();
+					Work.flag.SetFlag( UserFlagID.ID.USER_FLAG_TUTORIAL_NAME_SET, true );
+					_home = new HomeTutorial();
+					Assert.True( game_.Run( () => { _home.Update(); _window = UIManager.GetUI( UIName.ID.BATTLE_MESSAGE_WINDOW_T ) as UIMessageWindowBatTutor; return null != _window && _window.isOpened; }, 100 ) );
+					typeof( UIMessageWindowBatTutor ).GetField( "currentMsgIdx_", BindingFlags.NonPublic | BindingFlags.Instance ).SetValue( _window, 2 );
+					UIBtn _copy = null;
+					Assert.True( game_.Run( () => { _home.Update(); _copy = _window.GetComponentInChildren<UIBtn>(); return null != _copy; }, 100 ) );
+					Assert.True( _copy.isCreated );
+					_copy.SendMessage( "OnClick" );
+					Assert.True( game_.Run( () => { _home.Update(); return Work.flag.GetFlag( UserFlagID.ID.USER_FLAG_TUTORIAL_GO_SUMMON ); }, 300 ) );
 				}
 				finally
 				{
+					UnityEngine.Object.Destroy( _footer );
 					UIManager.DestroyUI( UIName.ID.BATTLE_MESSAGE_WINDOW_T );
 					UIManager.DestroyUI( UIName.ID.FADE_WINDOW );
 					UnityEngine.Object.DestroyImmediate( _click, true );
