@@ -163,8 +163,9 @@ namespace GameServer
 				AddStack( MasterData.ITEM_ID_CRYSTAL_TOLL == _itemID ? MasterData.ITEM_ID_CRYSTAL_TOLL : MasterData.ITEM_ID_CRYSTAL_FREE, _num );
 				break;
 			case ItemCategoryType.ID.CATE_STAMINA:
-				int _max = master_.GameInt( "TYPE_STAMINA_MAX" );
-				user_.stamina = ( 0 < _max ) ? Math.Min( _max, user_.stamina + _num ) : user_.stamina + _num;
+				// Up to the rank's limit, as the game caps it; more already held stays.
+				int _max = master_.StaminaLimit( master_.RankOf( user_.exp ) );
+				user_.stamina = Math.Max( user_.stamina, Math.Min( _max, user_.stamina + _num ) );
 				break;
 			case ItemCategoryType.ID.CATE_RANK_EXP:
 				int _cap = master_.RankNeedExp( master_.rankMax );

@@ -140,7 +140,7 @@ namespace GameServer
 		/// EXEC_MESSAGE (MessageExecuteReceiver): execCode (1 consent, 2 cancel, 3 delete),
 		/// messageIDs. Consent takes a gift (tag RECEIVE_MESSAGE) or accepts a friend request (both
 		/// under their friend limit: FRIEND_OVER, TARGET_FRIEND_OVER); consent and cancel settle the
-		/// message, delete removes it. Reply: received (item info), messages.
+		/// message (an answered friend request is removed), delete removes it. Reply: received (item info), messages.
 		/// </summary>
 		private Result ExecMessage( User _user, Dictionary<string, object> _data )
 		{
@@ -170,7 +170,8 @@ namespace GameServer
 					User _sender = users.FindByViewID( _m.senderID );
 					if( null != _sender ) { _user.friends.Add( _sender.viewID ); _sender.friends.Add( _user.viewID ); }
 				}
-				if( EXEC_CONSENT == _code || EXEC_CANCEL == _code ) { _m.state = STATE_SETTLED; }
+				// An answered friend request is no longer listed; a gift stays, settled.
+				if( EXEC_CONSENT == _code || EXEC_CANCEL == _code ) { _m.state = ( CONTENTS_FRIEND_REQUEST == _m.contentType ) ? STATE_DELETED : STATE_SETTLED; }
 			}
 			Dictionary<string, object> _reply = new Dictionary<string, object>();
 			_reply.Add( "received", Json.Serialize( _ledger.Info() ) );

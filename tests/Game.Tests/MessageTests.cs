@@ -49,9 +49,19 @@ namespace Game.Tests
 			Assert.Equal( _cards + 1, Work.bag.GetAllCard().FindAll( _c => _c.id == CARD_ID ).Count );
 			Execute( _mwd, MsgWindowData.MessageExecuteCode.MESSAGE_DELETE );
 			Assert.Null( GetMessages().Find( _m => _m.messageID == _gift.id ) );
+
+			// A quest that another player clears with this player's help brings a thank-you gift, whose text reads whole.
+			GameServer.User _helped = Social.NewPlayer( game_, "Helped" );
+			GameServer.Methods.Result _start = game_.server.methods.Call( GameServer.Methods.Code.QUEST_START, _helped, new Dictionary<string, object> { { "questID", "STAGE_M001" }, { "deckNo", 0 },
+				{ "helper", MiniJSON.Json.Serialize( new Dictionary<string, object> { { "ownerID", UserManager.viewID } } ) } } );
+			game_.server.methods.Call( GameServer.Methods.Code.QUEST_END, _helped, new Dictionary<string, object> { { "questDataID", _start.reply[DL.LabelName.QUESTDATAID] }, { "result", GameServer.Methods.QUEST_RESULT_CLEAR } } );
+			MsgWindowData _thanks = GetMessages().Find( _m => _m.senderID == _helped.viewID );
+			Assert.Equal( MsgWindowData.CONTENTS_TYPE.TYPE_GIFT, _thanks.contentsType );
+			Assert.Contains( _thanks.giftItem.GetItemName() + " x" + _thanks.giftItemNum, _thanks.text );
+			Assert.DoesNotContain( "$$_", _thanks.text );
 		}
 
-		// UIMessageTop: one friend request approved (both are friends), another refused (deleted, no friendship).
+		// UIMessageTop: one friend request approved (both are friends), another refused (deleted, no friendship); neither is listed again.
 		[Fact]
 		public void FriendRequestsAreApprovedOrRefused()
 		{
@@ -75,6 +85,7 @@ namespace Game.Tests
 			Assert.Contains( UserManager.viewID, _asking.friends );
 			Assert.Null( Work.friendList.GetFriend( _refused.viewID ) );
 			Assert.Null( GetMessages().Find( _m => _m.senderID == _refused.viewID ) );
+			Assert.Null( GetMessages().Find( _m => _m.senderID == _asking.viewID ) );
 
 			game_.user.friends.Remove( _asking.viewID );
 			Social.UpdateFriends( game_ );

@@ -139,7 +139,7 @@ namespace Game.Tests
 			Assert.Equal( _goodsNum, Num( _goods ) );
 		}
 
-		// The recovery exchange pays its item and fills Work.stamina to the rank's limit.
+		// The recovery exchange pays its item and fills the stamina to the rank's limit, in Work and on the server.
 		[Fact]
 		public void RecoveryExchangeFillsStamina()
 		{
@@ -154,6 +154,7 @@ namespace Game.Tests
 			Assert.False( Exchange( _row ).isError );
 			Assert.Equal( 0, Num( _mate ) );
 			Assert.True( Work.stamina.isLimit );
+			Assert.Equal( Work.stamina.limit, game_.user.stamina );
 		}
 
 		// Work.stamina, as a reply sets it, gains one point per recovery time in the running game and stops
