@@ -532,11 +532,8 @@ namespace SolviVik
             }
             else
             {
-                // OnErrorFunc has already disposed and may have started a Retry coroutine, which
-                // resets isDisposed_. This Dispose then tears down the WWW of that retry.
+                // OnErrorFunc disposes and may start a Retry coroutine.
                 OnErrorFunc();
-                // ロード終了
-                Dispose();
                 yield break;
             }
         }

@@ -1,4 +1,7 @@
 using System.IO;
+using System.Net;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Sollanex;
 using SolviVik;
@@ -32,6 +35,41 @@ namespace Game.Tests
 			game_.Run( () => false, 30 );
 			Assert.True( _bgm.isPlay );
 			Assert.Contains( SoundManager.instance.GetComponents<AudioSource>(), _s => _s.isPlaying && "bgm_title_01" == _s.clip.name );
+		}
+
+		// A server call while the server is away (its address answers 503): the request and every
+		// automatic retry go out and are waited for, then the retry window opens; its retry reaches
+		// the server once it is back.
+		[Fact]
+		public void AServerAwayIsRetriedThenTheRetryWindowOpens()
+		{
+			int _sent = 0;
+			game_.server.Stop();
+			HttpListener _away = new HttpListener();
+			_away.Prefixes.Add( GameServer.Server.ROOT_URL );
+			_away.Start();
+			Task.Run( () => { try { while( true ) { HttpListenerContext _c = _away.GetContext(); Interlocked.Increment( ref _sent ); _c.Response.StatusCode = 503; _c.Response.Close(); } } catch( HttpListenerException ) { } } );
+			GameObject _panel = new GameObject( "panel00_Debug" );
+			try
+			{
+				bool _got = false;
+				NetworkManager.Request_GetAll( _r => _got = true );
+				Assert.True( game_.Run( () => UIManager.IsExist( UIName.ID.ERROR_WINDOW ), 600 ) );
+				Assert.Equal( 5, _sent );
+				Assert.False( _got );
+
+				_away.Close();
+				game_.server.Open();
+				NetworkManager.Retry();
+				Assert.True( game_.Run( () => _got ) );
+			}
+			finally
+			{
+				_away.Close();
+				game_.server.Open();
+				UIManager.DestroyUI( UIName.ID.ERROR_WINDOW );
+				Object.DestroyImmediate( _panel );
+			}
 		}
 	}
 }
