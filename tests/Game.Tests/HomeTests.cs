@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Sollanex;
 using SolviVik;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -92,6 +94,52 @@ namespace Game.Tests
 				Assert.Equal( new[] { "SUMMON", "https://game-server.example/news/" }, UIHomeTop.GetBannerList().Select( _n => _n.paramList[0] ) );
 			}
 			finally { Work.flag.SetFlag( UserFlagID.ID.USER_FLAG_TUTORIAL_END, _end ); }
+		}
+
+		// A home button (Friends) while home runs in the scene manager's main step: the top closes,
+		// the home scene ends and the scene manager creates the requested scene.
+		[Fact]
+		public void AHomeButtonLeavesHomeForItsScene()
+		{
+			const BindingFlags ANY = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+			FieldInfo _instance = typeof( SceneManager ).GetField( "instance_", ANY );
+			object _booted = _instance.GetValue( null );
+			GameObject _ui = new GameObject( "UIHome" );
+			GameObject _top = new GameObject( "UITop" );
+			_top.transform.parent = _ui.transform;
+			new GameObject( UIHomeTop.BTN_NAME_TBL[2] ).transform.parent = _top.transform;
+			_top.AddComponent<UIHomeTop>();
+			GameObject _blocker = new GameObject( "panelXX_EventBlocker" );
+			_blocker.AddComponent<UIEventInvalidPanel>();
+			using( new TutorialFlags( game_, UserFlagID.ID.USER_FLAG_TUTORIAL_END ) )
+			{
+				try
+				{
+					// A scene manager of the test's own, at home in its main step (STEP_STAY) as once home has loaded.
+					_instance.SetValue( null, null );
+					SceneManager _manager = SceneManager.Create();
+					HomeScene _home = new HomeScene();
+					_home.InitBase();
+					typeof( SceneManager ).GetField( "scene_", ANY ).SetValue( _manager, _home );
+					typeof( SceneManager ).GetField( "nowID_", ANY ).SetValue( _manager, SceneType.ID.HOME );
+					( (Step)typeof( SceneManager ).GetField( "step_", ANY ).GetValue( _manager ) ).step = 3;
+					UIBtn _friend = null;
+					Assert.True( game_.Run( () => null != ( _friend = _top.GetComponentInChildren<UIBtn>() ), 10 ) );
+
+					_friend.SendMessage( "OnClick" );
+					Assert.True( game_.Run( () => null != SceneManager.nextScene, 60 ) );
+					Assert.True( _home.isEnd );
+					Assert.IsType<FriendScene>( SceneManager.nextScene );
+					Assert.Equal( SceneType.ID.FRIEND, SceneManager.nextSceneType );
+				}
+				finally
+				{
+					HomeSubSceneManager.Destroy();
+					_instance.SetValue( null, _booted );
+					UnityEngine.Object.Destroy( _ui );
+					UnityEngine.Object.Destroy( _blocker );
+				}
+			}
 		}
 	}
 }
