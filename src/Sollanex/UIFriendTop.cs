@@ -296,7 +296,8 @@ namespace Sollanex {
 
 		public override void Create () {
 
-			NetworkManager.Request_FriendActivity(OnGetActivity);
+			// The friends come first: the member list and the activities read Work.friendList.
+			Work.friendList.FriendUpdate(new EventDelegate.Callback(() => NetworkManager.Request_FriendActivity(OnGetActivity)));
 		}
 
 		void OnGetActivity(BaseReceiver _receiver) {

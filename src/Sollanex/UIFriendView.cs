@@ -150,6 +150,7 @@ namespace Sollanex {
 		// ダイアログが抜けた時
 		private void EntryCB(SolviVik.EventBase _eb) {
 			if ( _eb.name == UIMessageWindow.UI_BTN_L_EVENT_NAME ) {
+				FriendSubSceneManager.eEnablePanel.EventBlock(UIDepth.PANEL.BG-1, 0.8f, 0f, 0);
 			}
 			if ( _eb.name == UIMessageWindow.UI_BTN_R_EVENT_NAME ) {
 				// The friend list is checked for one more slot before sending; when it is full,
@@ -157,7 +158,7 @@ namespace Sollanex {
 				if( Work.friendList.IsAddFriend(1) ) {
 					SolviVik.NetworkManager.Request_FriendApply(FriendSubSceneManager.selectFW.gameID, OnApply);
 				} else {
-					CreateFriendOverWindow(null, true);
+					CreateFriendOverWindow(_e => FriendSubSceneManager.eEnablePanel.EventBlock(UIDepth.PANEL.BG-1, 0.8f, 0f, 0), true);
 				}
 			}
 		}
@@ -165,9 +166,11 @@ namespace Sollanex {
 		private void OnApply(SolviVik.BaseReceiver _receiver) {
 			SolviVik.ReceivedFriendApplyData data = (SolviVik.ReceivedFriendApplyData)SolviVik.ReceivedDataManager.Convert(_receiver);
 			bool receiveFailed = data.IsReceiveFailed();
-			// On failure the screen stays put, and nothing else reacts to it here.
+			// On failure the screen stays put and takes taps again.
 			if( !receiveFailed ) {
 				FriendSubSceneManager.ChangeSubScene(FriendSubSceneManager.SCENE.SEARCH);
+			} else {
+				FriendSubSceneManager.eEnablePanel.EventBlock(UIDepth.PANEL.BG-1, 0.8f, 0f, 0);
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Sollanex;
 using SolviVik;
 using Xunit;
@@ -50,6 +51,44 @@ namespace Game.Tests
 
 		public static void MakeFriends( GameServer.User _a, GameServer.User _b ) { _a.friends.Add( _b.viewID ); _b.friends.Add( _a.viewID ); }
 
+		/// <summary>
+		/// UIFriendTop with the parts its prefab holds (not written): every part its uiRoot and
+		/// prefabBox name, the anim roots and an activity row; opened as FriendSubSceneManager opens it.
+		/// </summary>
+		public static UIFriendTop OpenFriendTop( BootedGame _game, UnityEngine.GameObject _root )
+		{
+			UIFriendTop _top = _root.AddComponent<UIFriendTop>();
+			Fill( _top.uiRoot, _root.transform );
+			Fill( _top.prefabBox, _root.transform );
+			foreach( string _path in new[] { "anim_root", "L_PH_title/PH_title/anim_root" } ) { Part( _top.uiRoot.uiLocator, _path, null ); }
+			_top.uiRoot.friendWindow.scrollView.grid = _top.uiRoot.friendWindow.grid;
+			_top.uiRoot.friendWindow.scrollView.verticalScrollBar = _top.uiRoot.friendWindow.scrollBar;
+			foreach( string _part in new[] { "L_card", "L_PH_btn_commonS", "label_title", "label_text", "label_date" } ) { Part( _top.prefabBox.activity.window.transform, _part, _part.StartsWith( "label" ) ? typeof( UILabel ) : null ); }
+			Part( _top.prefabBox.activity.likeBtn.transform, "btn", null );
+			_top.Create();
+			Assert.True( _game.Run( () => 0 < _top.uiRoot.friendWindow.grid.transform.childCount, 600 ) );
+			return _top;
+		}
+
+		static void Part( UnityEngine.Transform _parent, string _path, Type _component )
+		{
+			foreach( string _name in _path.Split( '/' ) ) { UnityEngine.GameObject _go = new UnityEngine.GameObject( _name ); _go.transform.parent = _parent; _parent = _go.transform; }
+			if( null != _component ) { _parent.gameObject.AddComponent( _component ); }
+		}
+
+		static void Fill( object _box, UnityEngine.Transform _parent )
+		{
+			foreach( FieldInfo _f in _box.GetType().GetFields( BindingFlags.NonPublic | BindingFlags.Instance ) )
+			{
+				UnityEngine.GameObject _go = new UnityEngine.GameObject( _f.Name );
+				_go.transform.parent = _parent;
+				if( typeof( UnityEngine.GameObject ) == _f.FieldType ) { _f.SetValue( _box, _go ); }
+				else if( typeof( UnityEngine.Transform ) == _f.FieldType ) { _f.SetValue( _box, _go.transform ); }
+				else if( typeof( UnityEngine.Component ).IsAssignableFrom( _f.FieldType ) ) { _f.SetValue( _box, _go.AddComponent( _f.FieldType ) ); }
+				else { Fill( _f.GetValue( _box ), _go.transform ); }
+			}
+		}
+
 		/// <summary>Work.friendList refreshed from the server, as the friend screens do.</summary>
 		public static void UpdateFriends( BootedGame _game )
 		{
@@ -65,7 +104,8 @@ namespace Game.Tests
 		readonly BootedGame game_;
 		public FriendTests( BootedGame _game ) { game_ = _game; }
 
-		// UISearchFriendWindow -> UIFriendView -> request; the other accepts; FriendListWork.FriendUpdate; UIFriendView removes.
+		// UISearchFriendWindow -> UIFriendView (a cancelled invite question leaves it usable) -> request; the other accepts;
+		// FriendListWork.FriendUpdate; UIFriendView removes.
 		[Fact]
 		public void SearchRequestListAndRemoveAFriend()
 		{
@@ -75,6 +115,29 @@ namespace Game.Tests
 			Assert.Equal( _other.viewID, _found.findFrined.gameID );
 			Assert.Equal( "Searched", _found.findFrined.name );
 			Assert.False( _found.findFrined.leader.isNull );
+
+			// UIFriendView's invite raises the event blocker for its question; a cancel lowers it again.
+			UIEventInvalidPanel _blocker = new UnityEngine.GameObject( "panelXX_EventBlocker" ).AddComponent<UIEventInvalidPanel>();
+			UnityEngine.GameObject _view = new UnityEngine.GameObject( "UIFriendView" );
+			using( new WindowScene() )
+			{
+				try
+				{
+					game_.Run( () => null != _blocker.uiPanel, 2 );
+					typeof( FriendSubSceneManager ).GetField( "eEnablePanel_", BindingFlags.NonPublic | BindingFlags.Instance ).SetValue( FriendSubSceneManager.Create(), _blocker );
+					_view.AddComponent<UIFriendView>().SendMessage( "EntryFriend" );
+					Assert.Equal( UIDepth.PANEL.UI - 1, _blocker.uiPanel.depth );
+					_view.SendMessage( "EntryCB", new EventBase( UIMessageWindow.UI_BTN_L_EVENT_NAME ) );
+					Assert.Equal( UIDepth.PANEL.BG - 1, _blocker.uiPanel.depth );
+				}
+				finally
+				{
+					UIManager.DestroyUI( UIName.ID.MESSAGE_WINDOW_S );
+					FriendSubSceneManager.Destroy();
+					UnityEngine.Object.Destroy( _view );
+					UnityEngine.Object.Destroy( _blocker.gameObject );
+				}
+			}
 
 			Assert.True( Work.friendList.IsAddFriend( 1 ) );
 			ReceivedFriendApplyData _applied = (ReceivedFriendApplyData)ReceivedDataManager.Convert( Social.Send( game_, _cb => NetworkManager.Request_FriendApply( _found.findFrined.gameID, _cb ) ) );
@@ -121,14 +184,25 @@ namespace Game.Tests
 			}
 		}
 
-		// UIFriendTop: a friend's activity (here: went ahead to a new stage) with its texts, then a like that pays the row's item into Work once.
+		// UIFriendTop, opened with no friend list loaded: the friend's activity (here: went ahead to a new stage) is listed with its texts,
+		// then a like pays the row's item into Work once.
 		[Fact]
 		public void AFriendsActivityIsShownAndLiked()
 		{
 			GameServer.User _other = Social.NewPlayer( game_, "Ahead" );
 			Social.MakeFriends( game_.user, _other );
-			Social.UpdateFriends( game_ );
 			game_.server.methods.Call( GameServer.Methods.Code.NOTICE_AHEAD, _other, new Dictionary<string, object> { { "friends", MiniJSON.Json.Serialize( new List<object> { UserManager.viewID } ) }, { "stageID", "STAGE_M002" } } );
+
+			// The screen opened straight from home, before any friend list was loaded (as after a restart).
+			Work.friendList.Init();
+			UnityEngine.GameObject _screen = new UnityEngine.GameObject( "UIFriendTop" );
+			try
+			{
+				UIFriendTop _top = Social.OpenFriendTop( game_, _screen );
+				Assert.NotEqual( -1, Work.friendList.FindFriend( _other.viewID ) );
+				Assert.Equal( "Ahead", _top.uiRoot.friendWindow.grid.transform.GetChild( 0 ).SafeFindChildren( "label_title" ).GetComponent<UILabel>().text );
+			}
+			finally { UnityEngine.Object.Destroy( _screen ); }
 
 			ReceivedFriendActivityData _data = (ReceivedFriendActivityData)ReceivedDataManager.Convert( Social.Send( game_, NetworkManager.Request_FriendActivity ) );
 			ActivityWindowData _awd = _data.awdList.Find( _a => _a.senderID == _other.viewID );
