@@ -139,7 +139,11 @@ namespace Sollanex
             if (uiList_.ContainsKey(nowScene_))
             {
                 // After ChangeScene the panel has already closed (SCENE.NULL): the scene ends now.
-                if (uiList_[nowScene_] == null) { SceneEndCallback(); return; }
+                if (uiList_[nowScene_] == null)
+                {
+                    SceneEndCallback();
+                    return;
+                }
                 // SceneEndCallback runs once the panel finishes closing, and only then does
                 // isSceneEnd turn true.
                 uiList_[nowScene_].Close(SceneEndCallback);
