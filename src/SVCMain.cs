@@ -63,9 +63,9 @@ public class SVCMain : MonoBehaviour
 			cnt++;
 		}
 		// BackSpaceで減っていく
-		if (Input.GetKeyDown(KeyCode.Backspace))
+		if (Input.GetKeyDown(KeyCode.Backspace) && GameObject.Find(GRID_NAME).transform.childCount > 0)
 		{
-			// Backspace on an empty grid throws at GetChildList()[0], and cnt goes negative.
+			// Backspace does nothing while the grid has no children.
 			cnt--;
 			// Gridコンポーネントを持ったGameOBjectを探す
 			GameObject.Find(GRID_NAME).GetComponent<UIGrid>().Reposition();
