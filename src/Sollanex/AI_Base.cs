@@ -254,13 +254,14 @@ namespace Sollanex
         /// </summary>
         public void Die()
         {
-            // This returns early when no cast was ever started, so the buff clear below is skipped
-            // for that card.
-            if (listAriaEffect_ == null) return;
-
-            foreach (EffectUA ua in listAriaEffect_)
+            // The casting-area effects are removed only when a cast was ever started; the buff
+            // clear below always runs.
+            if (listAriaEffect_ != null)
             {
-                ua.isDestroy = true;
+                foreach (EffectUA ua in listAriaEffect_)
+                {
+                    ua.isDestroy = true;
+                }
             }
 
             bwCard.buffMng.Clear();                         // バフ情報をクリア
