@@ -415,7 +415,7 @@ public class BatEff_Act : BatEff {
 	protected List<BattleWorkCardBase> GetEnemyRad(int _num, bool _isLive) {
 		// The place filter is not applied here, unlike the other enemy lookups.
 		var _list = enemyField_.GetCardList( _isLive, false );
-		_list.Sort(SortCardByRad);
+		SortCardByRad(_list);
 
 		if( _list.Count < _num ) {
 			_num = _list.Count;
@@ -425,12 +425,13 @@ public class BatEff_Act : BatEff {
 	}
 
 	// ランダムに並び替え
-	protected int SortCardByRad(BattleWorkCardBase _a, BattleWorkCardBase _b) {
-		// Random.Range with ints excludes the max, giving -1, 0 or 1; this comparer is
-		// inconsistent, so the order depends on how the sort runs.
-		int num = Random.Range(-1,2);
-
-		return num;
+	protected void SortCardByRad(List<BattleWorkCardBase> _list) {
+		for( int i = _list.Count - 1; i > 0; --i ) {
+			int j = Random.Range(0, i + 1);
+			var tmp = _list[i];
+			_list[i] = _list[j];
+			_list[j] = tmp;
+		}
 	}
 
 	// 属性or種別フィルタ

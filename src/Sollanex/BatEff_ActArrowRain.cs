@@ -19,9 +19,9 @@ namespace Sollanex
       {
         myCardObj.uiCard.FxAttack();
         listTargetBw_ = GetTarget();
-        // Sorting by SortCardByRad fixes the launch order, so the 0.3 s stagger below follows that
+        // SortCardByRad shuffles the launch order, so the 0.3 s stagger below follows that
         // order.
-        listTargetBw_.Sort(new System.Comparison<BattleWorkCardBase>(SortCardByRad));
+        SortCardByRad(listTargetBw_);
         int i = 0;
         for (; i < listTargetBw_.Count; i++)
         {
