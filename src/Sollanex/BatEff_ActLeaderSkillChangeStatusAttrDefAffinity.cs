@@ -48,6 +48,7 @@ namespace Sollanex {
 			BatEff_ActBuffChangeAttrCateDefAffinity effTmp = AddBuff<BatEff_ActBuffChangeAttrCateDefAffinity>();
 			
 			effTmp.rate = param_.param[5];
+			effTmp.listTargetBw = GetTarget();
 			// The affinity buff uses the second name, listBuff[1].
 			effTmp.listBuffName.Add(param.listBuff[1]);
 			
