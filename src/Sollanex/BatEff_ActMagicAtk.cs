@@ -32,7 +32,7 @@ namespace Sollanex
         // Ending here skips all effects and damage when one side is wiped out or nothing is
         // targeted.
         if (Work.battle.fieldPlayer.isAllDead || Work.battle.fieldEnemy.isAllDead || listTargetBw_.Count == 0)
-          step_.subStep = 99;
+          subStep_.step = 99;
         else {
           if (param_.effect[2] != string.Empty) {
             EffectUA effectUa = EffectManager.CreateEffect(CardBattle.uiBtl.goPanel41.transform, param_.effect[2]) as EffectUA;
