@@ -121,7 +121,7 @@ namespace Sollanex
 				spRate = ((float)dmg / target.hpMax);
 				spCost = spRate * maxSP;
 				//ダメージを与えた時に加算.
-				calcResult_.atkCardObj.CalcSkillPoint(paramData.paramList[3] + target.countSkill.cntMax * spCost);
+				calcResult_.atkCardObj.CalcSkillPoint(paramData.paramList[3] + atker.countSkill.cntMax * spCost);
 
 				
 				if(target.isDead == true)
