@@ -56,8 +56,9 @@ public class BattleWorkCountSkill : BattleWorkCountBase
 			time += Time.deltaTime;
 			if ( time >= rigorTime_ )
 			{
-				// The timer is not reset here, so WAIT carries on from the time at the end of the
+				// The timer is reset here, so WAIT starts from zero at the end of the
 				// lock period.
+				time = 0.0f;
 				numUse_ ++;
 				state_ = STATE.WAIT;
 			}
