@@ -94,7 +94,7 @@ namespace Sollanex
 		public void Set( string _id, int _breakCnt ) { Set( _id, ItemCategoryType.ID.CATE_CARD, _breakCnt ); }
 		public void Set( string _id, ItemCategoryType.ID _cate ) { Set( _id, _cate, 0 ); }
 		/// <summary>
-		/// A null or empty id clears nothing in cp_ and ip_; it only skips the lookup.
+		/// A null or empty id clears cp_ and ip_ and skips the lookup.
 		/// </summary>
 		public void Set( string _id, ItemCategoryType.ID _cate, int _breakCnt )
 		{
@@ -116,6 +116,11 @@ namespace Sollanex
 					cp_ = null;
 					ip_ = ItemDataManager.GetItemParam( id_ );
 				}
+			}
+			else
+			{
+				cp_ = null;
+				ip_ = null;
 			}
 
 			// Once the root has loaded (step above LOAD_ROOT) only the card stage is repeated;
