@@ -286,8 +286,8 @@ namespace Sollanex
                 {
                     // Effects with a negative layerId are removed by every Clear call. With _layId
                     // = 2, an effect on layer 2 is removed and one on layer 1 stays; with the
-                    // default -1, only effects whose layerId is negative go.
-                    if (listFx_[index].layerId < 0 || _layId == listFx_[index].layerId)
+                    // default -1, every effect goes.
+                    if (_layId < 0 || listFx_[index].layerId < 0 || _layId == listFx_[index].layerId)
                     {
                         EffectBase fx = listFx_[index];
 
