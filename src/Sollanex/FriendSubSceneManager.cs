@@ -225,7 +225,7 @@ namespace Sollanex {
 		{
 			instance.nextScene_ = _toScene;
 			// Blocks input while the current sub screen closes; the callback opens the next one.
-			instance.eEnablePanel_.EventBlock( UIDepth.PANEL.UI - 1 );
+			instance.eEnablePanel_.EventBlock( UIDepth.PANEL.UI + 1 );
 			instance.uiList_[instance.nowScene_].Close( instance.ChangeSubScene_Callback ); 
 		}
 		private void ChangeSubScene_Callback()
