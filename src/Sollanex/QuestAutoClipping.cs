@@ -33,7 +33,7 @@ namespace Sollanex {
 			
 			// camera_ must be assigned, or Start throws; both points follow the camera's transform
 			// as it is at Start.
-			Vector3  point = camera_.TransformPoint(validArea_);
+			Vector3  point = camera_.TransformPoint(validArea_) - camera_.position;
 			Vector3 center = camera_.TransformPoint(validAreaPos_);
 			
 			// Bounds takes a center and a full size, so validArea_ (after transform) acts as the
