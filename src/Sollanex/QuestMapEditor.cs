@@ -136,6 +136,7 @@ namespace Sollanex
 				stage.stage = areaLocator.Find(STAGE_LOCATOR_NAME_HEAD + MAX_STAGE_NUMBER.ToString("D3") + "A");
 				// 現在ステージのBack配列に＋１前ステージをAdd
 				stage.AddBackwardConnections(connection);
+				prevStage = stage;
 			}
 
 			// Attached to 020A when that stage exists, otherwise to stage 020.
