@@ -93,9 +93,9 @@ namespace Sollanex
         /// <returns> ボスかどうか </returns>
         public bool IsBossStep()
         {
-            // Uses stepID as the key into EnemyManager, so each step ID must also name an enemy
+            // Uses paramID as the key into EnemyManager, so a battle step's paramID must name an enemy
             // bundle.
-            return EnemyManager.GetEnemyBundle(stepID).IsBoss();
+            return EnemyManager.GetEnemyBundle(paramID).IsBoss();
         }
 		#endregion // 関数
 	}
