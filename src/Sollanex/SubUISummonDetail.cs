@@ -199,9 +199,10 @@ public class SubUISummonDetail : SubUISummon
                 var cardSprite = cardGrid.gameObject.AddChild<CardSprite>();
                 cardSprite.transform.localScale = new Vector3(CARD_SCALE, CARD_SCALE);
                 cardSprite.CreateBundle(itemData);
-                // currentY ends at the grid's top, not its bottom, so the next title bar is spaced
-                // from the grid top whatever the number of rows.
-                currentY = cardGrid.transform.position.y;
+                // currentY ends at the grid's last row, so the next title bar is spaced from the
+                // bottom of the grid whatever the number of rows.
+                currentY = cardGrid.transform.TransformPoint(new Vector3(
+                    0f, -((cardGrid.transform.childCount - 1) / GRID_MAX_PER_LINE) * GRID_HEIGHT, 0f)).y;
 
                 // ステータス画面を開くイベントリンク
                 var linkedItem = itemData;
