@@ -141,7 +141,7 @@ namespace Sollanex
             // of the frame and the sprite would otherwise still be found under locCard_ in the
             // meantime.
             cardSp_.transform.parent = null;
-            Object.Destroy(cardSp_);
+            Object.Destroy(cardSp_.gameObject);
             cardSp_ = null;
         }
 
