@@ -714,7 +714,7 @@ namespace Sollanex
             else
             {
                 // アニメをスキップするんだ.
-                animCore.isSkipAnim = true;
+                if (animCore != null) animCore.isSkipAnim = true;
             }
         }
 
@@ -778,7 +778,7 @@ namespace Sollanex
         private void OnOpen()
         {
             // animCore is only created once the open tween has finished. Until then it is null,
-            // and OnNextBtnClick would throw when it sets isSkipAnim.
+            // and OnNextBtnClick does not set isSkipAnim.
             animCore = new QuestResultAnim();
 
             if (isEvaluate)
@@ -833,10 +833,9 @@ namespace Sollanex
             // カード
             foreach (ItemData reward in Work.quest.execData.GetRewardCard(_type))
             {
-                // Any rewards beyond the number of locators are not shown. Returning here also
-                // skips hiding the unused locators and the face-down setup. That costs nothing
-                // here, because every locator is already in use.
-                if (locIndex >= _locators.Count) return;
+                // Any rewards beyond the number of locators are not shown. Stopping here still
+                // runs the face-down setup below.
+                if (locIndex >= _locators.Count) break;
                 card = CardSpriteBase.PutCard(reward, CardSpriteBase.SIZE_TYPE.SMALL, _locators[locIndex].transform);
                 if (_type == QuestData.REWARD_TYPE.CLEAR)
                 {
@@ -900,7 +899,7 @@ namespace Sollanex
             {
                 foreach (ItemData reward in Work.quest.execData.GetRewardItem(_type))
                 {
-                    if (locIndex >= _locators.Count) return;
+                    if (locIndex >= _locators.Count) break;
                     card = CardSpriteBase.PutCard(reward, CardSpriteBase.SIZE_TYPE.SMALL, _locators[locIndex].transform);
                     if (_type == QuestData.REWARD_TYPE.CLEAR)
                     {
