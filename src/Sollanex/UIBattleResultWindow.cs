@@ -18,7 +18,7 @@ namespace Sollanex
 			
 			CreateUI();
 			
-			step_.step = (int)STEP.STAY;
+			step_.step = (int)STEP.OPEN;
 			isInit_ = true;
 			openAnimName_ = "PH_battle_result_lose_root_00";
 			closeAnimName_ = null;

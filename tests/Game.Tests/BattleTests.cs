@@ -30,6 +30,7 @@ namespace Game.Tests
 			QuestTests.Start( game_, StageID.ID.STAGE_M001, null );
 			BattleWorkFieldPlayer _players = Work.battle.fieldPlayer;
 			BattleWorkFieldEnemy _enemies = Work.battle.fieldEnemy;
+			GameObject _panel = null;
 			try
 			{
 				OpenStep();
@@ -66,8 +67,15 @@ namespace Game.Tests
 				}
 				Assert.True( _players.isAllDead );
 				Assert.False( _enemies.isAllDead );
+
+				// The loss's window opens (CardBattle waits for that before it offers to continue).
+				GameObject _prefab = (GameObject)Resources.Load( "Prefab/ui/window/PH_battle_result_lose_root" );
+				if( null == _prefab.GetComponent<UIWidget>() ) { _prefab.AddComponent<UIWidget>(); }
+				_panel = new GameObject( "panel20_UI" );
+				int _window = UIManager.CreateUI( UIName.ID.BATTLE_RESULT_WINDOW_LOSE );
+				Assert.True( game_.Run( () => UIManager.IsLoaded( _window ) && UIManager.GetUI<UIBattleResultWindow>( _window ).isOpened, 100 ) );
 			}
-			finally { CardBattle.Destroy(); }
+			finally { UIManager.DestroyUI( UIName.ID.BATTLE_RESULT_WINDOW_LOSE ); UnityEngine.Object.Destroy( _panel ); CardBattle.Destroy(); }
 		}
 
 		// The attacker's attribute table scales the damage; an advantage reports the attacker's attribute.
