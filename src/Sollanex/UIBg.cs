@@ -133,8 +133,8 @@ namespace Sollanex
 	        if( null != bg ){ NGUITools.Destroy( bg ); }
 	        if( null != bgSub ){ NGUITools.Destroy( bgSub ); }
 			
-			// An index past the list removes the old background and leaves none.
-			if( _idx < bgSetting.Count ){
+			// An index outside the list removes the old background and leaves none.
+			if( 0 <= _idx && _idx < bgSetting.Count ){
 				nowSettingIdx = _idx;
 				
 		        bg = NGUITools.AddChild( bgLocator.gameObject, bgSetting[_idx].bgPrefab );
@@ -309,7 +309,7 @@ namespace Sollanex
                 {
                 	// At 90% of the time the new background takes over, and a huge drag value
                 	// clamps the position to the matching end.
-                	SetBG( nowSettingIdx + direction );
+                	SetBG( isLoop ? ( nowSettingIdx + direction + bgSetting.Count ) % bgSetting.Count : nowSettingIdx + direction );
                 	
 
                 	if( -1 == direction ){DragReflection( -100000 );	}
