@@ -101,9 +101,9 @@ namespace Sollanex {
                 isClick_ = false;
             }
             if (null != this.spBtn_) {
-                // With sync on, the button goes gray while it is enabled, not while it is
-                // disabled.
-                if (this.isGrayBtn || (this.isGrayBtnSyncEnableBtn && this.isEnableBtn)) {
+                // With sync on, the button goes gray while it is disabled, not while it is
+                // enabled.
+                if (this.isGrayBtn || (this.isGrayBtnSyncEnableBtn && !this.isEnableBtn)) {
                     this.ChgTexColoredToGray();
                 } else {
                     this.ChgTexGrayToColored();
