@@ -41,7 +41,7 @@ namespace Sollanex
       {
         // Any setter marks the tint dirty only when the value actually changes; Update applies the
         // change once and clears the flag.
-        isDirty_ = ( goRoot_ != value );
+        isDirty_ |= ( goRoot_ != value );
         goRoot_ = value;
       }
     }
@@ -50,7 +50,7 @@ namespace Sollanex
     {
       set
       {
-        isDirty_ = ( isChildren_ != value );
+        isDirty_ |= ( isChildren_ != value );
         isChildren_ = value;
       }
     }
@@ -59,7 +59,7 @@ namespace Sollanex
     {
       set
       {
-        isDirty_ = ( colTint_ != value );
+        isDirty_ |= ( colTint_ != value );
         colTint_ = value;
       }
     }
@@ -73,7 +73,7 @@ namespace Sollanex
       }
       set
       {
-        isDirty_ = ( isChange_ != value );
+        isDirty_ |= ( isChange_ != value );
         isChange_ = value;
       }
     }
@@ -91,6 +91,7 @@ namespace Sollanex
         // Reset before rescanning so widgets that join the group are recorded with their own
         // color, not a tint left over from an earlier pass.
         ResetColorTint();
+        dicUIWidget_.Clear();
         UpdateUIWidgetDictionary();
         SetColorTint( colTint_ );
       }
