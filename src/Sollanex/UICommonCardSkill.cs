@@ -29,6 +29,8 @@ public class UICommonCardSkill : UIBase {
 
 	private string	targetUIName_ = string.Empty;
 
+	private GameObject	effectObj_ = null;
+
 	// -----------------------------------------
 	// method
 
@@ -105,8 +107,13 @@ public class UICommonCardSkill : UIBase {
 		if( ResourceManager.IsExist( this.targetUIName_ ) && !this.isSetup_ ){
 
 			this.isSetup_ = true;
+			if (null != this.effectObj_){
+				GameObject.Destroy(this.effectObj_);
+				this.effectObj_ = null;
+			}
 			GameObject add = null;
 			add = GameObject.Instantiate (ResourceManager.GetResData(this.targetUIName_).res) as GameObject;
+			this.effectObj_ = add;
 
 			
 			if (null != add){
