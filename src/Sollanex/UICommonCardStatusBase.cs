@@ -409,6 +409,11 @@ namespace Sollanex {
 			this.intNum_ = -1;
 			this.mndNum_ = -1;
 			this.spdNum_ = -1;
+			this.fireNum_ = -1.0f;
+			this.woodNum_ = -1.0f;
+			this.waterNum_ = -1.0f;
+			this.lightNum_ = -1.0f;
+			this.darkNum_ = -1.0f;
 			this.strLSklName_ = string.Empty;
 			this.strLSklText_ = string.Empty;
 			this.strSklName_ = string.Empty;
