@@ -97,10 +97,6 @@ namespace Sollanex
 			this.btnBack_     = this.transform.SafeFindChildren( "btn_title_back" ).SafeGetGameObject().SafeAddComponent< UIBtnBase >();
 			this.labelBack_   = this.transform.SafeGetComponentInChildren< UILabel >( "text_title_back" );
 			
-			// This overwrites strBack_ unconditionally, so the back label always shows the default
-			// text from CreateUI.
-			this.strBack_  = SolviVik.MsgManager.GetText( "MSG_ID_SYS_BUTTON_PREV", MsgType.ID.MSG_TYPE_SYSTEM );
-			
 			this.SetTextTitle( this.strTitle_ );
 			this.SetTextBack( this.strBack_ );
 			
