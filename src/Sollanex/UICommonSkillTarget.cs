@@ -14,6 +14,7 @@ namespace Sollanex
 		{
 			if(null == _sp || _sp.IsNull())
 			{
+				sklTgtUIURL_ = null;
 				DestroyUI();
 				return;
 			}
