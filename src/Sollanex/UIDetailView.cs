@@ -289,8 +289,8 @@ namespace Sollanex
 		private PrefabBox prefabBox_ = new PrefabBox();
 
 		/// <summary>
-		/// The order C, B, A, S is the order used to pick a letter by bonus index. With four
-		/// entries, an owned bonus at index 4 or higher would throw here.
+		/// The order C, B, A, S is the order used to pick a letter by evaluation level. A level
+		/// outside these four entries activates no letter.
 		/// </summary>
 		private List<string> valueToName = new List<string> { "C", "B", "A", "S" };
 
@@ -443,10 +443,10 @@ namespace Sollanex
 						var targetTran = this.bonusItemList_[i].transform.SafeFindChildren(reg);
 						if (targetTran == null) continue;
 
-						// Only the child whose name equals valueToName[i] stays active; names the
-						// prefab lacks are skipped. The letter comes from the bonus index, so
-						// bonus 0 shows "C" and bonus 3 shows "S".
-						targetTran.gameObject.SetActive(reg == this.valueToName[i]);
+						// Only the child whose position in valueToName equals the evaluation level
+						// stays active; names the prefab lacks are skipped. The letter comes from
+						// the evaluation level, so level 0 shows "C" and level 3 shows "S".
+						targetTran.gameObject.SetActive(this.valueToName.IndexOf(reg) == evalLevel);
 					}
 
 				}
