@@ -116,7 +116,7 @@ namespace Sollanex
 		{
 			// Set before the three scale values so that their setters know whether to forward them
 			// to UIButtonScale.
-			isEnableScale_ = _isUseScale;
+			isEnableScale = _isUseScale;
 			hover = _hover;
 			pressed = _pressed;
 			duration = _duration;
