@@ -29,7 +29,7 @@ namespace Sollanex
 		protected int 					idxPress_ = -1;								// 押されているアイテム
 		protected float					changeDistance_ = DEFAULT_CHANGE_DISTANCE;	// ドロップ先が変更さえるまでのドロップしている座標からのピクセル数
 		/// <summary>
-		/// Built once on the first release and never rebuilt, so containers added or moved
+		/// Built on the first release after slots are added or removed, so containers moved
 		/// afterwards are not reflected in it.
 		/// </summary>
 		protected List<Vector3>			listConPos_ = null;							// ドロップ先の座標一覧 ( dropを行うたびに座標の取得とかたかくなるから予め保存するリストを作っておく )
@@ -122,6 +122,7 @@ namespace Sollanex
 			listRoot_.Add( _root );
 			listCon_.Add( _con );
 			listItem_.Add( _item );
+			listConPos_ = null;
 			return true;
 		}
 
@@ -162,6 +163,7 @@ namespace Sollanex
 			listRoot_.RemoveAt( _idx );
 			listCon_.RemoveAt( _idx );
 			listItem_.RemoveAt( _idx );
+			listConPos_ = null;
 
 			return true;
 		}
