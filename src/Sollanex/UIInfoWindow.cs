@@ -320,7 +320,9 @@ namespace Sollanex
             webView_.LoadURL((string)param[UI_STR_URL_PARAM_KEY]);
             // Margins run left, top, right, bottom; a positive local Y moves the view up, so it
             // shrinks the top margin and grows the bottom one.
-            webView_.SetMargins(offset_w+_posX, offset_h-_posY, offset_w-_posX, offset_h+_posY);
+            int posX = (int)(_posX * scale);
+            int posY = (int)(_posY * scale);
+            webView_.SetMargins(offset_w+posX, offset_h-posY, offset_w-posX, offset_h+posY);
             webView_.SetVisibility(true);
         }
 
