@@ -330,9 +330,9 @@ namespace Sollanex
 		/// </summary>
 		private void OnAPI( FBResult _result )
 		{
-			// A reply that is not a JSON object would make dic null and throw on ContainsKey.
+			// A reply that is not a JSON object leaves dic null and is handled like an error reply.
 			Dictionary<string, object> dic = Json.Deserialize( _result.Text ) as Dictionary<string, object>;
-			if ( dic.ContainsKey( "error" ) == true )
+			if ( dic == null || dic.ContainsKey( "error" ) == true )
 			{
 				//解除.
 				MenuSubSceneManager.eInvalidPanel.EventBlock( UIDepth.PANEL.BG - 1 );
