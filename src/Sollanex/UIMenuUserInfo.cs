@@ -16,6 +16,7 @@ namespace Sollanex
 		[SerializeField] private		UiRoot			uiRoot_		= new UiRoot();
 		public	UiRoot uiRoot
 		{ get{return this.uiRoot_;} }
+		private		CardSprite		cardSprite_	= null;
 
 		/*+++++++++++++++++++*/
 		/*     Function      */
@@ -77,8 +78,13 @@ namespace Sollanex
 			DeckWork	deckWork	= Work.player.deck;
 			// idxLeader must be a valid index into listCard, or this throws.
 			CardWork	leader		= deckWork.listCard[deckWork.idxLeader];
-			// A new card sprite is added on every Create, so the previous one is not replaced.
+			// The card sprite from a previous Create is removed before a new one is added.
+			if( this.cardSprite_ != null )
+			{
+				UnityEngine.Object.Destroy( this.cardSprite_.gameObject );
+			}
 			CardSprite	cardSprite	= NGUITools.AddChild<CardSprite>(uiRoot.cardLocator);
+			this.cardSprite_ = cardSprite;
 			cardSprite.CreateBundle(leader);
 		}
 		private void CreateNameChangeBtn()
