@@ -65,7 +65,7 @@ namespace Sollanex
 			target = _anim;
 			
 			animStates.Clear();			
-			foreach( AnimationState state in animation ){
+			foreach( AnimationState state in _anim ){
 				animStates.Add( state );
 			}
 		}
