@@ -167,7 +167,7 @@ public class UIQuestResult : MonoBehaviour
 		{
 			if (index >= _locators.Count)
 			{
-				return;
+				break;
 			}
 			addCard = CardSpriteBase.PutCard(data, CardSpriteBase.SIZE_TYPE.SMALL, _locators[index]);
 
@@ -243,7 +243,7 @@ public class UIQuestResult : MonoBehaviour
 			{
 				if (index >= _locators.Count)
 				{
-					return;
+					break;
 				}
 				addCard = CardSpriteBase.PutCard(data, CardSpriteBase.SIZE_TYPE.SMALL, _locators[index]);
 
