@@ -265,7 +265,7 @@ namespace Sollanex
 		/// The bounds are centred on the origin, sized by the region's width and height transformed
 		/// by the camera.
 		/// </summary>
-		public UIWidget validRegion	{ set{ var vec = mCanera.TransformPoint(new Vector3(validRegion_.width, validRegion_.height, 1.0f));
+		public UIWidget validRegion	{ set{ validRegion_ = value; var vec = mCanera.TransformPoint(new Vector3(validRegion_.width, validRegion_.height, 1.0f));
 													validBounds_ = new Bounds(Vector3.zero,vec);} }
 		public UIGrid grid			{ set{ grid_ = value; } }
 		public bool isAutoReposit	{ set{ isAutoReposit_ = value; } }
