@@ -380,7 +380,7 @@ namespace Sollanex
                 CreateStageNum( _id );
 
                 // SetupUserDataInStage must run before CreatePlayerIcon, which reads userDataDic.
-                // It also sets step 10, which starts the marker animation on the next Update.
+                // While the step is still 0 it also sets step 10, which starts the marker animation on the next Update.
                 SetupUserDataInStage( _id );
                 CreatePlayerIcon( _id ); 
                 StageUnlock( _id );
@@ -565,7 +565,7 @@ namespace Sollanex
                 userDataDic[swInPlayer.stageID].count += 1;
             }
 
-            step.step                    = 10;
+            if ( step.IsStep(0) == true ) step.step = 10;
         }
 
         private IEnumerator LerpIcon( Transform _from, Transform _to, float _waitSecond )
