@@ -258,6 +258,7 @@ namespace Sollanex
 
                 // サブシーン戻します
                 ReturnSubSceen();
+                Close_();
                 return;
             }
         }
