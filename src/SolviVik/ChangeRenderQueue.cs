@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 namespace SolviVik {
 /// <summary>
@@ -7,6 +8,8 @@ namespace SolviVik {
 public class ChangeRenderQueue : MonoBehaviour {
     [SerializeField]
     private int renderQueue_ = 3200;
+
+    private readonly Dictionary<Material, bool> originalBelow3000_ = new Dictionary<Material, bool>();
 
 	// Use this for initialization
 	void Start () {
@@ -26,7 +29,12 @@ public class ChangeRenderQueue : MonoBehaviour {
 
             // Below 3000 a material gets renderQueue_, otherwise renderQueue_ + 100; with 3200
             // that means 3200 and 3300.
-            if( 3000 > _material.renderQueue ) _material.renderQueue = renderQueue_;
+            bool _below;
+            if( !originalBelow3000_.TryGetValue( _material, out _below ) ) {
+                _below = 3000 > _material.renderQueue;
+                originalBelow3000_[ _material ] = _below;
+            }
+            if( _below ) _material.renderQueue = renderQueue_;
             else _material.renderQueue = renderQueue_ + 100;
 
         }
