@@ -29,10 +29,9 @@ namespace SolviVik {
 					OpenThroughWindowByMsgID(Sollanex.MsgID.CONST.MSG_ID_SYS_ERROR_COST_NOT_ENOUGH);
 					result = true;
 					break;
-				// The base handler runs, but its result is not stored, so unlisted errors return
-				// false.
+				// Unlisted errors go to the base handler, whose result is returned.
 				default :
-					base.HandleError();
+					result = base.HandleError();
 					break;
 			}
 			return result;

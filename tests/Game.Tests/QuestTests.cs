@@ -114,6 +114,9 @@ namespace Game.Tests
 			Assert.Contains( "ERR_ID_SVR_COST_NOT_ENOUGH", _log.Find( l => l.Contains( "QUEST_CONTINUE" ) ) );
 			Assert.Equal( 2, game_.user.crystalFree );
 			Assert.Equal( 2, Work.eCrystal.GetNum( ECrystalWork.ITEM_ID_FREE ) );
+
+			// A quest the server has already settled: the caller hears the refusal.
+			Assert.Equal( ErrorID.ID.ERR_ID_SVR_DATA_SETTLED, Social.SendRefused( game_, _cb => NetworkManager.Request_QuestContinue( "settled", _cb ) ).error );
 		}
 
 		// Steps won -> EndStep -> QUEST_END with the step rewards and the log -> Work and the map.
