@@ -221,8 +221,8 @@ namespace SolviVik
 				return;
 			}
 
-			// ロード中なら即座に止める
-			if(true == isLoad)
+			// ロード中・ディレイ中なら即座に止める
+			if(true == isLoad || true == isDelay_)
 			{
 				End();
 				return;
