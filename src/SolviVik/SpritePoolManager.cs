@@ -84,6 +84,8 @@ namespace SolviVik
 			UnityEngine.Transform _cardBundle = cardSpritePool[_id].Dequeue();
 			_cardBundle.gameObject.SetActive( true );
 			_cardBundle.parent = _parent;
+			_cardBundle.localPosition = UnityEngine.Vector3.zero;
+			_cardBundle.localScale = UnityEngine.Vector3.one;
 			return _cardBundle.gameObject;
 		}
 	}
