@@ -132,9 +132,10 @@ namespace SolviVik
 		private static void OnCompleteLogin(BaseReceiver _receiver)
 		{
 			LoginReceiver receiver = _receiver as LoginReceiver;
-			// An error returns without changing the status or calling either callback.
+			// An error marks the login failed and calls the failed callback.
 			if( receiver.isError )
 			{
+				GetInstance().LoginFailed();
 				return;
 			}
 
@@ -153,6 +154,7 @@ namespace SolviVik
 			NewLoginReceiver receiver = _receiver as NewLoginReceiver;
 			if( receiver.isError )
 			{
+				GetInstance().LoginFailed();
 				return;
 			}
 

@@ -71,5 +71,39 @@ namespace Game.Tests
 				Object.DestroyImmediate( _panel );
 			}
 		}
+
+		// A login the server refuses with an error that goes on (the error window only): the
+		// login fails, its failed callback runs, and a later login goes out and completes.
+		[Fact]
+		public void ARefusedLoginFailsAndIsSentAgain()
+		{
+			game_.server.Stop();
+			HttpListener _refusing = new HttpListener();
+			_refusing.Prefixes.Add( GameServer.Server.ROOT_URL );
+			_refusing.Start();
+			byte[] _error = System.Text.Encoding.UTF8.GetBytes( "{\"error\":" + (int)ErrorID.ID.ERR_ID_SVR_HASH_DISCORD + "}" );
+			Task.Run( () => { try { while( true ) { HttpListenerContext _c = _refusing.GetContext(); _c.Response.OutputStream.Write( _error, 0, _error.Length ); _c.Response.Close(); } } catch( HttpListenerException ) { } } );
+			GameObject _panel = new GameObject( "panel00_Debug" );
+			try
+			{
+				bool _failed = false, _done = false;
+				UserManager.ServerLogin( () => _done = true, () => _failed = true );
+				Assert.True( game_.Run( () => _failed, 600 ) );
+				Assert.True( UserManager.isLoginFailed );
+
+				_refusing.Close();
+				game_.server.Open();
+				UserManager.ServerLogin( () => _done = true, null );
+				Assert.True( game_.Run( () => _done, 600 ) );
+				Assert.Equal( game_.user.connectID, UserManager.connectID );
+			}
+			finally
+			{
+				_refusing.Close();
+				game_.server.Open();
+				UIManager.DestroyUI( UIName.ID.ERROR_WINDOW );
+				Object.DestroyImmediate( _panel );
+			}
+		}
 	}
 }
