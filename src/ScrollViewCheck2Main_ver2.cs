@@ -6,20 +6,20 @@ using UnityEngine;
 /// </summary>
 public class ScrollViewCheck2Main_ver2 : MonoBehaviour {
 
-    private GameObject hoge;    // -汎用
+    private GameObject scrollView;    // -汎用
 
     public GameObject spr;
 
     // -初期位置
     private void Awake() {
-        hoge = NGUITools.AddChild(
+        scrollView = NGUITools.AddChild(
             // -くっつける親オブジェクト
             GameObject.Find("Camera"),
             // -くっつけるViewのオブジェクトのパス
             Resources.Load<GameObject>("Prefab/SampleSV/ScrollView")
             );
         // Sets both the background sprite size and the clip region.
-        hoge.GetComponent<ScrollViewUtility>().SetSize(960,1280);
+        scrollView.GetComponent<ScrollViewUtility>().SetSize(960,1280);
     }
 	// Use this for initialization
 	void Start () {
@@ -34,20 +34,20 @@ public class ScrollViewCheck2Main_ver2 : MonoBehaviour {
             // -名前の設定
             work.name = "TestImage";
             // -追加
-            hoge.GetComponent<ScrollViewUtility>().AddContent(work);
+            scrollView.GetComponent<ScrollViewUtility>().AddContent(work);
         }
         // -先頭の入れ物を外す
         if ( Input.GetKeyDown(KeyCode.B) ) {
             // Does nothing when the list is empty, because of the index check.
-            hoge.GetComponent<ScrollViewUtility>().RemoveContent(0);
+            scrollView.GetComponent<ScrollViewUtility>().RemoveContent(0);
         }
         // -スクロール制御
         if (Input.GetKey(KeyCode.C)) {
             // Uses the bar at index 0, the vertical bar, through the SCROLL value.
-            hoge.GetComponent<ScrollViewUtility>().ManualScroll(ScrollViewUtility.SCROLL.VERTICAL,0.01f);
+            scrollView.GetComponent<ScrollViewUtility>().ManualScroll(ScrollViewUtility.SCROLL.VERTICAL,0.01f);
         }
         if (Input.GetKey(KeyCode.D)) {
-            hoge.GetComponent<ScrollViewUtility>().ManualScroll(ScrollViewUtility.SCROLL.VERTICAL,-0.01f);
+            scrollView.GetComponent<ScrollViewUtility>().ManualScroll(ScrollViewUtility.SCROLL.VERTICAL,-0.01f);
         }
         // -マウス位置にエリアの配置
         if ( Input.GetKey(KeyCode.E) ) {
@@ -60,11 +60,11 @@ public class ScrollViewCheck2Main_ver2 : MonoBehaviour {
             Vector3 worldPos = camera.ScreenToWorldPoint(Input.mousePosition);
             Vector3 rePos = panel.transform.InverseTransformPoint(worldPos);
 
-            hoge.GetComponent<ScrollViewUtility>().SetPosition(rePos);
+            scrollView.GetComponent<ScrollViewUtility>().SetPosition(rePos);
         }
         // -スクロール方向の設定
         if ( Input.GetKeyDown(KeyCode.F) ) {
-            hoge.GetComponent<ScrollViewUtility>().SetScrollDirection(ScrollViewUtility.SCROLL.UNRESTRICTED_V, 10);
+            scrollView.GetComponent<ScrollViewUtility>().SetScrollDirection(ScrollViewUtility.SCROLL.UNRESTRICTED_V, 10);
         }
 
 	}

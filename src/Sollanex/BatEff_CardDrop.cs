@@ -72,8 +72,8 @@ namespace Sollanex
 					
 					// Example: with 2 items x=50, so the offsets are -75 and -25, each item
 					// centred in its slot left of the card.
-					Vector3 vvv = new Vector3(-DROP_X + x / 2.0f + x * i,-20f,0f);
-					listItemEndPos_.Add(fxUI.transform.localPosition + vvv);
+					Vector3 offset = new Vector3(-DROP_X + x / 2.0f + x * i,-20f,0f);
+					listItemEndPos_.Add(fxUI.transform.localPosition + offset);
 					
 					listIsReward.Add(false);
 					listStep_.Add(new SolviVik.Step());
@@ -100,7 +100,7 @@ namespace Sollanex
 				{
 					// Each item moves linearly from the start position to its slot as nowRate_
 					// goes from 0 to 1 over about one second.
-					Vector3 vvv =  (1.0f - nowRate_) * listItemStartPos_[i] + nowRate_ * listItemEndPos_[i];
+					Vector3 pos =  (1.0f - nowRate_) * listItemStartPos_[i] + nowRate_ * listItemEndPos_[i];
 
 					float rate = 0.0f;
 
@@ -131,9 +131,9 @@ namespace Sollanex
 						n *= -1;
 					}
 					
-					vvv = vvv + new Vector3(0, n, 0.0f) * rate;
+					pos = pos + new Vector3(0, n, 0.0f) * rate;
 					
-					listItemEff_[i].transform.localPosition = vvv;
+					listItemEff_[i].transform.localPosition = pos;
 				}
 			}
 			
@@ -171,8 +171,8 @@ namespace Sollanex
 					if(listStep_[i].IsStep(20)){
 						float rate = listItemEff_[i].GetAnimRate("card_effect_drop_02");
 						
-						Vector3 vvv =  (1.0f - rate) * listItemStartPos_[i] + rate * listItemEndPos_[i];
-						listItemEff_[i].transform.position = new Vector3(vvv.x,vvv.y,listItemEff_[i].transform.position.z);
+						Vector3 pos =  (1.0f - rate) * listItemStartPos_[i] + rate * listItemEndPos_[i];
+						listItemEff_[i].transform.position = new Vector3(pos.x,pos.y,listItemEff_[i].transform.position.z);
 						if(listItemEff_[i].isPlaying == false){
 							// The reward is added exactly once, when the flight animation stops,
 							// just before step 30.

@@ -519,7 +519,7 @@ namespace Sollanex
                     this.step_.step = (int)CardBattle.STEP.RESULT;
                     break;
                 }
-                if(isSkilMode == false) break;    //スキップモードで無い場合は一度抜ける。スキップモードなら繰り返しUpdate処理を行いタイミングが合えば一気に処理を行う
+                if(isSkipMode == false) break;    //スキップモードで無い場合は一度抜ける。スキップモードなら繰り返しUpdate処理を行いタイミングが合えば一気に処理を行う
             }
             
             // Battle time advances only on frames where actions were allowed to run.
@@ -1020,7 +1020,7 @@ namespace Sollanex
         }
 
         /** スキップモードかどうか */
-        public static bool isSkilMode
+        public static bool isSkipMode
         {
             get { return instance.isSkipMode_; }
         }

@@ -339,10 +339,10 @@ namespace Sollanex
       dicEvolveR_.Clear();
 
       foreach (var p in _dic) {
-        var uChar = p.Value;
+        var evolveParam = p.Value;
         // Maps each after-card ID to every before-card ID that evolves into it. This is the
         // inverse of dicEvolveParam_, which holds only one after-card per before-card.
-        var list = dicEvolveR_.SafeGetValue(uChar.afterCardID, default(List<string>));
+        var list = dicEvolveR_.SafeGetValue(evolveParam.afterCardID, default(List<string>));
         if (list == null) {
           list = new List<string>();
         }
@@ -353,7 +353,7 @@ namespace Sollanex
 
         // The list is written back even when it already existed, so a newly created list gets
         // stored under its key.
-        this.dicEvolveR_[uChar.afterCardID] = list;
+        this.dicEvolveR_[evolveParam.afterCardID] = list;
       }
       foreach (var p in dicEvolveR_) {
         // Sorting makes the order of multiple predecessors independent of dictionary enumeration

@@ -688,24 +688,24 @@ namespace Sollanex {
 				return;
 			}
 			
-			int idot2 = -1;
+			int limitIdx2 = -1;
 			for(int i=listCard_.Count-1; i>=0; i--) {
 				if(i==idxGuild_)						{	continue;	}
-				if(true == listCard_[i].cardType.Equals(CardWork.CARD_TYPE.TYPE_NULL)) {	idot2 = i; break; }
+				if(true == listCard_[i].cardType.Equals(CardWork.CARD_TYPE.TYPE_NULL)) {	limitIdx2 = i; break; }
 			}
-			idxLimit2_ = idot2;		//	規制中の番号を記憶する
+			idxLimit2_ = limitIdx2;		//	規制中の番号を記憶する
 
 			// With no empty slot to lock, the first lock is dropped as well.
 			if(rank >= CARD_LIMIT_RANK1 || 0>idxLimit2_) {
 				idxLimit1_ = -1;
 				return;
 			}
-			int idot1 = idot2;
-			for(int i=idot1-1; i>=0; i--) {
+			int limitIdx1 = limitIdx2;
+			for(int i=limitIdx1-1; i>=0; i--) {
 				if(i==idxGuild_)						{	continue;	}
-				if(true == listCard_[i].cardType.Equals(CardWork.CARD_TYPE.TYPE_NULL)) {	idot1 = i; break; }
+				if(true == listCard_[i].cardType.Equals(CardWork.CARD_TYPE.TYPE_NULL)) {	limitIdx1 = i; break; }
 			}
-			idxLimit1_ = idot1;		//	規制中の番号を記憶する
+			idxLimit1_ = limitIdx1;		//	規制中の番号を記憶する
 		}
 
 		/// <summary>

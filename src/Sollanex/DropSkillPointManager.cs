@@ -123,7 +123,7 @@ namespace Sollanex{
 	/// </summary>
 	public class DropSkillPoint {
 		// スキルポイントドロップ のパス.
-		public const string SROP_SKILLPOINT_URL = "Prefab/effect/battle/other/PH_effect_dropSkillPoint";
+		public const string DROP_SKILLPOINT_URL = "Prefab/effect/battle/other/PH_effect_dropSkillPoint";
 		
 		/// <summary>
 		/// GameObject管理.
@@ -160,7 +160,7 @@ namespace Sollanex{
 		public DropSkillPoint(Transform _root, Transform _parent) {
 			// The prefab resource has to be loaded before this is called.
 			go_ = GameObject.Instantiate(
-				ResourceManager.GetResData(SROP_SKILLPOINT_URL).res,
+				ResourceManager.GetResData(DROP_SKILLPOINT_URL).res,
 				Vector3.zero,
 				Quaternion.identity) as GameObject;
 			go_.transform.parent = _root;

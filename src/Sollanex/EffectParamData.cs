@@ -41,9 +41,9 @@ namespace Sollanex
 			isRand   = (bool)GetData("isRand");
 			// Reads seF1/seL1, seF2/seL2 and so on, stopping at the first empty or missing sound
 			// name.
-			int octImpIndex = 1;
+			int seIndex = 1;
 			while (true) {
-				string idx = octImpIndex.ToString();
+				string idx = seIndex.ToString();
 				// The time is read before the stop check, so the last index must still have a
 				// valid seF value.
 				float time = (float)GetData("seF" + idx);
@@ -55,7 +55,7 @@ namespace Sollanex
 				KeyValuePair<float,string> time_name 
 					= new KeyValuePair<float, string>(time,name);
 				seList.Add(time_name);
-				octImpIndex++;
+				seIndex++;
 			}
 		}
 

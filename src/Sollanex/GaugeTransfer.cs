@@ -14,7 +14,7 @@ namespace Sollanex
 	public class GaugeTransfer : MonoBehaviour
 	{
 		#region メンバ変数
-		float			targetTime;							// アニメーション計算をするときの開始時間
+		float			startTime;							// アニメーション計算をするときの開始時間
 		float			value_linear, valueMax_linear;		// 線形に状態を切り替える時に使用する一時ストレージ
 		float			value_work, valueMax_work;			// 作業用変数
 		float			value_gauge, valueMax_gauge;		// 変更適応時に使用する一時ストレージ
@@ -447,7 +447,7 @@ namespace Sollanex
 				valueMax_linear = valueMax_gauge;
 				value_work = value_base;
 				valueMax_work = valueMax_base;
-				targetTime = Time.time;
+				startTime = Time.time;
 			}
 		}
 		#endregion
@@ -468,7 +468,7 @@ namespace Sollanex
 			{
 				// While blocked, the start time keeps moving forward, so the full animation time
 				// is still left when the block lifts.
-				targetTime = Time.time;
+				startTime = Time.time;
 				return;
 			}
 
@@ -502,7 +502,7 @@ namespace Sollanex
 		/// <param name="_fromMax">アニメーションの出発Max値</param>
 		void Leap( float _from, float _fromMax )
 		{
-			float	elapsedTime = Time.time - targetTime;
+			float	elapsedTime = Time.time - startTime;
 
 			// The fraction goes from 0 to 1 over animationTime (1 second). For example, 0.25 s
 			// after the start the gauge is a quarter of the way from the start value to the

@@ -188,9 +188,9 @@ namespace Sollanex
 		static public List<TutorParamData> GetAllHomeTutorParam()
 		{
 			List<TutorParamData> list = new List<TutorParamData>();
-			foreach(TutorParamData hpd in SingletonMonoBehaviour<HomeDataManager>.instance.tutorParam.Values)
+			foreach(TutorParamData tpd in SingletonMonoBehaviour<HomeDataManager>.instance.tutorParam.Values)
 			{
-				list.Add(hpd);
+				list.Add(tpd);
 			}
 			return list;
 		}
@@ -333,9 +333,9 @@ namespace Sollanex
 		{
 			// A group whose id is 0 or less counts as null and ignores every note row given to it.
 			if(IsNull()) { return; }
-			HomeNoteParamData homeParamData = new HomeNoteParamData();
-			homeParamData.SetByObject(_obj);
-			paramList.Add(homeParamData);
+			HomeNoteParamData homeNoteParamData = new HomeNoteParamData();
+			homeNoteParamData.SetByObject(_obj);
+			paramList.Add(homeNoteParamData);
 		}
 
 		public bool IsNull()

@@ -92,16 +92,16 @@ namespace Sollanex
 
 			// Result is the level label, a dot, then the level, e.g. label plus ".12" for level
 			// 12.
-			string help = SolviVik.MsgManager.GetText("MSG_ID_SYS_CARD_STAT_LV", MsgType.ID.MSG_TYPE_SYSTEM) + ".";
-			help += cw.lv.ToString();
+			string lvText = SolviVik.MsgManager.GetText("MSG_ID_SYS_CARD_STAT_LV", MsgType.ID.MSG_TYPE_SYSTEM) + ".";
+			lvText += cw.lv.ToString();
 
 			// At the level limit the whole text gets the limit colour.
 			if(cw.isLimitLv == true)
 			{
-				help = SolviVik.MsgManager.AddColor(help, SolviVik.SysColor.TYPE.CARD_STAT_LV_LIMIT);
+				lvText = SolviVik.MsgManager.AddColor(lvText, SolviVik.SysColor.TYPE.CARD_STAT_LV_LIMIT);
 			}
 
-			return help;
+			return lvText;
 		}
 
 		/// <summary>

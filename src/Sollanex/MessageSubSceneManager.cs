@@ -33,7 +33,7 @@ namespace Sollanex
 
 		private UIEventInvalidPanel eEnablePanel_		= null;
 
-		private Transform uiMenu;
+		private Transform uiMessage;
 		Dictionary<MessageSubSceneManager.SCENE, UIMessage_Base> uiList_ = null;
 
 	/// <summary>
@@ -134,7 +134,7 @@ namespace Sollanex
 
 			sceneState_				= STATE.NULL;
 			eEnablePanel_			= null;
-			uiMenu					= null;
+			uiMessage					= null;
 			uiList_.Clear();
 
 			// Clearing instance_ lets the next Create() build a fresh manager with a new list and
@@ -164,13 +164,13 @@ namespace Sollanex
 		{
 			// Lookups happen on the first Update rather than in the constructor. GameObject.Find
 			// returns null when "UIMessage" is absent, and .transform would then throw.
-			this.uiMenu = GameObject.Find("UIMessage").transform;
+			this.uiMessage = GameObject.Find("UIMessage").transform;
 
 			// SCENE.NULL maps to null so indexing with it does not throw KeyNotFoundException.
 			// Calling Create or Close on that entry would throw NullReferenceException instead.
 			uiList_.Add( MessageSubSceneManager.SCENE.NULL,					null as UIMessageTop	);
 			// Dictionary.Add throws on a duplicate key, so this block must run only once per Init.
-			uiList_.Add( MessageSubSceneManager.SCENE.TOP,		uiMenu.FindChild("UIMessageTop"		).GetComponent<UIMessageTop>());
+			uiList_.Add( MessageSubSceneManager.SCENE.TOP,		uiMessage.FindChild("UIMessageTop"		).GetComponent<UIMessageTop>());
 
 			nowScene_ 				= MessageSubSceneManager.SCENE.TOP;
 			eEnablePanel_			= GameObject.Find("panelXX_EventBlocker").GetComponent<UIEventInvalidPanel>();

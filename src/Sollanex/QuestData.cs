@@ -550,9 +550,9 @@ namespace Sollanex {
             // [min, max).
             foreach(EvaluateNoteParamData i in _notes) {
                 bool max_is_none = (i.maxValue == -1);
-                bool a = (time < i.maxValue * step + i.paramList[i.ADDITIONAL_TIME]);//最大値
-                bool b = (i.minValue * step + i.paramList[i.ADDITIONAL_TIME] <= time); //最小値
-                if(max_is_none || a && b)
+                bool isBelowMax = (time < i.maxValue * step + i.paramList[i.ADDITIONAL_TIME]);//最大値
+                bool isAtLeastMin = (i.minValue * step + i.paramList[i.ADDITIONAL_TIME] <= time); //最小値
+                if(max_is_none || isBelowMax && isAtLeastMin)
                 {
                     return i;
                 }
@@ -579,9 +579,9 @@ namespace Sollanex {
 
             foreach(EvaluateNoteParamData i in _notes) {
                 bool max_is_none = (i.maxValue == -1);
-                bool a = (percent < i.maxValue);//最大値
-                bool b = (i.minValue <= percent); //最小値
-                if(max_is_none || a && b) {
+                bool isBelowMax = (percent < i.maxValue);//最大値
+                bool isAtLeastMin = (i.minValue <= percent); //最小値
+                if(max_is_none || isBelowMax && isAtLeastMin) {
                     return i;
                 }
             }
@@ -596,9 +596,9 @@ namespace Sollanex {
 
             foreach(EvaluateNoteParamData i in _notes) {
                 bool max_is_none = (i.maxValue == -1);
-                bool a = (kill < i.maxValue);//最大値
-                bool b = (i.minValue <= kill); //最小値
-                if(max_is_none || a && b) {
+                bool isBelowMax = (kill < i.maxValue);//最大値
+                bool isAtLeastMin = (i.minValue <= kill); //最小値
+                if(max_is_none || isBelowMax && isAtLeastMin) {
                     return i;
                 }
             }
@@ -607,16 +607,16 @@ namespace Sollanex {
         }
         
         private EvaluateNoteParamData Evaluate_DamageTaken(List<EvaluateNoteParamData> _notes) {
-            float def   = Work.battle.fieldPlayer.GetNormalSumHp();
+            float normalSumHp   = Work.battle.fieldPlayer.GetNormalSumHp();
             float taken = Work.battle.fieldPlayer.GetTotalResult(BattleWorkCardBase.RESULT_TYPE.GET_DMG);
             // The value is floored, so 250 damage taken against 1000 normal HP gives 25.
-            int percent = Mathf.FloorToInt(taken/def*100f); //※小数点切り捨て
+            int percent = Mathf.FloorToInt(taken/normalSumHp*100f); //※小数点切り捨て
 
             foreach(EvaluateNoteParamData i in _notes) {
                 bool max_is_none = (i.maxValue == -1);
-                bool a = (percent < i.maxValue);//最大値
-                bool b = (i.minValue <= percent); //最小値
-                if(max_is_none || a && b) {
+                bool isBelowMax = (percent < i.maxValue);//最大値
+                bool isAtLeastMin = (i.minValue <= percent); //最小値
+                if(max_is_none || isBelowMax && isAtLeastMin) {
                     return i;
                 }
             }

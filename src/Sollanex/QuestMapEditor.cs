@@ -208,7 +208,7 @@ namespace Sollanex
 				
 				Transform triggerHandle = null;
 
-				int newPosY = 0;
+				int deltaY = 0;
 				int newPosX = 0;
 
 				for( int i = 0; i < handleList.Count; i++ )
@@ -218,7 +218,7 @@ namespace Sollanex
 					{
 						triggerHandle = handleList[i];			
 						newPosX = posXList[i];
-						newPosY = (int)handleList[i].localPosition.y - posYList[i];
+						deltaY = (int)handleList[i].localPosition.y - posYList[i];
 
 						break;
 					}
@@ -232,7 +232,7 @@ namespace Sollanex
 					{
 						if(triggerHandle != item)
 						{
-							item.AddLocalPositionY(newPosY);
+							item.AddLocalPositionY(deltaY);
 						}
 						else
 						{
@@ -296,32 +296,32 @@ namespace Sollanex
 		/// <summary>
 		/// The background range is 0 to 2303. Above 0 the map moves and its scroll stays at 0; at
 		/// -2304 or below it is clamped at 2303 and offset, so -2400 gives a position of -97; in
-		/// between, scroll is -posx.
+		/// between, scroll is -posY.
 		/// </summary>
 		void ScrollUpdate()
 		{	
 			if(GameRootManager.isRun)
 			{	
-				int posx = (int)scrollLocator.localPosition.y;
-				stageLocator.SetLocalPositionY(posx);
+				int posY = (int)scrollLocator.localPosition.y;
+				stageLocator.SetLocalPositionY(posY);
 				// Writes back the truncated integer so both locators stay aligned on whole units.
-				scrollLocator.SetLocalPositionY(posx);
+				scrollLocator.SetLocalPositionY(posY);
 
 				// y位置が0より上に行ったら
-				if(posx > 0){
-					uiBgMap.transform.SetLocalPositionY(posx);
+				if(posY > 0){
+					uiBgMap.transform.SetLocalPositionY(posY);
 					uiBgMap.ForceSetScroll(0);
 				}
-				else if(posx <= -2304)
+				else if(posY <= -2304)
 				{
-					uiBgMap.transform.SetLocalPositionY(posx + 2303);
+					uiBgMap.transform.SetLocalPositionY(posY + 2303);
 					uiBgMap.ForceSetScroll(2303);
 				}
 				else
 				{
 					// おかしな使い方してるかも
 					uiBgMap.transform.SetLocalPositionY(0);
-					uiBgMap.ForceSetScroll(-posx);
+					uiBgMap.ForceSetScroll(-posY);
 				}
 			}
 			else

@@ -162,14 +162,14 @@ namespace Sollanex
 			foreach (var param in _listParam)
 			{
 				// 初回条件
-				bool modeFlg = true;
+				bool isQualified = true;
 
 				// フラグIDが立っているかどうか
 				var flgID = param.flagID;
 				// An entry whose flag is already set counts as done and is skipped without
 				// checking its conditions.
-				modeFlg &= !Work.flag.GetFlag(flgID);
-				if (!modeFlg)
+				isQualified &= !Work.flag.GetFlag(flgID);
+				if (!isQualified)
 				{
 					continue;
 				}
@@ -182,12 +182,12 @@ namespace Sollanex
 				{
 					foreach (var flg in aryCondFlgID)
 					{
-						modeFlg &= Work.flag.GetFlag(flg);
+						isQualified &= Work.flag.GetFlag(flg);
 					}
 				}
 
 				// 条件を満たした
-				if (modeFlg)
+				if (isQualified)
 				{
 					return flgID;
 				}

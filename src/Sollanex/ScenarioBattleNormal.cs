@@ -504,21 +504,21 @@ namespace Sollanex {
 				}
 			}
 			if( step_.IsStep( 58 ) ) {
-				bool isFinish = false;
+				bool isMoving = false;
 
 				for( int i = 0; i < CardBattle.cardMng.playerMng.listCard.Count; i++ ) {
 					bc = CardBattle.cardMng.playerMng.listCard[ i ];
 
 					d = bc.uiCard.gameObject.GetComponent<UIDragDropItemPj_BattleCard>();
 					if( d.isMove ) {
-						isFinish = true;
+						isMoving = true;
 						break;
 					}
 				}
 				
 				// Runs only when no player card is in the middle of a move, so the drag state is
 				// not reset under a card that is still moving.
-				if( !isFinish ) {
+				if( !isMoving ) {
 					for( int i = 0; i < CardBattle.cardMng.playerMng.listCard.Count; i++ ) {
 						bc = CardBattle.cardMng.playerMng.listCard[ i ];
 

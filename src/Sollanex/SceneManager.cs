@@ -180,8 +180,8 @@ namespace Sollanex
 
 				// The ResourceList sits on its own GameObject so the whole loader can be destroyed
 				// at sub-step 100.
-				GameObject goFader = new GameObject( "Sollanex.ResoucesReader" );
-				compoResList_ =	goFader.AddComponent<ResourceList>();
+				GameObject goResList = new GameObject( "Sollanex.ResoucesReader" );
+				compoResList_ =	goResList.AddComponent<ResourceList>();
 			
 				compoResList_.CreateList( preloadUrl );
 				compoResList_.Load();
@@ -192,7 +192,7 @@ namespace Sollanex
                 if( ( compoResList_.IsLoaded() == false ) || ( sceneNext_.isAutoLoadingDestoryUI == false ) )
 				{
 	                GameObject parent = GameObject.Find( "panel50_Game" );
-                    goFader.transform.parent = parent.transform;
+                    goResList.transform.parent = parent.transform;
                     isFadeIn_ = true;
         			step_.subStep = 10;
 				}
