@@ -25,7 +25,7 @@ namespace Sollanex
 
             // 攻撃アクションセット
             actionAtk_ = CardBattleActionManager.GetActionObject("SKILL_ID_00000000_0001");
-            actionAtk_.Set(myCardObj_.bwCard, Work.battle.fieldEnemy, Work.battle.fieldPlayer, isPlayer:true);
+            actionAtk_.Set(myCardObj_.bwCard, Work.battle.fieldEnemy, Work.battle.fieldPlayer, _isInit:true);
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Sollanex
             actionSkill_ = CardBattleActionManager.GetActionObject(strId) as BatEff_ActSkillBase;
             if ( actionSkill_ != null )
             {
-                actionSkill_.Set(bwCard, Work.battle.fieldEnemy, Work.battle.fieldPlayer, isPlayer: true);
+                actionSkill_.Set(bwCard, Work.battle.fieldEnemy, Work.battle.fieldPlayer, _isInit: true);
                 // Casting length is ariaTime plus omenTime, so the warning time is part of the
                 // cast.
                 bwCard.countSkill.Init(100, 0.08f, actionSkill_.param.ariaTime + actionSkill_.param.omenTime, actionSkill_.param.chargeCount, false);

@@ -38,19 +38,19 @@ namespace Sollanex
 			if(atk != null && atk.isPassive){
 				// 受動スキル持ち
 				actionAtk_ = atk;
-				actionAtk_.Set( myCardObj_.bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, isPlayer:true);
+				actionAtk_.Set( myCardObj_.bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, _isInit:true);
 			}
 			else{
 	            // 攻撃アクションセット    
 				actionAtk_ = CardBattleActionManager.GetActionObject("SKILL_ID_00000000_0001");
-				actionAtk_.Set( myCardObj_.bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, isPlayer:true);
+				actionAtk_.Set( myCardObj_.bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, _isInit:true);
 
 	            // スキルのアクションセット
 				actionSkill_ = atk as BatEff_ActSkillBase; 
 
 	            if ( actionSkill_ != null )
 	            {   
-	                actionSkill_.Set(bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, isPlayer: true);
+	                actionSkill_.Set(bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, _isInit: true);
 	            }
 	        }
 
@@ -65,16 +65,16 @@ namespace Sollanex
             leaderSkill_ = CardBattleActionManager.GetActionObject(bwCard.cardWork.leaderSkill) as BatEff_ActLeaderSkillBase;
             if (leaderSkill_ != null)
             {
-                leaderSkill_.Set(bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, isPlayer: true);
+                leaderSkill_.Set(bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, _isInit: true);
             }
 
             // コスト交代系のアクションセット
             actionChangeCard = new BatEff_ChangePlayerCard();   
-            actionChangeCard.Set( bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, isPlayer: true);
+            actionChangeCard.Set( bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, _isInit: true);
 
             // 怒りアクションセット
             actionUseSkill = new BatEff_UsePlayerCardSkill();
-            actionUseSkill.Set(bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, isPlayer: true);
+            actionUseSkill.Set(bwCard, Work.battle.fieldPlayer, Work.battle.fieldEnemy, _isInit: true);
 
             stopCalcSpCnt = 0f;
         }

@@ -255,7 +255,7 @@ public class AchievementSequence {
 	/// </summary>
 	public static void PermitAll() {
 		// Blocks touches only below the BG panel depth, leaving the screen itself touchable.
-		instance.eventInvalidPanel_.EventBlock( (int)UIDepth.PANEL.BG -1, 0.8f, 0f, 15 );
+		instance.eventInvalidPanel_.EventBlock( UIDepth.PANEL.BG -1, 0.8f, 0f, 15 );
 	}//public static void PermitAll()
 
 	
@@ -267,7 +267,7 @@ public class AchievementSequence {
 	public static void PermitCommonUI() {
 		// Moves the blocker to just below the common UI layer, so only UI-depth panels receive
 		// touches.
-		instance.eventInvalidPanel_.EventBlock( (int)UIDepth.PANEL.UI - 1, 0f, 0.8f, 15 );
+		instance.eventInvalidPanel_.EventBlock( UIDepth.PANEL.UI - 1, 0f, 0.8f, 15 );
 	}//public static void PermitCommonUI()
 
 
@@ -277,7 +277,7 @@ public class AchievementSequence {
 	/// </summary>
 	public static void BlockAll() {
 		// Places the blocker above the UI layer, so no panel below it receives touches.
-		instance.eventInvalidPanel_.EventBlock( (int)UIDepth.PANEL.UI + 1, 0f, 0.8f, 15 );
+		instance.eventInvalidPanel_.EventBlock( UIDepth.PANEL.UI + 1, 0f, 0.8f, 15 );
 	}//public static void BlockAll()
 
 

@@ -64,8 +64,7 @@ public class ActivityWindowData {
 		// With no matching activity parameters, both texts stay as they were and the entry is
 		// flagged isIllegal.
 		if(!activityParam.IsNull()) {
-			string replaceText  = activityParam.textMsgID;
-			dispMessage_        = MsgReplaceManager.Replace(replaceText, _param.paramList);
+			dispMessage_        = MsgReplaceManager.Replace(activityParam.textMsgID, _param.paramList);
             // GetWindowText changes _param.paramList in place, so it must run after dispMessage_
             // has been built from the full list.
             dispWindowText_     = GetWindowText(_param.paramList);

@@ -78,12 +78,12 @@ namespace Sollanex {
 		/// メンバー変数を設定する.
 		/// </summary>
 		/// <param name='_myCardWork'>自分のカードのワーク.</param>
-		public void Set(BattleWorkCardBase _myCardWork, BattleWorkFieldBase _myField, BattleWorkFieldBase _enemyField, bool isPlayer = true) {
+		public void Set(BattleWorkCardBase _myCardWork, BattleWorkFieldBase _myField, BattleWorkFieldBase _enemyField, bool _isInit = true) {
 			myCardWork_ = _myCardWork;
 			myField_ = _myField;
 			enemyField_ = _enemyField;
-			// With isPlayer (run Init) false only the references are set, and the subclass Init is not run.
-			if (isPlayer) {
+			// With _isInit false only the references are set, and the subclass Init is not run.
+			if (_isInit) {
 				Init ();
 			}
 		}

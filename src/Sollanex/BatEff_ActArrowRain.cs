@@ -57,14 +57,12 @@ namespace Sollanex
     
     protected override float Calc() {
       // Power is param0 plus skillLv times param1, cut toward zero: 10 + 3 × 2.5 = 17.5 gives 17.
-      float num2 = (int) (param_.param[0] + myCardWork_.skillLv * (double) param_.param[1]);
-      return num2;
+      return (int) (param_.param[0] + myCardWork_.skillLv * (double) param_.param[1]);
     }
     
     public override string GetSkillText() {
       string str = SolviVik.MsgManager.GetText(param_.skillTextMsgID, MsgType.ID.MSG_TYPE_CARD_SKILL);
-      float num2 = Calc();
-      return SolviVik.MsgManager.ReplaceNum(str, new float[] { num2 });
+      return SolviVik.MsgManager.ReplaceNum(str, new float[] { Calc() });
     }
   }
 }

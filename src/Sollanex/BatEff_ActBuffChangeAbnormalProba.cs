@@ -19,9 +19,9 @@ namespace Sollanex {
 		}
 		
 		public BatEff_ActBuffChangeAbnormalProba(){
-			abnormalProba_ = new float[4];
+			abnormalProba_ = new float[(int)AbnormalType.ID.MAX];
 			
-			for(int i=1;i<4;i++){
+			for(int i=1;i<(int)AbnormalType.ID.MAX;i++){
 				abnormalProba[i] = 0;
 			}
 		}
@@ -30,17 +30,17 @@ namespace Sollanex {
 		/// 変更を行う
 		/// </summary>
 		public override void ChangeStatus(){
-			List<BattleWorkCardBase> card = GetTarget();
+			List<BattleWorkCardBase> listTarget = GetTarget();
 
-			foreach(BattleWorkCardBase tmp in card){
+			foreach(BattleWorkCardBase card in listTarget){
 				// Only targets whose attribute and category pass this buff's filter are changed.
-				if(IsAttr(tmp.nowCardWork.attr) && IsCate(tmp.nowCardWork.phantomCate)){
-					for(int i=1;i<4;i++){
+				if(IsAttr(card.nowCardWork.attr) && IsCate(card.nowCardWork.phantomCate)){
+					for(int i=1;i<(int)AbnormalType.ID.MAX;i++){
 						// Additive, so several of these buffs stack by summing their values.
-						tmp.nowCardWork.abnormalProba[i] += abnormalProba_[i];
+						card.nowCardWork.abnormalProba[i] += abnormalProba_[i];
 					}
 					
-					tmp.buffMng.listBuffName.AddRange(listBuffName);
+					card.buffMng.listBuffName.AddRange(listBuffName);
 				}
 			}
 		}

@@ -27,7 +27,7 @@ namespace Sollanex {
 		public override void ChangeStatus(){
 			// Clears every ailment flag and chance in slots 0 to 3 on each recalculation, so later
 			// additive chance buffs in the list can still raise them again.
-			for(int i=0;i<4;i++){
+			for(int i=0;i<(int)AbnormalType.ID.MAX;i++){
 				myCardWork_.abnormal[i] = false;
 				myCardWork_.abnormalProba[i] = 0;
 			}

@@ -28,7 +28,7 @@ namespace Sollanex {
 		/// </summary>
 		public override void ChangeStatus(){
 			// Slot 2 is the ailment flag this buff sets.
-			myCardWork_.abnormal[2] = true;
+			myCardWork_.abnormal[(int)AbnormalType.ID.PARALYSIS] = true;
 			
 			base.ChangeStatus();
 		}

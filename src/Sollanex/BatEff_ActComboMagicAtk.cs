@@ -76,16 +76,14 @@ namespace Sollanex
     }
     
     protected override float Calc() {
-      float num2 = (int) (param_.param[0] + myCardWork_.skillLv * (double) param_.param[1]);
-      return num2;
+      return (int) (param_.param[0] + myCardWork_.skillLv * (double) param_.param[1]);
     }
     
     public override void CalcResult(bool _isRunEff) {
       Think();
       result_ = new BattleWorkCalcResult();
       result_.Init();
-      BattleCardBase card = myCardObj;
-      result_.Set(card, BattleWorkCalcResult.ATK_TYPE.NORMAL);
+      result_.Set(myCardObj, BattleWorkCalcResult.ATK_TYPE.NORMAL);
     }
     
     protected bool AddTarget(int _num) {
@@ -127,8 +125,7 @@ namespace Sollanex
 
     public override string GetSkillText() {
       string str = SolviVik.MsgManager.GetText(param_.skillTextMsgID, MsgType.ID.MSG_TYPE_CARD_SKILL);
-      float num2 = Calc();
-      return SolviVik.MsgManager.ReplaceNum(str, new float[] { num2 });
+      return SolviVik.MsgManager.ReplaceNum(str, new float[] { Calc() });
     }
   }
 }

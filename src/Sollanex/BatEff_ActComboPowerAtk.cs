@@ -17,9 +17,8 @@ namespace Sollanex
     protected override float Calc() {
       // Power is multiplied by param[3] only when this card stands in front: (10 + 2×5) × 1.5 =
       // 30.
-      float num1 = myCardWork_.IsGuardType(BattleWorkCardBase.GUARD_TYPE.FORWARD) ? param_.param[3] : 1f;
-      float num2 = (int) ((param_.param[0] + myCardWork_.skillLv * (double) param_.param[1]) * num1);
-      return num2;
+      float guardRate = myCardWork_.IsGuardType(BattleWorkCardBase.GUARD_TYPE.FORWARD) ? param_.param[3] : 1f;
+      return (int) ((param_.param[0] + myCardWork_.skillLv * (double) param_.param[1]) * guardRate);
     }
   }
 }

@@ -21,18 +21,16 @@ namespace Sollanex
       // 250 HP shield.
       dmgShield.hp = (int) (card.hpMax * Calc());
       dmgShield.Add(card);
-      listBuff_.Add((BatEff_ActBuffBase) dmgShield);
+      listBuff_.Add(dmgShield);
     }
     
     protected override float Calc() {
-      float num2 = (float) (param_.param[0] + myCardWork_.skillLv * (double) param_.param[1]);
-      return num2;
+      return (float) (param_.param[0] + myCardWork_.skillLv * (double) param_.param[1]);
     }
     
     public override string GetSkillText() {
       string str = SolviVik.MsgManager.GetText(param_.skillTextMsgID, MsgType.ID.MSG_TYPE_CARD_SKILL);
-      float num2 = Calc();
-      return SolviVik.MsgManager.ReplaceNum(str, new float[] { num2 });
+      return SolviVik.MsgManager.ReplaceNum(str, new float[] { Calc() });
     }
   }
 }

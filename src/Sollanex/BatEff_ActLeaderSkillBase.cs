@@ -92,7 +92,7 @@ namespace Sollanex {
 				// Lets the next queued effect start.
 				canRunNext_ = true;
 				
-				step_.step = 2;
+				step_.step = (int)STEP.END;
 			}
 
 			step_.FxIncSubTime();

@@ -29,7 +29,7 @@ namespace Sollanex {
 			
 			BatEff_ActBuffChangeAbnormalProba effTmp = AddBuff<BatEff_ActBuffChangeAbnormalProba>();
 
-			for(int i=1;i<4;i++){
+			for(int i=1;i<(int)AbnormalType.ID.MAX;i++){
 				// The same chance from param[0] goes to slots 1 to 3.
 				effTmp.abnormalProba[i] = param_.param[0];
 			}

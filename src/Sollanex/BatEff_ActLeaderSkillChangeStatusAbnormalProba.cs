@@ -48,7 +48,7 @@ namespace Sollanex {
 			
 			BatEff_ActBuffChangeAbnormalProba abnormalTmp = AddBuff<BatEff_ActBuffChangeAbnormalProba>();
 
-			for(int i=1;i<4;i++){
+			for(int i=1;i<(int)AbnormalType.ID.MAX;i++){
 				// The same chance from param[5] goes to slots 1 to 3.
 				abnormalTmp.abnormalProba[i] = param_.param[5];
 			}

@@ -26,14 +26,12 @@ namespace Sollanex
     }
     
     protected override float Calc() {
-      float num2 = (int) param_.param[0];
-      return num2;
+      return (int) param_.param[0];
     }
 
     public override string GetSkillText() {
       string str = SolviVik.MsgManager.GetText(param_.skillTextMsgID, MsgType.ID.MSG_TYPE_CARD_SKILL);
-      float num2 = Calc();
-      return SolviVik.MsgManager.ReplaceNum(str, new float[] { num2 });
+      return SolviVik.MsgManager.ReplaceNum(str, new float[] { Calc() });
     }
   }
 }

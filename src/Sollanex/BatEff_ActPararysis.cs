@@ -20,13 +20,13 @@ namespace Sollanex
       object obj = _e.param["hitParam"];
       BattleWorkCardBase card = obj as BattleWorkCardBase;
       if (CardBattleCalculator.IsAbnormal(myCardWork_, card, param_.param[0], AbnormalType.ID.PARALYSIS)) {
-        BatEff_ActBuffPararysis btraysis = AddBuff<BatEff_ActBuffPararysis>();
-        btraysis.time = UnityEngine.Random.Range(param_.param[1], param_.param[2]);
+        BatEff_ActBuffPararysis paralysis = AddBuff<BatEff_ActBuffPararysis>();
+        paralysis.time = UnityEngine.Random.Range(param_.param[1], param_.param[2]);
         // The buff is given effect[1], not effect[0].
-        btraysis.param.effect[0] = param_.effect[1];
-        btraysis.listBuffName.Add(param.listBuff[0]);
-        btraysis.Add(card);
-        listBuff_.Add(btraysis);
+        paralysis.param.effect[0] = param_.effect[1];
+        paralysis.listBuffName.Add(param.listBuff[0]);
+        paralysis.Add(card);
+        listBuff_.Add(paralysis);
       }
     }
   }

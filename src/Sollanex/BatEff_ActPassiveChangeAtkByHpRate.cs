@@ -9,9 +9,9 @@ namespace Sollanex
     {}
 
     protected override float Calc() {
-      float num1 = param_.param[0] + myCardWork_.skillLv * param_.param[1];
+      float basePow = param_.param[0] + myCardWork_.skillLv * param_.param[1];
       // hpRate 0.5, base 20, param2 2 gives 0.5×40 + 0.5×20 = 30.
-      return (int) ((1 - myCardWork_.hpRate) * num1 * param_.param[2] + myCardWork_.hpRate * num1);
+      return (int) ((1 - myCardWork_.hpRate) * basePow * param_.param[2] + myCardWork_.hpRate * basePow);
     }
   }
 }

@@ -10,9 +10,9 @@ namespace Sollanex
     
     protected override float Calc() {
       float cntRate = myCardWork_.countSkill.cntRate;
-      float num2 = param_.param[0] + myCardWork_.skillLv * param_.param[1];
+      float basePow = param_.param[0] + myCardWork_.skillLv * param_.param[1];
       // cntRate 0.25, base 20, param2 3 gives 15 + 15 = 30.
-      return (int) ((1f - cntRate) * num2 + cntRate * param_.param[2] * num2);
+      return (int) ((1f - cntRate) * basePow + cntRate * param_.param[2] * basePow);
     }
   }
 }

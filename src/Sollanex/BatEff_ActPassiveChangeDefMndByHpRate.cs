@@ -20,7 +20,7 @@ namespace Sollanex
       changeDefByHpRate.listTargetBw = new System.Collections.Generic.List<BattleWorkCardBase>() { cardWork };
       changeDefByHpRate.listBuffName.Add(param.listBuff[0]);
       changeDefByHpRate.Add(cardWork);
-      listBuff_.Add((BatEff_ActBuffBase) changeDefByHpRate);
+      listBuff_.Add(changeDefByHpRate);
       BatEff_ActBuffChangeMndByHpRate mndByHpRate = AddBuff<BatEff_ActBuffChangeMndByHpRate>();
       mndByHpRate.finalParam = param_.param[0];
       mndByHpRate.listTargetBw = new System.Collections.Generic.List<BattleWorkCardBase>() { cardWork };

@@ -9,9 +9,8 @@ namespace Sollanex
     }
     
     protected override float Calc() {
-      float num1 = myCardWork_.IsGuardType(BattleWorkCardBase.GUARD_TYPE.FORWARD) ? param_.param[2] : 1f;
-      float num2 = (int) ((param_.param[0] + myCardWork_.skillLv * (double) param_.param[1]) * num1);
-      return num2;
+      float guardRate = myCardWork_.IsGuardType(BattleWorkCardBase.GUARD_TYPE.FORWARD) ? param_.param[2] : 1f;
+      return (int) ((param_.param[0] + myCardWork_.skillLv * (double) param_.param[1]) * guardRate);
     }
   }
 }

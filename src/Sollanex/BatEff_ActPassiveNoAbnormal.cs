@@ -10,11 +10,10 @@ namespace Sollanex
     
     public override void Init() {
       base.Init();
-      BattleWorkCardBase card = myCardWork_;
       BatEff_ActBuffNoAbnormal noAbnormal = AddBuff<BatEff_ActBuffNoAbnormal>();
       noAbnormal.param.effect[0] = param_.effect[0];
       noAbnormal.listBuffName.Add(param.listBuff[0]);
-      noAbnormal.Add(card);
+      noAbnormal.Add(myCardWork_);
       listBuff_.Add(noAbnormal);
     }
   }

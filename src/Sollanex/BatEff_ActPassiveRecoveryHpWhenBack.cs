@@ -11,7 +11,6 @@ namespace Sollanex
     
     public override void Init() {
       base.Init();
-      BattleWorkCardBase card = myCardWork_;
       BatEff_ActBuffRecoveryHp recoveryHp = AddBuff<BatEff_ActBuffRecoveryHp>();
       recoveryHp.maxTime = param_.param[0];
       recoveryHp.rate = param_.param[1];

@@ -48,8 +48,7 @@ namespace Sollanex
       BattleWorkCardBase target = null;
       result_ = new BattleWorkCalcResult();
       result_.Init();
-      BattleCardBase cardObj = myCardObj;
-      result_.Set(cardObj, BattleWorkCalcResult.ATK_TYPE.NORMAL);
+      result_.Set(myCardObj, BattleWorkCalcResult.ATK_TYPE.NORMAL);
       for (int i = 0; i < listTargetBw_.Count; i++)
       {
         target = listTargetBw_[i];
@@ -67,7 +66,7 @@ namespace Sollanex
         // With no targets the step ends right away so the next action can run.
         if (listTargetBw_.Count == 0) {
           canRunNext_ = true;
-          step_.step = 2;
+          step_.step = (int)STEP.END;
           return true;
         }
         for (int i = 0; i < listTargetBw_.Count; i++) {
@@ -81,7 +80,7 @@ namespace Sollanex
         // Stops without effects if the battle's show has ended or all targets have died in flight.
         if (Work.battle.isShowEnd || IsTargetAllDead()) {
           canRunNext_ = true;
-          step_.step = 2;
+          step_.step = (int)STEP.END;
           return true;
         } else if (IsEndAtkLocus()) {
           // The next action may start while the hit effects are still playing.
@@ -93,7 +92,7 @@ namespace Sollanex
       if (step_.IsSubStep(20) && IsEffAllDestroy())
         step_.subStep = 30;
       if (step_.IsSubStep(30))
-        step_.step = 2;
+        step_.step = (int)STEP.END;
       step_.FxIncSubTime();
       return isEnd;
     }
@@ -139,7 +138,7 @@ namespace Sollanex
         effect.AddEvent(new SolviVik.EventBase.EventCB(AddDmg), 0.0f, result);
         listEffObj_.Add(effect);
         // Critical hits, hitType 2, add an extra effect with no damage event.
-        if (result.hitType == 2) {
+        if (result.hitType == (int)HitType.ID.DMG_CRITICAL) {
           effect = EffectManager.CreateEffect(target.uiCard.locCardFx.transform, "EFFECT_ID_HIT_CRITICAL", CardBattle.uiBtl.goPanel41.transform);
           listEffObj_.Add(effect);
         }
@@ -157,10 +156,10 @@ namespace Sollanex
     
     protected override float Calc() {
       // Uses card level, not skill level, and caps at 20: 5 + 10 × 2 = 25 becomes 20.
-      int num2 = (int) (param_.param[0] + myCardWork_.lv * param_.param[1]);
-      if (num2 > 20)
-        num2 = 20;
-      return num2;
+      int pow = (int) (param_.param[0] + myCardWork_.lv * param_.param[1]);
+      if (pow > 20)
+        pow = 20;
+      return pow;
     }
     
     public bool isPassive {

@@ -28,7 +28,6 @@ namespace Sollanex
 
 			result_ = new BattleWorkCalcResult();
 			result_.Init();
-			BattleCardBase myCardObj = this.myCardObj;
 			result_.Set(myCardObj,BattleWorkCalcResult.ATK_TYPE.NORMAL);
 			
 			for(int i=0;i<listTargetBw_.Count;i++)

@@ -163,11 +163,11 @@ namespace Sollanex
 			{
 				// A short 0.16 s pause follows the fade-out before the next action is allowed to
 				// start.
-				if(0.16f < step_.subTime)
+				if(UIGameFader.SKILL_FADE_TIME < step_.subTime)
 				{
 					// 次のアクション開始.
 					canRunNext_ = true;
-					step_.step = 2;
+					step_.step = (int)STEP.END;
 				}
 			}
 			

@@ -35,7 +35,7 @@ namespace Sollanex
 			/// </summary>
 			if (step_.IsSubStep(0))
 			{
-				BattleCardBase uiCard = null;
+				BattleCardBase card = null;
 				EffectBase fx = null;
 				
 				foreach(var _card in myField_.listCard)
@@ -47,14 +47,14 @@ namespace Sollanex
 						continue;
 					}
 					
-					uiCard = CardBattle.cardMng.GetCard(_card);
-					uiCard.ResurrectionFx();
+					card = CardBattle.cardMng.GetCard(_card);
+					card.ResurrectionFx();
 
 					//HPが変化していないようなので無理矢理変化.
-					uiCard.bwCard.hp = uiCard.bwCard.hpMax;
-					uiCard.bwCard.dispHp = uiCard.bwCard.hpMax;
+					card.bwCard.hp = card.bwCard.hpMax;
+					card.bwCard.dispHp = card.bwCard.hpMax;
 
-					fx = EffectManager.CreateEffect(uiCard.uiCard.locCardFx.transform, "UA_EFFECT_ID_RIZU_01",CardBattle.uiBtl.goPanel41.transform);
+					fx = EffectManager.CreateEffect(card.uiCard.locCardFx.transform, "UA_EFFECT_ID_RIZU_01",CardBattle.uiBtl.goPanel41.transform);
 						
 					listEffObj_.Add(fx);
 				}
@@ -73,7 +73,7 @@ namespace Sollanex
 			/// </summary>
 			if (step_.IsSubStep(99))
 			{
-				step_.step = 2;
+				step_.step = (int)STEP.END;
 			}
 			
 			step_.FxIncSubTime();

@@ -194,7 +194,7 @@ namespace Sollanex
 				}
 				
 				if(isAllEnd == true){
-					step_.step = 2;
+					step_.step = (int)STEP.END;
 				}
 			}
 			

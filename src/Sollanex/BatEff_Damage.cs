@@ -48,7 +48,7 @@ namespace Sollanex
 				// An already-dead target takes no further damage and gets no effects.
 				if(target.isDead)
 				{
-					step_.step = 2;
+					step_.step = (int)STEP.END;
 					return isEnd;
 				}
 
@@ -89,7 +89,7 @@ namespace Sollanex
 				}
 				//case HIT_TYPE_SMART: 何もしない
 				
-				if(calcResult_.hitType == 2)
+				if(calcResult_.hitType == (int)HitType.ID.DMG_CRITICAL)
 				{// 振動実行(会心のみ)
 					CardBattle.uiBtl.uiBg.Shake(UIBgBattle.SHAKE_TYPE.NORMAL);
 				}
@@ -179,7 +179,7 @@ namespace Sollanex
 					}
 					if(calcResult_.defCardObj.bwCard.isEnemy == true)
 					{
-						EffectBase dieEff1 = EffectManager.CreateEffect(calcResult_.defCardObj.uiCard.locCardFx.transform, "UA_EFFECT_ID_ENEMY_DIE_2",CardBattle.uiBtl.goPanel41.transform);
+						EffectManager.CreateEffect(calcResult_.defCardObj.uiCard.locCardFx.transform, "UA_EFFECT_ID_ENEMY_DIE_2",CardBattle.uiBtl.goPanel41.transform);
 					}
 					step_.subStep = 98;
 					
@@ -237,7 +237,7 @@ namespace Sollanex
 			
 			if (step_.IsSubStep(99))
 			{
-				step_.step = 2;
+				step_.step = (int)STEP.END;
 			}
 			
 			step_.FxIncSubTime();

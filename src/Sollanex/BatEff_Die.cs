@@ -58,7 +58,7 @@ namespace Sollanex
 			{
 				myCardObj.DeadFx();
 
-				step_.step = 2;
+				step_.step = (int)STEP.END;
 			}
 			
 			step_.FxIncSubTime();

@@ -108,7 +108,7 @@ namespace Sollanex
 			/// </summary>
 			if (step_.IsSubStep(99))
 			{
-				step_.step = 2;
+				step_.step = (int)STEP.END;
 			}
 			
 			step_.FxIncSubTime();

@@ -47,7 +47,7 @@ namespace Sollanex
 			// Finishes once the damage animation on myCardObj is no longer playing.
 			if (false == myCardObj.uiCard.isFxPlaying_Damage)
 			{
-				step_.step = 2;
+				step_.step = (int)STEP.END;
 			}
 
 			step_.FxIncSubTime();

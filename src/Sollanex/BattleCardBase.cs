@@ -35,13 +35,13 @@ namespace Sollanex
 
         public BattleCardBase()
         {
-            step_ = new SolviVik.Step(0);
+            step_ = new SolviVik.Step((int)STEP.NOP);
         }
 
         public virtual void Destroy()
         {
             idx_ = -1;
-            step_.step = 0;
+            step_.step = (int)STEP.NOP;
             bwCard_ = null;
         }
 

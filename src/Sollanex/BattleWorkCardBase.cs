@@ -420,7 +420,7 @@ public class BattleWorkCardBase
 	public float hpRate {
 		// Zero or less gives 0 straight away. This avoids dividing by an hpMax that may be 0 in an
 		// empty slot.
-		get { return ( hp <= (int)0 ) ? 0.0f : (float)hp / (float)hpMax; }
+		get { return ( hp <= 0 ) ? 0.0f : (float)hp / (float)hpMax; }
 	}
 
 	//--------------------------------------

@@ -256,9 +256,7 @@ public class BattleWorkCountBase
 	public virtual BattleWorkCountBase Clone()
 	{
 		// Shallow copy. All fields are value types, so the copy is independent.
-		BattleWorkCountBase ret = (BattleWorkCountBase)MemberwiseClone();
-
-		return ret;
+		return (BattleWorkCountBase)MemberwiseClone();
 	}
 
 	//====================================================================================================

@@ -19,7 +19,7 @@ public class BattleWorkFieldPlayer : BattleWorkFieldBase
 		listCard = new List<BattleWorkCardBase>();
 		// Six slots are made once, here. SetCard reads listCard[i] for each deck entry, so a deck
 		// with more than six entries would go past the end.
-		for ( int i = 0; i < 6; i++ )
+		for ( int i = 0; i < DeckWork.CARD_MAX; i++ )
 		{
 			listCard.Add( new BattleWorkCardBase() );
 		}

@@ -531,8 +531,8 @@ public class CardWork : CardWork_Base
 
 		// Status-ailment chances use indexes 1 to 3, which matches the loop in SetByEnemyData that
 		// copies _epd.abnormal[1..3].
-		abnormalProba_		= new float[4];
-		for (int i = 1; i < 4; ++i)
+		abnormalProba_		= new float[(int)AbnormalType.ID.MAX];
+		for (int i = 1; i < (int)AbnormalType.ID.MAX; ++i)
 		{
 			abnormalProba_[i]				= 1.0f;
 		}
@@ -799,7 +799,7 @@ public class CardWork : CardWork_Base
 		attrAffinityDef[4]	= cardParam.attrLightDefValue;
 		attrAffinityDef[5]	= cardParam.attrDarkDefValue;
 
-		for (int i = 1; i < 4; ++i)
+		for (int i = 1; i < (int)AbnormalType.ID.MAX; ++i)
 		{
 			abnormalProba_[i]		= _epd.abnormal[i];
 		}

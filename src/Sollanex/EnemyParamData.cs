@@ -203,8 +203,8 @@ namespace Sollanex
 				this.dropIDEtc = (string)this.GetData("dropID_etc");
 				// Index 0 is never assigned and stays 0; only resist1 to resist3 fill indices 1 to
 				// 3.
-				this.abnormal = new float[4];
-				for (int i = 1; i < 4; i++)
+				this.abnormal = new float[(int)AbnormalType.ID.MAX];
+				for (int i = 1; i < (int)AbnormalType.ID.MAX; i++)
 				{
 					string str = (string)this.GetData("resist" + i);
 					if (str != string.Empty)

@@ -30,7 +30,7 @@ namespace Sollanex
         //startAlpha = 0, endAlpha = 0.7f, time = 0.16f; //画面0.7で暗くする。
         //startAlpha = 0.7f, endAlpha = 0, time = 0.16f; //カットイン終了でもとに戻す。
         
-        public const float SKILL_FADE_FRAME = 0.16f;
+        public const float SKILL_FADE_TIME = 0.16f;
         private UISprite texture_;
         private UIWidget uiWidget_;
         /// <summary>
@@ -148,7 +148,7 @@ namespace Sollanex
 
                 float start = (_isFadeIn ? 0 : 0.7f);
                 float end = (_isFadeIn ? 0.7f : 0);
-                CardBattle.uiBtl.uiFader.SetFade(_isFadeIn, start, end, SKILL_FADE_FRAME, TYPE.SKILL_CUTIN);
+                CardBattle.uiBtl.uiFader.SetFade(_isFadeIn, start, end, SKILL_FADE_TIME, TYPE.SKILL_CUTIN);
             }
 
             // The count changes on every call, matched or not, so every fade-in needs a matching
