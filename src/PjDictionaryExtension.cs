@@ -33,8 +33,7 @@ static public class PjDictionaryExtension {
 			return _default;
 		}
 
-		T result= EnumUtil.NameToEnum< T >( str, _default );
-		return result;
+		return EnumUtil.NameToEnum< T >( str, _default );
 	}
 
 	/// <summary>
@@ -50,8 +49,7 @@ static public class PjDictionaryExtension {
 	/// Returns _default for an absent key. A null key throws from ContainsKey.
 	/// </summary>
 	static public TValue SafeGetValue<TKey, TValue>( this Dictionary<TKey, TValue> _dic, TKey _key, TValue _default ) {
-		TValue result= _dic.ContainsKey( _key ) ? _dic[ _key ] : _default;
-		return result;
+		return _dic.ContainsKey( _key ) ? _dic[ _key ] : _default;
 	}
 
 	/// <summary>

@@ -33,8 +33,7 @@ public static class CardSort
 					// when cast to int.
 					return (df < 0 ? -1 : 1);
 				}
-				int		val		= _cwbA.innerID - _cwbB.innerID;
-				return val;
+				return _cwbA.innerID - _cwbB.innerID;
 			}
 			return -1;
 		}
@@ -45,8 +44,7 @@ public static class CardSort
 			{
 				return (df < 0 ? -1 : 1);
 			}
-			int		val		= _cwbA.innerID - _cwbB.innerID;
-			return val;
+			return _cwbA.innerID - _cwbB.innerID;
 		}
 		return 1;
 	}
@@ -74,8 +72,7 @@ public static class CardSort
 			{
 				CardParamData	cardParamA		= _cwbA.GetCardParam();
 				CardParamData	cardParamB		= _cwbB.GetCardParam();
-				int				val				= cardParamA.cardNo - cardParamB.cardNo;
-				return val;
+				return cardParamA.cardNo - cardParamB.cardNo;
 			}
 			return -1;
 		}
@@ -83,8 +80,7 @@ public static class CardSort
 		{
 			ItemParamData	itemParamA		= _cwbA.GetItemParam();
 			ItemParamData	itemParamB		= _cwbB.GetItemParam();
-			int				val				= itemParamA.itemNo - itemParamB.itemNo;
-			return val;
+			return itemParamA.itemNo - itemParamB.itemNo;
 		}
 		return 1;
 	}

@@ -256,7 +256,7 @@ namespace Sollanex
                     // has no effect on this battle.
                     this.isSkipMode_ = DebugBattleSetting.isSkipMode;
 
-                    this.cardMng_.playerMng.Init((BattleWorkFieldBase)Work.battle.fieldPlayer);
+                    this.cardMng_.playerMng.Init(Work.battle.fieldPlayer);
                     this.step_.subStep++;
                 }
             }
@@ -276,7 +276,7 @@ namespace Sollanex
                 // finished, counted by the sub-timer.
                 if (this.step_.subTime >= 3.5f)
                 {
-                    this.cardMng_.enemyMng.Init((BattleWorkFieldBase)Work.battle.fieldEnemy);
+                    this.cardMng_.enemyMng.Init(Work.battle.fieldEnemy);
                     this.step_.subStep++;
                 }
             }
@@ -294,7 +294,7 @@ namespace Sollanex
                     for (int i = 0; i < CardBattle.cardMng.playerMng.listCard.Count; ++i)
                     {
                         BattleCardBase cardP = CardBattle.cardMng.playerMng.listCard[i];
-                        uiDrag = ((Component)cardP.uiCard).gameObject.GetComponent<UIDragDropItemPj_BattleCard>();
+                        uiDrag = cardP.uiCard.gameObject.GetComponent<UIDragDropItemPj_BattleCard>();
                         uiDrag.isCanDrog = true;    //カードドラッグ可
                         uiDrag.enabled = true;
                     }

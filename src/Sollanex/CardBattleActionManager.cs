@@ -56,8 +56,7 @@ namespace Sollanex {
 		// インスタンスを生成して返す
 		public static T GetActionSkill<T>(CardSkillParamData _param) where T : BatEff_Act {
 			// Gives null when the made class is not a T.
-			T ret = GetActionObject (_param) as T;
-			return ret;
+			return GetActionObject (_param) as T;
 		}
 	}
 	

@@ -344,8 +344,7 @@ namespace Sollanex
 				}
 			}
 
-			int		ret	= (int)(expParam * expLv * expAttr);
-			return ret;
+			return (int)(expParam * expLv * expAttr);
 		}
 
 		public void SetResult(int _lvupType, float _lvupMag, int _lvupExp)

@@ -49,9 +49,7 @@ namespace Sollanex
 			// With no parent the object is left at the scene root.
 			if( null != _goParent ){ _goParent.transform.SafeAddChild( go ); }
 
-			CardSprite cs = go.AddComponent<CardSprite>();
-
-			return cs;
+			return go.AddComponent<CardSprite>();
 		}
 
 		/// <summary>

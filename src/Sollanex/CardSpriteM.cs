@@ -49,9 +49,7 @@ namespace Sollanex
 			// With no parent the object is left at the scene root.
 			if( null != _goParent ){ _goParent.transform.SafeAddChild( go ); }
 
-			CardSpriteM csm = go.AddComponent<CardSpriteM>();
-
-			return csm;
+			return go.AddComponent<CardSpriteM>();
 		}
 
 		/// <summary>

@@ -229,7 +229,7 @@ public class CardWork : CardWork_Base
 	/// <summary>
 	/// カードのステータス種別
 	/// </summary>
-	public CardStatusType.ID statusType { get { return (card == null) ? default(CardStatusType.ID) : (CardStatusType.ID)card.statusType; } }
+	public CardStatusType.ID statusType { get { return (card == null) ? default(CardStatusType.ID) : card.statusType; } }
 
 	/// <summary>
 	/// 武器による追加 体力（限界突破か）
@@ -679,8 +679,7 @@ public class CardWork : CardWork_Base
 		{
 			maxLv		= maxLimitLv;
 		}
-		int exp			= lvData.GetByLv(maxLv);
-		return exp;
+		return lvData.GetByLv(maxLv);
 	}
 
 	/// <summary>
@@ -698,9 +697,7 @@ public class CardWork : CardWork_Base
 		{
 			return 0;
 		}
-		int exp = lvData.GetByLv(_lv);
-
-		return exp;
+		return lvData.GetByLv(_lv);
 	}
 	
 	/// <summary>
@@ -1171,8 +1168,7 @@ public class CardWork : CardWork_Base
 	/// <returns></returns>
 	public override int GetLvUpBaseCore()
 	{
-		int baseCore = CardDataManager.GetRareBaseCore(cardParam.rare);
-		return baseCore;
+		return CardDataManager.GetRareBaseCore(cardParam.rare);
 	}
 
 	/// <summary>

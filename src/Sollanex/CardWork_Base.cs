@@ -65,8 +65,7 @@ public abstract class CardWork_Base
 	public CardWork_Base Clone()
 	{
 		// This is a shallow copy: reference fields stay shared with the source.
-		CardWork_Base		item		= (CardWork_Base)MemberwiseClone();
-		return item;
+		return (CardWork_Base)MemberwiseClone();
 	}
 
 	/// <summary>

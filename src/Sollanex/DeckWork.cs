@@ -300,8 +300,7 @@ namespace Sollanex {
 
 		public int limitCost {
 			get {
-				int cost = GameDataManager.GetRankDeckCostLimit(rank);
-				return cost;
+				return GameDataManager.GetRankDeckCostLimit(rank);
 			}
 		}
 

@@ -64,7 +64,7 @@ namespace Sollanex
     public void SetTweenAlpha( float _to, float _duration, float _delay )
     {
       // 透明度変更のセット
-      TweenAlpha t = gameObject.GetComponent<TweenAlpha>() as TweenAlpha;
+      TweenAlpha t = gameObject.GetComponent<TweenAlpha>();
       t.to         = _to;
       t.duration   = _duration;
       t.delay      = _delay;
@@ -78,7 +78,7 @@ namespace Sollanex
 
     public void SetTweenScale( Vector3 _startScal, Vector3 _endScal, float _duration, float _delay )
     {
-      TweenScale t = gameObject.GetComponent<TweenScale>() as TweenScale;
+      TweenScale t = gameObject.GetComponent<TweenScale>();
       t.from       = _startScal;
       t.to         = _endScal;
       t.duration   = _duration;
@@ -92,7 +92,7 @@ namespace Sollanex
 
     public void SetTweenPosition( float _angle, float _distance, float _duration, float _delay )
     {
-      TweenPosition t = gameObject.GetComponent<TweenPosition>() as TweenPosition;
+      TweenPosition t = gameObject.GetComponent<TweenPosition>();
       // Degrees to radians, then a point on a circle round the parent's origin. For example, 90
       // degrees at distance 50 gives a target of (0, 50), keeping the current z.
       float rad       = _angle / 180.0f * Mathf.PI;
@@ -108,7 +108,7 @@ namespace Sollanex
     public void SetLabel( int _numStart, int _fontSize, UILabel.Effect _effStyle, FontStyle _fontStyle, Color _gradTop, Color _gradBottom, Color _outLine, int _depth )
     {
       // ダメージ値のラベルオブジェクトを取得
-      UILabel target = gameObject.GetComponent<UILabel>() as UILabel;
+      UILabel target = gameObject.GetComponent<UILabel>();
 
       target.text          = _numStart.ToString();
       target.fontSize      = _fontSize;
@@ -129,7 +129,7 @@ namespace Sollanex
     void SetDmgMovement( int _dmgStart, int _dmgMax, int _limitFrame, float _limitTime, int _delayFrame, float _delayTime, bool _isAutoDestroy, bool _isDispIcon )
     {
       // ダメージの値に関するセット
-      DmgMovement move   = gameObject.GetComponent<DmgMovement>() as DmgMovement;
+      DmgMovement move   = gameObject.GetComponent<DmgMovement>();
       move.dmgMin        = _dmgStart;
       move.dmgMax        = _dmgMax;
       move.limitTime     = _limitTime;

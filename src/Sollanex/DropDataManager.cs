@@ -248,8 +248,7 @@ namespace Sollanex
 			if(groupDic[_groupID].Count == 0) {
 				return 0;
 			}
-			float temp = CalcGroupRate(_groupID) / groupDic[_groupID].Count;
-			return temp;
+			return CalcGroupRate(_groupID) / groupDic[_groupID].Count;
 		}
 		public string GetDispMessage(string _groupID) {
 			// Inserts the group's card count into its display message.

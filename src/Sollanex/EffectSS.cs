@@ -113,8 +113,8 @@ namespace Sollanex
             {
 				for (int i = 0; i < param_.seList.Count; i++)
 				{
-					KeyValuePair<float, string> info = (KeyValuePair<float, string>)param_.seList[i];
-					float timing = (float)info.Key;
+					KeyValuePair<float, string> info = param_.seList[i];
+					float timing = info.Key;
 					
 					// ディクショナリに存在しない場合は新規に追加
 					if (false == dicIsPlaySE_.ContainsKey(timing)) { dicIsPlaySE_[timing] = false; }
@@ -124,7 +124,7 @@ namespace Sollanex
 					if (ssSprite_._animeFrame >= timing && false == dicIsPlaySE_[timing])
 					{
 						dicIsPlaySE_[timing] = true;
-						GameSound.PlaySE(SoundID.NAME_TO_ID((string)info.Value));
+						GameSound.PlaySE(SoundID.NAME_TO_ID(info.Value));
 					}
 				}
             }

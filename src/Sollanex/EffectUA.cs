@@ -151,7 +151,7 @@ namespace Sollanex
 			// 今の状況を設定する
 			if (isInitComplete_ && null != linkedNowProperty_)
 			{
-                (anim_.clip as AnimationClip).name = clipName_;
+                anim_.clip.name = clipName_;
                 // When linked, the animation time is forced each frame from an external rate
                 // multiplied by speed, which overrides normal playback.
                 float rate = linkedNowProperty_();
@@ -203,8 +203,8 @@ namespace Sollanex
 				{
 					for (int i = 0; i < param_.seList.Count; i++)
 					{
-						KeyValuePair<float, string> info = (KeyValuePair<float, string>)param_.seList[i];
-						float timing = (float)info.Key;
+						KeyValuePair<float, string> info = param_.seList[i];
+						float timing = info.Key;
 						
 						// ディクショナリに存在しない場合は新規に追加
 						if (false == dicIsPlaySE_.ContainsKey(timing)) { dicIsPlaySE_[timing] = false; }
@@ -214,7 +214,7 @@ namespace Sollanex
 						if (time >= timing && false == dicIsPlaySE_[timing])
 						{
 							dicIsPlaySE_[timing] = true;
-							GameSound.PlaySE(SoundID.NAME_TO_ID((string)info.Value));
+							GameSound.PlaySE(SoundID.NAME_TO_ID(info.Value));
 						}
 					}
 				}

@@ -57,8 +57,7 @@ namespace Sollanex
         {
             // Returns false for an unknown ID, but _param is still set to an empty object.
             _param = GetParamData(_exchanegID);
-            bool ret = !_param.IsNull();
-            return ret;
+            return !_param.IsNull();
         }
 
         /// <summary>

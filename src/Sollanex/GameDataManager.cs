@@ -498,8 +498,7 @@ namespace Sollanex
 			string     itemID  = (string)param.GetParam(0,1);
 			int        val     = (int)param.GetParam(0,2);
 
-			ItemData itemData = new ItemData( cate, itemID, val, 0, 0 );
-            return itemData;
+			return new ItemData( cate, itemID, val, 0, 0 );
         }
 
         // facebook連携リワード取得
@@ -513,8 +512,7 @@ namespace Sollanex
 			int val = (int)param.GetParam(1,2);
 
 
-			ItemData itemData = new ItemData( cate , itemID, val , 0 , 0 );
-            return itemData;
+			return new ItemData( cate , itemID, val , 0 , 0 );
         }
 
     }

@@ -179,8 +179,7 @@ namespace Sollanex
 			{
 				return string.Empty;
 			}
-			string strText = SolviVik.MsgManager.GetText(listInfo_[idxInfo_].strText, MsgType.ID.MSG_TYPE_INFO);
-			return strText;
+			return SolviVik.MsgManager.GetText(listInfo_[idxInfo_].strText, MsgType.ID.MSG_TYPE_INFO);
 		}
 
 		//	TIPS情報取得（次のテキストの取得）

@@ -183,9 +183,7 @@ public class ItemWork : CardWork_Base
 	public ItemWork Clone()
 	{
         // This is a shallow copy: item master data and the card link are shared with the source.
-        ItemWork item = (ItemWork)MemberwiseClone();  // ここは MemberwiseClone だけで問題なかった
-
-        return item;
+        return (ItemWork)MemberwiseClone();  // ここは MemberwiseClone だけで問題なかった
 	}
 
 	/// <summary>

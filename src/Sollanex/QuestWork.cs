@@ -568,9 +568,7 @@ namespace Sollanex
 
 			data.Add("questLog", execData.logConverter.GetJSON());
 
-			string jsonStr = MiniJSON.Json.Serialize(data);
-
-			return jsonStr;
+			return MiniJSON.Json.Serialize(data);
 		}
 		
 		// クエストクリア記録のgetter

@@ -626,16 +626,14 @@ namespace Sollanex
                 return null;
             }
 
-            var goNew = GameObjectUtil.SafeInstantiate(go);
-            return goNew;
+            return GameObjectUtil.SafeInstantiate(go);
         }
 
         //-------------------------------------------------------------------------
         private GameObject CreateArrow()
         {
             // 生成.
-            var goNew = GameObjectUtil.SafeInstantiate(ResourceManager.GetRes<Object>(URL_PH_WINDOW_CLICK));
-            return goNew;
+            return GameObjectUtil.SafeInstantiate(ResourceManager.GetRes<Object>(URL_PH_WINDOW_CLICK));
         }
 
 
@@ -643,8 +641,7 @@ namespace Sollanex
         private GameObject CreateBtnCommon()
         {
             // 生成.
-            var goNew = GameObjectUtil.SafeInstantiate(ResourceManager.GetRes<Object>(URL_PH_BTN_COMMON));
-            return goNew;
+            return GameObjectUtil.SafeInstantiate(ResourceManager.GetRes<Object>(URL_PH_BTN_COMMON));
         }
 
         //-------------------------------------------------------------------------

@@ -148,8 +148,7 @@ namespace Sollanex
 				return debugTexture;
 			}
 
-			Texture tex = SolviVik.ResourceManager.GetRes<Texture>( mapTextureList_[_idx] );
-			return tex;
+			return SolviVik.ResourceManager.GetRes<Texture>( mapTextureList_[_idx] );
 		}
 		
 		#endregion

@@ -717,8 +717,7 @@ namespace Sollanex
 
         private bool isStageUnlock( StageWork _sw )
         {
-            bool isDisp = ( _sw.IsUnlock() );
-            return isDisp;
+            return ( _sw.IsUnlock() );
         }
 
         private void CreateIcon( AreaID.ID _id )

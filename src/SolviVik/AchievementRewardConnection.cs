@@ -39,9 +39,7 @@ namespace SolviVik
             }
 
 
-            AchievementRewardReceiver _reciever = new AchievementRewardReceiver();
-
-            return _reciever;
+            return new AchievementRewardReceiver();
         }
         #endregion
     }

@@ -38,9 +38,7 @@ namespace SolviVik
                 debugStr += pair.Key + " : " + pair.Value + "\n";
             }
 
-            ConfirmAgeReceiver _reciever = new ConfirmAgeReceiver();
-
-            return _reciever;
+            return new ConfirmAgeReceiver();
         }
         #endregion
     }

@@ -675,9 +675,7 @@ namespace SolviVik
         {
 
             Dictionary<string, object> _message = Json.Deserialize((string)_data["message"]) as Dictionary<string, object>;
-            Dictionary<string, object> _GREETING = Json.Deserialize((string)_message["greeting"]) as Dictionary<string, object>;
-
-            return _GREETING;
+            return Json.Deserialize((string)_message["greeting"]) as Dictionary<string, object>;
         }
 
 

@@ -34,8 +34,7 @@ namespace SolviVik
             {
                 debugStr += pair.Key + " : " + pair.Value + "\n";
             }
-            DatatransferReceiver _reciever = new DatatransferReceiver();
-            return _reciever; 
+            return new DatatransferReceiver(); 
         }
         #endregion
     }

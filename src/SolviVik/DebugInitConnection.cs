@@ -37,8 +37,7 @@ namespace SolviVik
             {
                 debugStr += pair.Key + " : " + pair.Value + "\n";
             }
-            GetAllDataReceiver _reciever = new GetAllDataReceiver();
-            return _reciever; 
+            return new GetAllDataReceiver(); 
         }
         #endregion
     }

@@ -33,8 +33,7 @@ namespace SolviVik
             {
                 debugStr += pair.Key + " : " + pair.Value + "\n";
             }
-            DownloadFlagReceiver _reciever = new DownloadFlagReceiver();
-            return _reciever; 
+            return new DownloadFlagReceiver(); 
         }
         #endregion
     }

@@ -32,8 +32,7 @@ namespace SolviVik
             {
                 debugStr += pair.Key + " : " + pair.Value + "\n";
             }
-            FacebookOauthReceiver _reciever = new FacebookOauthReceiver();
-            return _reciever; 
+            return new FacebookOauthReceiver(); 
         }
         #endregion
     }

@@ -63,9 +63,7 @@ namespace SolviVik {
 			byte[] binary= File.ReadAllBytes( filePath );
 
 			// 複合化
-			byte[] decBinary= CipherManager.DecryptBinary( binary );
-
-			return decBinary;
+			return CipherManager.DecryptBinary( binary );
 		}
 
 		/// <summary>

@@ -32,8 +32,7 @@ namespace SolviVik
             {
                 debugStr += pair.Key + " : " + pair.Value + "\n";
             }
-            FriendActivityReceiver _reciever = new FriendActivityReceiver();
-            return _reciever; 
+            return new FriendActivityReceiver(); 
         }
         #endregion
     }

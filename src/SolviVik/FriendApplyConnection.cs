@@ -32,8 +32,7 @@ namespace SolviVik
             {
                 debugStr += pair.Key + " : " + pair.Value + "\n";
             }
-            FriendApplyReceiver _reciever = new FriendApplyReceiver();
-            return _reciever; 
+            return new FriendApplyReceiver(); 
         }
         #endregion
     }

@@ -84,8 +84,7 @@ namespace SolviVik
 		public static Transform SafeFindChildren( Transform _parentT, string _name )
 		{
 			int idxNow = 0;
-			Transform result = SafeFindChildren_( _parentT, _name, 0, ref idxNow );
-			return result;
+			return SafeFindChildren_( _parentT, _name, 0, ref idxNow );
 		}
 		/**
 		 * ゲームオブジェクトから指定した名称のインデックスを含むゲームオブジェクトを取得(再帰的に子を含む)
@@ -97,8 +96,7 @@ namespace SolviVik
 		public static Transform SafeFindChildren( Transform _parentT, string _name, int _idx )
 		{
 			int idxNow = 0;
-			Transform result = SafeFindChildren_( _parentT, _name, _idx, ref idxNow );
-			return result;
+			return SafeFindChildren_( _parentT, _name, _idx, ref idxNow );
 		}
 
 		/**

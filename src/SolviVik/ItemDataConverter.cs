@@ -102,9 +102,7 @@ namespace SolviVik{
 		}
 
 		public virtual string GetJson() {
-			var expr = GetJsonSource();
-			string json = Json.Serialize(expr);
-			return json;
+			return Json.Serialize(GetJsonSource());
 		}
 
 		protected virtual Dictionary<string, object> GetJsonSource() {

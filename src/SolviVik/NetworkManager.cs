@@ -1100,9 +1100,7 @@ namespace SolviVik
 		{
 			// NET_MODE indexes the environment table directly; the second entry is null, so that
 			// mode gives a URL that starts with the empty text of a null string.
-			string url = GAMEROOT_URL[GameConfig.NET_MODE];
-			
-			return url;
+			return GAMEROOT_URL[GameConfig.NET_MODE];
 		}
 	}
 }

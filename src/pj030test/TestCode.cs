@@ -44,14 +44,11 @@ namespace pj030test {
 		/// </summary>
 		public static string TestGUID() {
 			Guid id = Guid.NewGuid();
-			string rt = id.ToString();
-		
-			return rt;
+			return id.ToString();
 		}
 		
 		public static string TestCrypt() {
-			string rt = SolviVik.CipherManager.Encrypt("testtesttesttesttesttesttesttesttesttesttesttesttest");
-			return rt;
+			return SolviVik.CipherManager.Encrypt("testtesttesttesttesttesttesttesttesttesttesttesttest");
 		}
 
 		public static void TestFilePath()
