@@ -168,7 +168,7 @@ namespace Sollanex
 
 			// SCENE.NULL maps to null so indexing with it does not throw KeyNotFoundException.
 			// Calling Create or Close on that entry would throw NullReferenceException instead.
-			uiList_.Add( MessageSubSceneManager.SCENE.NULL,					null as UIMessageTop	);
+			uiList_.Add( MessageSubSceneManager.SCENE.NULL,					null	);
 			// Dictionary.Add throws on a duplicate key, so this block must run only once per Init.
 			uiList_.Add( MessageSubSceneManager.SCENE.TOP,		uiMessage.FindChild("UIMessageTop"		).GetComponent<UIMessageTop>());
 

@@ -131,7 +131,7 @@ namespace Sollanex
 
 			// The null entry keeps SCENE.NULL lookups from throwing KeyNotFoundException, but
 			// Create or Close on it would fail.
-			uiList_.Add( OpeningDemoSubSceneManager.SCENE.NULL,					null as UIOpeningDemoPlay	);
+			uiList_.Add( OpeningDemoSubSceneManager.SCENE.NULL,					null	);
 			uiList_.Add( OpeningDemoSubSceneManager.SCENE.PLAY,		uiOpeningDemo.FindChild("UIOpeningDemoPlay"		).GetComponent<UIOpeningDemoPlay>());
 			uiList_.Add( OpeningDemoSubSceneManager.SCENE.TITLE_CALL,		uiOpeningDemo.FindChild("UIOpeningDemoTitle"		).GetComponent<UIOpeningDemoTitle>());
 

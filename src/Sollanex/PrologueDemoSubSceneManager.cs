@@ -130,7 +130,7 @@ namespace Sollanex
 
 			// The null entry keeps SCENE.NULL lookups from throwing KeyNotFoundException, but
 			// Create or Close on it would fail.
-			uiList_.Add( PrologueDemoSubSceneManager.SCENE.NULL,					null as UIPrologueDemoPlay	);
+			uiList_.Add( PrologueDemoSubSceneManager.SCENE.NULL,					null	);
 			uiList_.Add( PrologueDemoSubSceneManager.SCENE.PLAY,		uiPrologueDemo.FindChild("UIPrologueDemoPlay"		).GetComponent<UIPrologueDemoPlay>());
             uiList_.Add(PrologueDemoSubSceneManager.SCENE.TUTOR, uiPrologueDemo.FindChild("UIPrologueDemoTutor").GetComponent<UIPrologueDemoTutor>());
 

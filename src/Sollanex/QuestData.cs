@@ -514,7 +514,7 @@ namespace Sollanex {
             foreach(EvaluateParamData eParam in _eParamList){
                 // Each parameter is resolved through Work.quest.execData, not this instance, and
                 // the evalPoint of the matching note is added to the total. An empty list gives 0.
-                getPoint += ((EvaluateNoteParamData)Work.quest.execData.Evaluate(eParam)).evalPoint;
+                getPoint += Work.quest.execData.Evaluate(eParam).evalPoint;
             }
             return getPoint;
         }

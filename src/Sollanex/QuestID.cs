@@ -263,7 +263,7 @@ public static class QuestID
 	/// The name is first checked against the table, so a valid enum name missing from the table
 	/// still yields QUEST_ID_NULL. A null or unknown name also gives QUEST_ID_NULL.
 	/// </summary>
-	public static ID			NAME_TO_ID(string _name){ int i = NAME_TO_IDX(_name); return (0 <= i) ? (ID)SolviVik.EnumUtil.NameToEnum<ID>(_name, ID.QUEST_ID_NULL) : ID.QUEST_ID_NULL; }
+	public static ID			NAME_TO_ID(string _name){ int i = NAME_TO_IDX(_name); return (0 <= i) ? SolviVik.EnumUtil.NameToEnum<ID>(_name, ID.QUEST_ID_NULL) : ID.QUEST_ID_NULL; }
 
 	public static string		IDX_TO_NAME(int _idx)	{ return (0 <= _idx && _idx < IDX_TO_NAME_TBL.Length) ? IDX_TO_NAME_TBL[_idx] : null; }
 	/// <summary>

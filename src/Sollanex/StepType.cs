@@ -21,7 +21,7 @@ public static class StepType
 	/// <summary>
 	/// An unknown or null name gives STEP_TYPE_NULL.
 	/// </summary>
-	public static ID			NAME_TO_ID(string _name){ int i = NAME_TO_IDX(_name); return (0 <= i) ? (ID)SolviVik.EnumUtil.NameToEnum<ID>(_name, ID.STEP_TYPE_NULL) : ID.STEP_TYPE_NULL; }
+	public static ID			NAME_TO_ID(string _name){ int i = NAME_TO_IDX(_name); return (0 <= i) ? SolviVik.EnumUtil.NameToEnum<ID>(_name, ID.STEP_TYPE_NULL) : ID.STEP_TYPE_NULL; }
 
 	public static string		IDX_TO_NAME(int _idx)	{ return (0 <= _idx && _idx < IDX_TO_NAME_TBL.Length) ? IDX_TO_NAME_TBL[_idx] : null; }
 	public static ID			IDX_TO_ID(int _idx)		{ return NAME_TO_ID(IDX_TO_NAME(_idx)); }

@@ -281,7 +281,7 @@ namespace Sollanex
 
             UILabel uiLabel = null != _goL ? _goL.transform.SafeGetComponentInChildren<UILabel>() : null;
 
-            GaugeTransfer gaugeTrans = _go.transform.SafeGetComponentInChildren<GaugeTransfer>() as GaugeTransfer;
+            GaugeTransfer gaugeTrans = _go.transform.SafeGetComponentInChildren<GaugeTransfer>();
             if( null == gaugeTrans ){
                 gaugeTrans = _go.AddComponent<GaugeTransfer>();
             }

@@ -201,9 +201,9 @@ namespace Sollanex {
             }
             this.isClick_ = true;
 
-            currentOnClick_ = this as UIBtnBase;
+            currentOnClick_ = this;
             EventDelegate.Execute(this.listEventNGUI_);
-            EventManager.Exec(this.listEvent_, this as MonoBehaviour);
+            EventManager.Exec(this.listEvent_, this);
             // Reset at once so code outside these handlers always sees null.
             currentOnClick_ = null;
 

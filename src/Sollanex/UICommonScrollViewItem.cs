@@ -174,7 +174,7 @@ namespace Sollanex
 			uiRoot_	= goUIRoot.GetComponent<UIRoot>();
 			var goCam	= goUIRoot.transform.SafeFindChildren("Camera").SafeGetGameObject();
 			if(null != goCam)
-				cam_		= goCam.GetComponent<Camera>()as Camera;
+				cam_		= goCam.GetComponent<Camera>();
 		}
 		}
 	}

@@ -80,7 +80,7 @@ public class UICommonScrollView_ShopTop : UICommonScrollView
 		// 560.
 		listW_ = 1;					//１行の要素数
 		int size = listMenuParam_.Count;
-		listH_ =  (int)Mathf.CeilToInt( (float)size / (float)listW_ );	//一定数の要素数
+		listH_ =  Mathf.CeilToInt( (float)size / (float)listW_ );	//一定数の要素数
 		scrollH_ = listH_ * cellH_;
 
 		int i = 0;	//インデックス加算値
@@ -125,7 +125,7 @@ public class UICommonScrollView_ShopTop : UICommonScrollView
 		goPh.layer = LayerName.UI;
 		_goLI.transform.SafeAddChild( goPh );
 		// Lines the 105-high button up with the top of the cell: a 140 cell gives 70 - 17 = 53.
-		goPh.transform.SetLocalPositionY( ((int)cellH_ / 2) - ((int)(cellH_ - 105) / 2) );
+		goPh.transform.SetLocalPositionY( (cellH_ / 2) - ((cellH_ - 105) / 2) );
 
 		GameObject goPh_btn = GameObjectUtil.SafeInstantiate( goUICommonShopMenu_ );
 		if ( null != goPh_btn ) {

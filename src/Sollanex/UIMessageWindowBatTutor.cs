@@ -123,7 +123,7 @@ namespace Sollanex {
 
 	private void CreateUI () {
 	  setActiveUI = true;
-	  uiLabel_ = (UILabel)gameObject.GetComponentInChildren<UILabel>();
+	  uiLabel_ = gameObject.GetComponentInChildren<UILabel>();
 	  lifeTime_ = (float)param_.param_[DIC_KEY_TIME];
 	  nowTIme_ = 0.0f;
 	  isCloseWithTouch_ = (bool)param_.param_[DIC_KEY_CLOSE_WITH_TOUCH];
@@ -134,7 +134,7 @@ namespace Sollanex {
 	  // The message array must hold at least one entry, or indexing [0] throws.
 	  SetMsg(aryMsg_[0]);
 
-	  goClick_ = (GameObject)transform.SafeFindChildren( "L_PH_window_click").gameObject;
+	  goClick_ = transform.SafeFindChildren( "L_PH_window_click").gameObject;
 	  goClick_.SetActive(false);
 
 	  // 座標指定

@@ -315,7 +315,7 @@ namespace Sollanex
 			// null when the key is missing.
 			if (null != _eventCB)
 			{
-				_uiP.param_["cbBtn"] = (EventBase.EventCB)_eventCB;
+				_uiP.param_["cbBtn"] = _eventCB;
 			}
 			//------------------------------------
 			// 汎用的なUIパラメータ以外の設定

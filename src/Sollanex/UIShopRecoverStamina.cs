@@ -288,7 +288,7 @@ public class UIShopRecoverStamina : UIBase
 		string nameRecover = ItemManager.GetCardName( goodsData.cate, goodsData.idName );
 		// When one refill gives at least the maximum stamina, the player is asked to confirm even
 		// for item trades.
-		bool isMax	= (int)goodsData.num >= (int)Work.stamina.limit;	//スタミナの回復：交換しているアイテムが、最大スタミナ以上の場合はＯＮ;
+		bool isMax	= goodsData.num >= Work.stamina.limit;	//スタミナの回復：交換しているアイテムが、最大スタミナ以上の場合はＯＮ;
 		
 		bool isCrystalUse = materialData.cate.Equals( ItemCategoryType.ID.CATE_CRYSTAL );
 			

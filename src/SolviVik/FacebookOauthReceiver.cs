@@ -30,8 +30,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_)
+			switch (error)
 			{
 				// A failed Facebook access is cleared and shown as a pass-through dialog with the
 				// OAuth message. It reports handled, so base handling never sees it.

@@ -25,8 +25,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_)
+			switch (error)
 			{
 				// Any error goes to base handling, and the method returns false whatever base
 				// returns.

@@ -20,10 +20,9 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
 			// The three friend-request errors below are cleared, shown as pass-through dialogs and
 			// reported handled. Other errors go to base handling and return false.
-			switch (errorID_) {
+			switch (error) {
 
 			case ErrorID.ID.ERR_ID_SVR_USER_NOT_FOUND:
 				NetworkManager.RemoveError();

@@ -30,8 +30,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_)
+			switch (error)
 			{
 				default:
 					isHandled = base.HandleError();

@@ -25,8 +25,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_) {
+			switch (error) {
 
 			// Not-found gets its own search message and counts as handled. Other errors return
 			// false after base handling.

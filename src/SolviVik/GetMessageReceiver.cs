@@ -26,8 +26,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_)
+			switch (error)
 			{
 				// Base result is discarded; false is returned for any error.
 				default:

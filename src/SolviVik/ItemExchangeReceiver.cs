@@ -31,8 +31,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_) {
+			switch (error) {
 
 			// Insufficient cost gets a dedicated message and counts as handled.
 			case ErrorID.ID.ERR_ID_SVR_COST_NOT_ENOUGH:

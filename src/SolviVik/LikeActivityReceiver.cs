@@ -31,8 +31,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_) {
+			switch (error) {
 
 			// An already-settled action is cleared and shown with the default pass-through window.
 			// Other errors return false after base handling.

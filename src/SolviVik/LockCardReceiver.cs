@@ -31,8 +31,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_) {
+			switch (error) {
 			// Every error goes to base handling; false is returned regardless.
 			default:
 				base.HandleError();

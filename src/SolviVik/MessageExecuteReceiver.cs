@@ -28,8 +28,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_) {
+			switch (error) {
 
 			case ErrorID.ID.ERR_ID_SVR_USER_NOT_FOUND:
 				NetworkManager.RemoveError();

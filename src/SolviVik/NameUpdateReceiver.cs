@@ -31,8 +31,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_) {
+			switch (error) {
 
 			// A rejected name is cleared and reported handled without any dialog opened here.
 			case ErrorID.ID.ERR_ID_SVR_NAME_NG:

@@ -73,8 +73,7 @@ namespace SolviVik
 
 			bool isHandled = false;
 
-			ErrorID.ID errorID_ = error;
-			switch (errorID_) {
+			switch (error) {
 			default:
 				isHandled = base.HandleError();
 				break;

@@ -50,7 +50,7 @@ namespace SolviVik {
 		protected override void Parse (Dictionary<string, object> _response) {
 			// The reply must carry COMPOSERESULT as a JSON string; the cast and the indexer both
 			// throw if it is missing.
-			var _jsonStr = (string)_response[DL.LabelName.COMPOSERESULT] as string;
+			var _jsonStr = (string)_response[DL.LabelName.COMPOSERESULT];
 			var _jsonRes = MiniJSON.Json.Deserialize(_jsonStr) as Dictionary<string, object>;
 			ParseItemInfo(_jsonRes);
 			// These lists describe what PHANTOM_COMPOSE took from and gave to the user, and are

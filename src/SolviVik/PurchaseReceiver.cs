@@ -51,7 +51,7 @@ namespace SolviVik {
 			// A missing PURCHASED entry turns the reply into a generic server error instead of
 			// throwing.
 			if (_response.ContainsKey (DL.LabelName.PURCHASED)) {
-				var _jsonStr = (string)_response[DL.LabelName.PURCHASED] as string;
+				var _jsonStr = (string)_response[DL.LabelName.PURCHASED];
 				var _jsonRes = MiniJSON.Json.Deserialize(_jsonStr) as Dictionary<string, object>;
 				ParseItemInfo(_jsonRes);
 				SetReceivedValue(currentItems);

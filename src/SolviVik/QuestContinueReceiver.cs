@@ -42,7 +42,7 @@ namespace SolviVik {
 		protected override void Parse (Dictionary<string, object> _response) {
 			// RESULT is required; without it the reply becomes a generic server error.
 			if (_response.ContainsKey (DL.LabelName.RESULT)) {
-				var _jsonStr = (string)_response[DL.LabelName.RESULT] as string;
+				var _jsonStr = (string)_response[DL.LabelName.RESULT];
 				var _jsonRes = MiniJSON.Json.Deserialize(_jsonStr) as Dictionary<string, object>;
 				ParseItemInfo(_jsonRes);
 				// User data is set before the continue cost is collected.

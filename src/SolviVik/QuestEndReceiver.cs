@@ -46,7 +46,7 @@ namespace SolviVik {
 		/// <param name="_response"></param>
 		protected override void Parse (Dictionary<string, object> _response) {
 			// REWARDS is required here; a missing key throws.
-			var _jsonStr = (string)_response[DL.LabelName.REWARDS] as string;
+			var _jsonStr = (string)_response[DL.LabelName.REWARDS];
 			var _jsonRes = MiniJSON.Json.Deserialize(_jsonStr) as Dictionary<string, object>;
 			ParseItemInfo(_jsonRes);
 			// Each reward list is replaced by an empty list when absent, so the four properties

@@ -42,13 +42,13 @@ namespace SolviVik {
 			// array is empty.
 			if (_response.ContainsKey(DL.LabelName.GUESTS)){
 				guests_=new List<FriendDataConverter>();
-				var _jsonStr = (string)_response [DL.LabelName.GUESTS] as string;
+				var _jsonStr = (string)_response [DL.LabelName.GUESTS];
 				// The payload is a JSON array whose items are themselves JSON strings, one per
 				// helper.
 				var _arrJsonDat = MiniJSON.Json.Deserialize (_jsonStr) as List<object>;
 				foreach (var _jsonFriend in _arrJsonDat) {
 					// A non-string item fails the cast and throws.
-					var _jsonStrInner = (string) _jsonFriend as string ;
+					var _jsonStrInner = (string) _jsonFriend;
 					var _friend = new FriendDataConverter (_jsonStrInner);
 					guests_.Add (_friend);
 				}

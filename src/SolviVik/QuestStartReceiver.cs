@@ -59,7 +59,7 @@ namespace SolviVik {
 		/// <param name="_response"></param>
 		protected override void Parse (Dictionary<string, object> _response) {
 			//クエストのコスト
-			var _jsonStrCost = (string)_response[DL.LabelName.COSTDATA] as string;
+			var _jsonStrCost = (string)_response[DL.LabelName.COSTDATA];
 			// COSTDATA, STEPDATA and QUESTDATAID are all required; any missing key throws.
 			var _jsonResCost = MiniJSON.Json.Deserialize(_jsonStrCost) as Dictionary<string, object>;
 			ParseItemInfo(_jsonResCost);
