@@ -342,7 +342,7 @@ namespace Sollanex
         {
             GameObject goTmp1 = null;
             GameObject goTmp2 = null;
-            GameObject goTmp3 = null;
+            GameObject goCloneL = null;
 
             // パネル演出用
             goPanel41_ = GameObject.Find("panel41_GameEffect");
@@ -372,7 +372,7 @@ namespace Sollanex
             goFieldP_ = Object.Instantiate(ResourceManager.GetResData(UI_BATTLE_PLAYER_FIELD).res) as GameObject;
             // The clone anchor is taken from the field prefab before it is placed under
             // L_PlayerField; every drag item below is given it as its clone parent.
-            goTmp3 = goFieldP_.transform.FindChild("L_BattlePlayerCardClone").SafeGetGameObject();
+            goCloneL = goFieldP_.transform.FindChild("L_BattlePlayerCardClone").SafeGetGameObject();
             transform.SafeFindChildren("L_PlayerField").SafeRemoveChildren().SafeAddChild(goFieldP_);
             // DropEvent設定
             if (null == goFieldP_.GetComponent("UIDragDropPj"))
@@ -447,7 +447,7 @@ namespace Sollanex
 
                     root.Init(DropPlayerField);
                     sControl.Init(DropPlayerField);
-                    item.Init(DropPlayerField, true, goTmp3, "L_card");
+                    item.Init(DropPlayerField, true, goCloneL, "L_card");
 
                     item.SetUIWidget(item.depth, 150, 200);
                     item.AddUnPressEvent(new EventBase("UIBattle.CloseCardStatusWindow", CloseCardStatusWindow));
@@ -470,9 +470,9 @@ namespace Sollanex
 
 
             // プレイヤーフィールドの親Drag情報
-            root = goTmp3.AddComponent<UIDragDropRootPj>();
-            sControl = goTmp3.AddComponent<UIDragDropContainerPj>();
-            UIPanel uiPanel = goTmp3.GetComponent<UIPanel>();
+            root = goCloneL.AddComponent<UIDragDropRootPj>();
+            sControl = goCloneL.AddComponent<UIDragDropContainerPj>();
+            UIPanel uiPanel = goCloneL.GetComponent<UIPanel>();
             // The clone panel is placed two depths above the fader so that a card being dragged is
             // drawn over the fade layer.
             uiPanel.depth = uiFader_.faderDepth + 2;

@@ -702,12 +702,12 @@ namespace Sollanex
                     Work.quest.selectedStage.bonusList[i].SetAnimFlg(false);
                 }
                 Work.quest.selectedStage.SetCompleteAnim(false);
-                UIEventInvalidPanel chackPanel =
+                UIEventInvalidPanel eventBlocker =
                     GameObject.Find("panelXX_EventBlocker").GetComponent<UIEventInvalidPanel>();
                 // Puts up the event blocker just under the UI depth so no further input reaches
                 // the screen while the scene changes. The blocker object is looked up by name and
                 // must exist in the scene.
-                chackPanel.EventBlock(UIDepth.PANEL.UI - 1, 0.0f, 0.0f, 0);
+                eventBlocker.EventBlock(UIDepth.PANEL.UI - 1, 0.0f, 0.0f, 0);
                 // 直接遷移する.
                 OnFinished();
             }

@@ -317,10 +317,10 @@ namespace Sollanex
 			// A null or non-string "labelStep" param sets the label text to null.
 			this.SetStep(param ["labelStep"] as string );
 
-			UILabel labelStep = this.transform.SafeGetComponentInChildren<UILabel>( "label_battle_start_tap" );
+			UILabel labelTap = this.transform.SafeGetComponentInChildren<UILabel>( "label_battle_start_tap" );
 			// Unlike the step label, this one is not null-checked, so the prefab must contain
 			// "label_battle_start_tap".
-			labelStep.text = param ["labelTap"] as string;
+			labelTap.text = param ["labelTap"] as string;
 		}
 	}
 }

@@ -222,33 +222,32 @@ namespace Sollanex
 		
 		private void Scroll()
 		{
-			// cnt_ is the area index and col_ the offset inside that area.
-			int cnt_ = this.scroll / MAP_HEIGHT;		//変数名とか超適当
-			int col_ = this.scroll % MAP_HEIGHT;
+			int areaIdx = this.scroll / MAP_HEIGHT;
+			int areaOfs = this.scroll % MAP_HEIGHT;
 
 			if(isScrollLock_)
 			{
 				// While locked, scrolling before the fixed area snaps to its top and scrolling
 				// past it snaps to offset 2304, the last offset before the DIFFER phase.
-				if(cnt_ < fixTextureIdx)
+				if(areaIdx < fixTextureIdx)
 				{
-					cnt_ = fixTextureIdx;
-					col_ = 0;
+					areaIdx = fixTextureIdx;
+					areaOfs = 0;
 				}
-				if(cnt_ > fixTextureIdx)
+				if(areaIdx > fixTextureIdx)
 				{
-					cnt_ = fixTextureIdx;
-					col_ = 2304;
+					areaIdx = fixTextureIdx;
+					areaOfs = 2304;
 				}
 
 
 				// Also caps offsets inside the fixed area at 2304, so a locked map never reaches
 				// the phase that shows the next area's texture.
-				if(2304 < col_ &&  col_ <= MAP_HEIGHT)
+				if(2304 < areaOfs &&  areaOfs <= MAP_HEIGHT)
 				{
-					col_ = 2304;
+					areaOfs = 2304;
 				}
-				float pos = Mathf.Floor(fixTextureIdx * MAP_HEIGHT + col_);
+				float pos = Mathf.Floor(fixTextureIdx * MAP_HEIGHT + areaOfs);
 
 
 				flicker.transform.SetLocalPositionY(-pos);
@@ -268,28 +267,28 @@ namespace Sollanex
 				scroll_ = 0;
 				flicker.transform.SetLocalPositionY(scroll);
 			}
-			else if(cnt_ >= mapTextureList_.Count) 
+			else if(areaIdx >= mapTextureList_.Count) 
 			{ 
 				// Past the last area the scroll is pinned to the total length, e.g. 3 areas give
 				// 10752.
 				scroll_ = mapTextureList_.Count * MAP_HEIGHT; 
 				flicker.transform.SetLocalPositionY(-scroll);
 			}
-			else if(col_ <= 768)
+			else if(areaOfs <= 768)
 			{
-				ScrollLeftTexture(cnt_, col_);
+				ScrollLeftTexture(areaIdx, areaOfs);
 			}
-			else if(col_ <= 2048)
+			else if(areaOfs <= 2048)
 			{
-				ScrollLocalPosition(cnt_, col_);
+				ScrollLocalPosition(areaIdx, areaOfs);
 			}
-			else if(col_ <= 2304)
+			else if(areaOfs <= 2304)
 			{
-				ScrollRightTexture(cnt_, col_);
+				ScrollRightTexture(areaIdx, areaOfs);
 			}
-			else if(col_ <= MAP_HEIGHT)
+			else if(areaOfs <= MAP_HEIGHT)
 			{
-				ScrollDifferTexture(cnt_, col_);
+				ScrollDifferTexture(areaIdx, areaOfs);
 			}
 		}
 
@@ -369,7 +368,7 @@ namespace Sollanex
 		
 		
 		/// <summary>
-		/// B025 スクロール幅2304-3584の時
+		/// スクロール幅2304-3584の時
 		/// </summary>
 		/// <param name="_sCount">Count.</param>
 		/// <param name="_uvScroll">Col.</param>
@@ -377,12 +376,12 @@ namespace Sollanex
 		{
 			if(state != SCROLL_STATE.DIFFER_TEXTURE_POSITION_SCROLL)
 			{
-				int a = 1;
+				int nextAreaOfs = 1;
 				// The sub texture shows the next area, but the last area uses itself because there
 				// is no next entry.
-				if(_sCount == mapTextureList_.Count - 1) { a=0; }
+				if(_sCount == mapTextureList_.Count - 1) { nextAreaOfs=0; }
 				
-				InitState(0.5f, 0.125f, 0.0f, 0.0f, _sCount, _sCount + a, SCROLL_STATE.DIFFER_TEXTURE_POSITION_SCROLL);
+				InitState(0.5f, 0.125f, 0.0f, 0.0f, _sCount, _sCount + nextAreaOfs, SCROLL_STATE.DIFFER_TEXTURE_POSITION_SCROLL);
 			}
 			
 			// Moves from -1280 at offset 2304 to -2560 at 3584.
@@ -544,15 +543,15 @@ namespace Sollanex
 			while(true)
 			{
 				// Sine ease-out: cnt goes from 0 to 1 over about 1/_speed frames.
-				float tmp =Mathf.Sin(cnt * 90 * Mathf.Deg2Rad);
+				float rate =Mathf.Sin(cnt * 90 * Mathf.Deg2Rad);
 
-				scroll_ = Mathf.RoundToInt(Mathf.Lerp(basePos, _targetPos, tmp));
+				scroll_ = Mathf.RoundToInt(Mathf.Lerp(basePos, _targetPos, rate));
 				
 				cnt += _speed;
 				
 				// The break comes before the position is set, so the final frame is set exactly at
 				// the target below.
-				if(tmp >= 1)
+				if(rate >= 1)
 				{break;}
 				
 				flicker.transform.SetLocalPositionY(-scroll);

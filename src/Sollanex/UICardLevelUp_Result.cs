@@ -203,11 +203,10 @@ namespace Sollanex
 
 		if( step_.IsSubStep( 3 ) )
 		{
-			bool		@is		= isFxSkip_;
 			bool		isLvUp	= ( cardLvUp_.cwLvUp.lv < cardLvUp_.cwLvUpResult.lv );
 			// On skip the fill jumps to the end in one frame, so the level-up effect is played
 			// here when the final level is above the base level.
-			if( @is && isLvUp )
+			if( isFxSkip_ && isLvUp )
 			{
 				fxLvup_.gameObject.SetActive( false );
 				fxLvup_.gameObject.SetActive( true );
@@ -306,14 +305,14 @@ namespace Sollanex
 		fxLvupType_			= transform.SafeGetComponentInChildren<Animation>( "text", 1 );
 		if( null != fxLvupType_ )
 		{
-			GameObject	goBad		= fxLvupType_.transform.SafeFindChildren( "text_good" ).SafeGetGameObject();
-			GameObject	goNomal		= fxLvupType_.transform.SafeFindChildren( "text_fine" ).SafeGetGameObject();
-			GameObject	goExellent	= fxLvupType_.transform.SafeFindChildren( "text_excellent" ).SafeGetGameObject();
+			GameObject	goGood		= fxLvupType_.transform.SafeFindChildren( "text_good" ).SafeGetGameObject();
+			GameObject	goFine		= fxLvupType_.transform.SafeFindChildren( "text_fine" ).SafeGetGameObject();
+			GameObject	goExcellent	= fxLvupType_.transform.SafeFindChildren( "text_excellent" ).SafeGetGameObject();
 
 			// Only types 2, 3 and 4 show a rating text; any other value hides all three.
-			if( null != goBad		){ goBad.SetActive(		( 2 == cardLvUp_.lvupType ) ); }
-			if( null != goNomal		){ goNomal.SetActive(	( 3 == cardLvUp_.lvupType ) ); }
-			if( null != goExellent	){ goExellent.SetActive((4 == cardLvUp_.lvupType ) ); }
+			if( null != goGood		){ goGood.SetActive(		( 2 == cardLvUp_.lvupType ) ); }
+			if( null != goFine		){ goFine.SetActive(	( 3 == cardLvUp_.lvupType ) ); }
+			if( null != goExcellent	){ goExcellent.SetActive((4 == cardLvUp_.lvupType ) ); }
 
 			labelBonus_			= fxLvupType_.transform.SafeGetComponentInChildren<UILabel>( "label_bonus" );
 	

@@ -68,23 +68,23 @@ namespace Sollanex
 			if (null != goUICard) {
 				goUICard.SetActive(true);
 				goL.transform.SafeAddChild(goUICard);
-				UICommonBagCard uićbc = goUICard.AddComponent<UICommonBagCard>();
-				uićbc.Init(listCard_[_idx]);
-				uićbc.isEnableCardBg			= true;
-				uićbc.cardBgType				= CardWork.CARD_TYPE.TYPE_NULL;
-				uićbc.isEnableStatus			= true;
-				uićbc.isEnableBtn				= true;
-				uićbc.isEnableEventLink		= true;
-				uićbc.goEventLinkTgt		= goDSView_;
+				UICommonBagCard ucbc = goUICard.AddComponent<UICommonBagCard>();
+				ucbc.Init(listCard_[_idx]);
+				ucbc.isEnableCardBg			= true;
+				ucbc.cardBgType				= CardWork.CARD_TYPE.TYPE_NULL;
+				ucbc.isEnableStatus			= true;
+				ucbc.isEnableBtn				= true;
+				ucbc.isEnableEventLink		= true;
+				ucbc.goEventLinkTgt		= goDSView_;
 				if (null != eventCB_) {
 					EventBase e = new EventBase("BTN_BAG_CARD", eventCB_);
-					uićbc.AddEvent(e);
+					ucbc.AddEvent(e);
 				}
 				if (null != eventCB_) {
 					EventBase e = new EventBase("BTN_BAG_CARD_PRESS", eventCB_);
-					uićbc.AddEventPressedClick(e);
+					ucbc.AddEventPressedClick(e);
 				}
-				listBagCard_.Add(uićbc);
+				listBagCard_.Add(ucbc);
 			}
 			return;
 		}

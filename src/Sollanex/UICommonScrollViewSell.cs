@@ -33,7 +33,7 @@ namespace Sollanex
 				// An entry stays bright when it is already picked, or when it could still be
 				// picked: not in a deck, not locked, and the sale not full. Everything else is
 				// darkened.
-				bool	isDark	= ( ! isDeck && ! isFul && ! isLock || ! ( 0 > selecIdx ) ) ? true : false;
+				bool	isBright	= ( ! isDeck && ! isFul && ! isLock || ! ( 0 > selecIdx ) ) ? true : false;
 								
 				string info = ItemManager.GetPhantomLvText( bagCard.cw );
 				string sell	= bagCard.cw.GetSellPrice().ToString();
@@ -71,7 +71,7 @@ namespace Sollanex
 				// them does.
 				bagCard.isEnableBtnClick = true;
 			
-				bagCard.cardSp.EffectDarken( ! isDark );
+				bagCard.cardSp.EffectDarken( ! isBright );
 			}
 		}
 		
@@ -93,7 +93,7 @@ namespace Sollanex
 
 				bool	isEqu 	= bagCard.iw.isEquip();
 				bool	isLock 	= bagCard.iw.isLock;
-				bool	isDark	= ( ! isEqu && ! isFul && ! isLock || ! ( 0 > selecIdx ) ) ? true : false;
+				bool	isBright	= ( ! isEqu && ! isFul && ! isLock || ! ( 0 > selecIdx ) ) ? true : false;
 
 				string info = string.Empty;
 				string sell	= bagCard.iw.GetSellPrice().ToString();
@@ -127,7 +127,7 @@ namespace Sollanex
 				
 				bagCard.isEnableBtnClick = true;
 			
-				bagCard.cardSp.EffectDarken( ! isDark );
+				bagCard.cardSp.EffectDarken( ! isBright );
 			}
 		}
 		

@@ -457,23 +457,23 @@ namespace Sollanex
 
 
 			// UIButtonScale追加
-			UIButtonScale	btnColi = this.gameObject.GetComponent<UIButtonScale>();
-			if( null == btnColi )
+			UIButtonScale	btnScale = this.gameObject.GetComponent<UIButtonScale>();
+			if( null == btnScale )
 			{
-				btnColi = this.gameObject.AddComponent<UIButtonScale>();
+				btnScale = this.gameObject.AddComponent<UIButtonScale>();
 			}
 
 			// 拡大縮小
-			btnColi.tweenTarget = this.gameObject.transform;
-			btnColi.hover = hover;
-			btnColi.pressed = pressed;
-			btnColi.duration = duration;
+			btnScale.tweenTarget = this.gameObject.transform;
+			btnScale.hover = hover;
+			btnScale.pressed = pressed;
+			btnScale.duration = duration;
 			// The scale tween is added even when disabled, so that turning on isEnableScale later
 			// only needs to enable it.
-			btnColi.enabled = isEnableScale;
+			btnScale.enabled = isEnableScale;
 
 			// bind
-			btnScale_ = btnColi;
+			btnScale_ = btnScale;
 
 			// 初期化とんとん
 			isCreateUI_ = true;

@@ -241,10 +241,10 @@ namespace Sollanex
 				goCloneL.transform.localScale = trans.localScale;
 
 				// ButtonColorのデフォルトカラーを入れる
-				UIButtonColor uiBC_ = goCloneL.GetComponent<UIButtonColor>();
-				if (uiBC_ != null)
+				UIButtonColor uiBtnColor = goCloneL.GetComponent<UIButtonColor>();
+				if (uiBtnColor != null)
 				{
-					uiBC_.defaultColor = GetComponent<UIButtonColor>().defaultColor;
+					uiBtnColor.defaultColor = GetComponent<UIButtonColor>().defaultColor;
 				}
 
 				// NGUI then moves the clone instead of the original.

@@ -565,14 +565,14 @@ namespace Sollanex {
 				m.transform.SafeFindChildren("label_date").GetComponent<UILabel>().text = dispLogin;
 				
 				// leader card
-				Transform enmityFriendCard = m.transform.SafeFindChildren("L_card");
-				CardSprite leaderCs = enmityFriendCard.GetComponent<CardSprite>();
+				Transform leaderCardLoc = m.transform.SafeFindChildren("L_card");
+				CardSprite leaderCs = leaderCardLoc.GetComponent<CardSprite>();
 				
 				// The prefab may already carry a CardSprite on L_card. A child sprite is only
 				// added when it does not.
 				if ( leaderCs == null ) {
 					
-					leaderCs = NGUITools.AddChild<CardSprite>(enmityFriendCard.gameObject);
+					leaderCs = NGUITools.AddChild<CardSprite>(leaderCardLoc.gameObject);
 				}
 				
 				leaderCs.CreateBundle( f.deck.listCard[f.deck.idxLeader] );

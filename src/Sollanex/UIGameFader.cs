@@ -86,10 +86,10 @@ namespace Sollanex
                 if(nowTime_ > this.maxTime_){
                     nowTime_ = this.maxTime_; 
                 }
-                float timeSin = this.nowTime_ / this.maxTime_;
+                float timeRate = this.nowTime_ / this.maxTime_;
                 // Linear blend from start to end alpha. For example, start 0, end 0.7 and time
                 // 0.16: at 0.08 s the ratio is 0.5 and alpha is 0.35.
-                float nowAlphaRatio = (1f - timeSin) * this.startAlpha_ + timeSin * this.endAlpha_;
+                float nowAlphaRatio = (1f - timeRate) * this.startAlpha_ + timeRate * this.endAlpha_;
                 this.texture_.color = new Color(this.texture_.color.r, this.texture_.color.g, this.texture_.color.b, nowAlphaRatio);
                 
             }

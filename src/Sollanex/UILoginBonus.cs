@@ -212,7 +212,7 @@ namespace Sollanex {
 				ItemData nextItemData = bonusParam_.dayParamList[state_ + 1].loginReward;
 				trans.SafeFindChildren("label").GetComponent<UILabel>().text = SolviVik.MsgManager.ReplaceName(MSG_RESULT_TUTOR_TEXT1, ItemManager.GetCardName(nextItemData.cate, nextItemData.idName));
 				// ロケーターの作成.
-				GameObject loader = CreateCardLocator(bonusResultObj_.transform.SafeFindChildren("L_PH_loginbonus_day").gameObject, bonusParam_.dayParamList[state_ + 1].effectType);
+				GameObject cardLoc = CreateCardLocator(bonusResultObj_.transform.SafeFindChildren("L_PH_loginbonus_day").gameObject, bonusParam_.dayParamList[state_ + 1].effectType);
 				// ロケーターイメージ
 				string msg = string.Empty;
 				// The preview is one day ahead of state_, so state_ 0 shows the day-2 text, and
@@ -224,9 +224,9 @@ namespace Sollanex {
 				} else {
 					msg = SolviVik.MsgManager.ReplaceNum(MSG_DAY_N_TH, state_ + 2);
 				}
-				loader.transform.SafeFindChildren("label").GetComponent<UILabel>().text = msg;
+				cardLoc.transform.SafeFindChildren("label").GetComponent<UILabel>().text = msg;
 				// カードの配置.
-				CardSpriteM cardSprite = NGUITools.AddChild<CardSpriteM>(loader.transform.SafeFindChildren("L_card").gameObject);
+				CardSpriteM cardSprite = NGUITools.AddChild<CardSpriteM>(cardLoc.transform.SafeFindChildren("L_card").gameObject);
 				cardSprite.CreateBundle(bonusParam_.dayParamList[state_ + 1].loginReward);
 				cardSprite.SetDepth(depth_);
 			} else {

@@ -109,7 +109,7 @@ namespace Sollanex
 			// The children of anim_root are the button anchors, filled in order while empty slots
 			// are skipped.
 			Transform	root	= uiRoot.uiLocator.FindChild("anim_root");
-			int			nowCount= 0;
+			int			skipCount= 0;
 			List<Transform>	children = root.GetChildren();
 			// The loop runs over the anchor count and indexes BtnNameList with the same i, so
 			// BtnNameList needs at least as many entries as anchors.
@@ -117,11 +117,11 @@ namespace Sollanex
 				string		btnName = BtnNameList[i];
 				// Each empty name before this slot shifts the anchor back by one. Example: with
 				// slots 5 and 6 empty, slot 7 goes on anchor 5. The anchor is read before the
-				// empty check, so i-nowCount must stay a valid index even for skipped slots.
-				Transform	parent	= children[i-nowCount];
+				// empty check, so i-skipCount must stay a valid index even for skipped slots.
+				Transform	parent	= children[i-skipCount];
 				// Empty name: no button, and the anchor is kept for the next slot.
 				if( btnName == string.Empty ){
-					nowCount++;
+					skipCount++;
 					continue;
 				}
 				// UI_BLANK: no button, but the anchor is used up, leaving a gap in the layout.

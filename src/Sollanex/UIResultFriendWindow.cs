@@ -544,8 +544,8 @@ namespace Sollanex
 			labelText_ = transform.SafeGetComponentInChildren<UILabel>("text");
 			goLCard_ = transform.SafeFindChildren("L_card");
 			// The "friend" entry is indexed directly, so a param without it throws here.
-			CardWork fw = param["friend"] as CardWork;
-			NGUITools.AddMissingComponent<CardSprite>(goLCard_.gameObject).CreateBundle(fw, CardSpriteBase.SIZE_TYPE.MEDIUM);
+			CardWork cw = param["friend"] as CardWork;
+			NGUITools.AddMissingComponent<CardSprite>(goLCard_.gameObject).CreateBundle(cw, CardSpriteBase.SIZE_TYPE.MEDIUM);
 			goLBtnR_ = transform.SafeFindChildren("L_PH_btn_common_1").SafeGetGameObject();
 			goLBtnL_ = transform.SafeFindChildren("L_PH_btn_common_0").SafeGetGameObject();
 			goLBtnC_ = transform.SafeFindChildren("L_PH_btn_common_2").SafeGetGameObject();

@@ -85,17 +85,17 @@ namespace Sollanex
 		
 		void AutoClipping()
 		{
-			int vscl = 0;//前半で消えたら2に
+			int visibleState = 0;//前半で消えたら2に
 			foreach(var go in grid_.GetChildList())
 			{
 				//1:画面内だったら表示 2:以降は非表示
-				if(2 != vscl && validBounds_.Contains(go.position))
+				if(2 != visibleState && validBounds_.Contains(go.position))
 				{
 					if(!go.gameObject.activeSelf)
 					{
 						go.gameObject.SetActive(true);
 					}
-					vscl = 1;
+					visibleState = 1;
 				}
 				else
 				{
@@ -104,8 +104,8 @@ namespace Sollanex
 						go.gameObject.SetActive(false);
 					}
 					//前半で消えた
-					if(1 == vscl)
-						vscl = 2;
+					if(1 == visibleState)
+						visibleState = 2;
 				}
 			}
 		}

@@ -313,8 +313,8 @@ namespace Sollanex
 
             // When this returns false, a cap warning is shown and no purchase starts; only true
             // leads to the price confirmation.
-            bool isOverNum = ItemManager.IsCalcECrystalEx(goods.idName, goods.num);
-            if (false == isOverNum)
+            bool isAddable = ItemManager.IsCalcECrystalEx(goods.idName, goods.num);
+            if (false == isAddable)
             {
                 // Picks which cap message to show, based on whether current holdings plus the pack
                 // stay within the limit.

@@ -75,7 +75,7 @@ namespace Sollanex
 		/// <summary>
 		/// プレーンの生成.
 		/// </summary>
-		void CreatePlane( UnityEngine.GameObject _goL, bool _isL )
+		void CreatePlane( UnityEngine.GameObject _goParent, bool _isL )
 		{
 			float	screenWidth		= GameConfig.SCREEN_WIDTH_MAX;
 			float	screenHeight	= GameConfig.SCREEN_HEIGHT;
@@ -100,7 +100,7 @@ namespace Sollanex
 			// プレーンの生成.
 			UnityEngine.GameObject go = new UnityEngine.GameObject( _isL ? "UISidePlane(L)" : "UISidePlane(R)" );
 			go.layer = LayerName.UI;
-			_goL.transform.SafeAddChild(go);
+			_goParent.transform.SafeAddChild(go);
 			UITexture uiTex = go.SafeAddComponent<UITexture>();		// テクスチャを配置できるコンポーネントを割り当て.
 
 			// 画像の割り当て.

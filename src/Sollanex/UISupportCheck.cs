@@ -25,12 +25,12 @@ namespace Sollanex
             this.CreateBackBtn();
             // The tween component is added on first use and reused afterwards, so repeated Create
             // calls never stack a second tween on the locator.
-            var UIPlayTween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
-            if(UIPlayTween == null)
+            var tween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
+            if(tween == null)
             {
-                UIPlayTween = uiRoot.uiLocator.gameObject.AddComponent<UIPlayTweenPj>();
+                tween = uiRoot.uiLocator.gameObject.AddComponent<UIPlayTweenPj>();
             }
-            UIPlayTween.Play(2, 0);
+            tween.Play(2, 0);
         }
 
         public void CreateDetailWindow()

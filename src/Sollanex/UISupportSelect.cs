@@ -30,10 +30,10 @@ namespace Sollanex
             this.CreateGuildWindow();
             this.CreateBackBtn();
             this.CreateSkipBtn();
-            var UIPlayTween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
-            if (UIPlayTween == null)
-                UIPlayTween = uiRoot.uiLocator.gameObject.AddComponent<UIPlayTweenPj>();
-            UIPlayTween.Play(2, 0);
+            var tween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
+            if (tween == null)
+                tween = uiRoot.uiLocator.gameObject.AddComponent<UIPlayTweenPj>();
+            tween.Play(2, 0);
         }
         
         /// <summary>
@@ -81,14 +81,14 @@ namespace Sollanex
                     // The pressed button is looked up at click time rather than captured, so every
                     // row can share the same handler body.
                     Work.quest.execData.friend = BtnToFriend[UIBtn.current];
-                    var UIPlayTween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
+                    var tween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
                     // The next step starts only after the closing tween finishes, so the screen
                     // never switches mid-animation.
-                    EventDelegate.Add(UIPlayTween.onFinished, () =>
+                    EventDelegate.Add(tween.onFinished, () =>
                     {
                         QuestSequence.NextSequence(Work.quest.execData.selectQuestID, 1);
                     }, true);
-                    UIPlayTween.Play(1, 0);
+                    tween.Play(1, 0);
                 }, true);
                 var label = friend.detailBtn.transform.SafeFindChildren("label").gameObject.GetComponent<UILabel>();
                 label.text = QuestSequence.MSG_DETAIL;
