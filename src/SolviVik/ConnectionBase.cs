@@ -343,7 +343,7 @@ namespace SolviVik
             // the form is not rebuilt on Retry.
             if (requestID_ != null) { return requestID_; }//存在したら返す
 
-            long _serverTime = DateTime.UtcNow.Ticks;
+            long _clientTicks = DateTime.UtcNow.Ticks;
             // The keys are sorted so the concatenated string does not depend on the dictionary's
             // order. Values are added through ToString.
             SortedDictionary<string, object> _sortedDic = new SortedDictionary<string, object>(data_);
@@ -365,9 +365,8 @@ namespace SolviVik
 
             AddData("hashKey", _guid);
 
-            // The format is "<UTC ticks>_<hash>". The ticks are client time, even though the
-            // variable is named server time.
-            requestID_ = _serverTime + "_" + _hashValue;
+            // The format is "<UTC ticks>_<hash>"; the ticks are client time.
+            requestID_ = _clientTicks + "_" + _hashValue;
 
             return requestID_;
         }

@@ -57,12 +57,12 @@ namespace SolviVik
 				str += pair.Key + " : " + pair.Value + "\n";
 			}
 							
-			string avator = (string)_response.SafeGetObjectValue("result");
+			string resultJson = (string)_response.SafeGetObjectValue("result");
 			// Without "result", parsing stops here: both reward lists stay null and
 			// SetReceivedValue is not called.
-			if (avator == null) return;
-			var avatorDictionary = MiniJSON.Json.Deserialize(avator) as Dictionary<string, object>;
-			this.ParseItemInfo(avatorDictionary);
+			if (resultJson == null) return;
+			var resultDic = MiniJSON.Json.Deserialize(resultJson) as Dictionary<string, object>;
+			this.ParseItemInfo(resultDic);
 			
 			// ユーザ情報
 			this.SetUserData();

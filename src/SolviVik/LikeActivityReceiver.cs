@@ -59,12 +59,12 @@ namespace SolviVik
 
 			// The reply must carry "result" as a JSON string; there is no early return when it is
 			// absent.
-			string avator = (string)_response.SafeGetObjectValue("result");
-			var avatorDictionary = MiniJSON.Json.Deserialize(avator) as Dictionary<string, object>;
+			string resultJson = (string)_response.SafeGetObjectValue("result");
+			var resultDic = MiniJSON.Json.Deserialize(resultJson) as Dictionary<string, object>;
 
 			// Same order as the other item replies: items, then user data, then publish current
 			// items.
-			this.ParseItemInfo(avatorDictionary);
+			this.ParseItemInfo(resultDic);
 			
 			// ユーザ情報
 			this.SetUserData();

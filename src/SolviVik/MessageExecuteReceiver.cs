@@ -63,10 +63,10 @@ namespace SolviVik
 			// "received" is a JSON string holding the item changes. Rewards come from
 			// RECEIVE_MESSAGE, and values are published before SetUserData runs.
 			if (_response.ContainsKey("received")) {
-				string avator = (string)_response["received"];
-				var avatorDictionary = MiniJSON.Json.Deserialize(avator) as Dictionary<string, object>;
+				string receivedJson = (string)_response["received"];
+				var receivedDic = MiniJSON.Json.Deserialize(receivedJson) as Dictionary<string, object>;
 
-				this.ParseItemInfo(avatorDictionary);
+				this.ParseItemInfo(receivedDic);
 
 				this.getItems_ = this.GetAddInfo("RECEIVE_MESSAGE");
 

@@ -37,8 +37,8 @@ namespace SolviVik
             Dictionary<string, object> recvData = DummyParser(_data);
             // "materialTargets" is a JSON array of material uuids, and "target" is the uuid of the
             // card being raised.
-            string slabetlList = (string)recvData["materialTargets"];
-            List<object> slabetlDicList = Json.Deserialize(slabetlList) as List<object>;
+            string materialTargetsJson = (string)recvData["materialTargets"];
+            List<object> materialTargets = Json.Deserialize(materialTargetsJson) as List<object>;
             int targetUUID = (int)ImpOperator.Cast(recvData["target"]);
 
             //元データ
@@ -54,7 +54,7 @@ namespace SolviVik
 
             // 素材データの経験値計算
             int exp = 0;
-            foreach (object obj in slabetlDicList)
+            foreach (object obj in materialTargets)
             {
                 int uuid = (int)ImpOperator.Cast(obj);
                 CardWork_Base data = Work.bag.Find(uuid);

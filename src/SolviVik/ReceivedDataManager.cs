@@ -177,7 +177,7 @@ namespace SolviVik
 			// This dictionary is keyed by the ItemData instance. Each loop pass makes a new
 			// instance, so Add does not throw for two items with equal contents unless ItemData
 			// overrides equality. The collect and add entries share this one map.
-			Dictionary<ItemData, int> innerIdList = new Dictionary<ItemData, int>();				// InnerIDリスト
+			Dictionary<ItemData, int> innerIdDic = new Dictionary<ItemData, int>();				// InnerIDリスト
 
 			ItemData tmpItemData;
 
@@ -192,7 +192,7 @@ namespace SolviVik
 					tmpItemData.Set(ItemCategoryType.IDX_TO_ID(itemConverData.cate),itemConverData.itemID,itemConverData.num,0,0);
 				}
 				itemCollectList.Add(tmpItemData);
-				innerIdList.Add(tmpItemData, itemConverData.innerID);
+				innerIdDic.Add(tmpItemData, itemConverData.innerID);
 			}
 
 			foreach (ItemDataConverter itemConverData in baseData.add){
@@ -204,11 +204,11 @@ namespace SolviVik
 					tmpItemData.Set(ItemCategoryType.IDX_TO_ID(itemConverData.cate),itemConverData.itemID,itemConverData.num,0,0);
 				}
 				itemAddList.Add(tmpItemData);
-				innerIdList.Add(tmpItemData, itemConverData.innerID);
+				innerIdDic.Add(tmpItemData, itemConverData.innerID);
 			}
 
 			ReceivedSummonData _rsd = new ReceivedSummonData();
-			_rsd.SetData(itemCollectList, itemAddList, innerIdList);
+			_rsd.SetData(itemCollectList, itemAddList, innerIdDic);
 
 			return _rsd;
 		}

@@ -67,22 +67,22 @@ namespace SolviVik {
 			if (isNull) {
 				return;
 			}
-			var parom = "summon:\n";
+			var wStr = "summon:\n";
 			// Every listed item must be a key in innerIDDic, or the indexer throws
 			// KeyNotFoundException.
 			foreach (var item in summonedItemList) {
-				parom = string.Empty;
-				parom += "num:" + item.num + "\n";
-				parom += "cate:" + item.cate + "\n";
-				parom += "itemID:" + item.idName + "\n";
-				parom += "innerID:" + innerIDDic[item];
+				wStr = string.Empty;
+				wStr += "num:" + item.num + "\n";
+				wStr += "cate:" + item.cate + "\n";
+				wStr += "itemID:" + item.idName + "\n";
+				wStr += "innerID:" + innerIDDic[item];
 			}
-			parom = "used:\n";
+			wStr = "used:\n";
 			foreach (var item in usedItemList) {
-				parom += "num:" + item.num + "\n";
-				parom += "cate:" + item.cate + "\n";
-				parom += "itemID:" + item.idName + "\n";
-				parom += "innerID:" + innerIDDic[item];
+				wStr += "num:" + item.num + "\n";
+				wStr += "cate:" + item.cate + "\n";
+				wStr += "itemID:" + item.idName + "\n";
+				wStr += "innerID:" + innerIDDic[item];
 			}
 		}
 

@@ -31,13 +31,13 @@ namespace SolviVik
             // 受信データの解体
             Dictionary<string, object> recvData = DummyParser(_data);
             // "sellTargets" is a JSON array of the uuids of the cards to sell.
-            string slabetlList = (string)recvData["sellTargets"];
-            List<object> slabetlDicList = Json.Deserialize(slabetlList) as List<object>;
+            string sellTargetsJson = (string)recvData["sellTargets"];
+            List<object> sellTargets = Json.Deserialize(sellTargetsJson) as List<object>;
 
             // 応答用データ
             int coreNum = 0;
             DummyItemHandler item = new DummyItemHandler();
-            foreach(object obj in slabetlDicList)
+            foreach(object obj in sellTargets)
             {
                 int uuid = (int)ImpOperator.Cast(obj);
                 CardWork_Base data = Work.bag.Find(uuid);
