@@ -125,7 +125,7 @@ namespace Sollanex
 
 			// Once the root has loaded (step above LOAD_ROOT) only the card stage is repeated;
 			// otherwise loading starts from the root.
-			step_.step = ( 1 < step_.step ) ? (int)STEP.LOAD_CARD : (int)STEP.LOAD_ROOT;
+			step_.step = ( (int)STEP.LOAD_ROOT < step_.step ) ? (int)STEP.LOAD_CARD : (int)STEP.LOAD_ROOT;
 		}
 
 		public void SetCardWork( CardWork_Base _cwb )

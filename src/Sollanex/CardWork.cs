@@ -508,8 +508,8 @@ public class CardWork : CardWork_Base
 
 		// Affinity arrays are indexed by attr, which starts at 1, so index 0 is never used and
 		// five attributes need length 6.
-		attrAffinityDef_	= new float[6];
-		attrAffinityAtk_	= new float[6];
+		attrAffinityDef_	= new float[(int)AttrType.ID.ATTR_MAX];
+		attrAffinityAtk_	= new float[(int)AttrType.ID.ATTR_MAX];
 		attrAffinityDef[1]	= 0.0f;
 		attrAffinityDef[2]	= 0.0f;
 		attrAffinityDef[3]	= 0.0f;
@@ -518,13 +518,13 @@ public class CardWork : CardWork_Base
 
 		// Category arrays have length 7 for six categories from index 1; the neutral multiplier
 		// 1.0 leaves damage unchanged until real values are written.
-		cateAffinityAtk_	= new float[7];
-		for (int i = 1; i < 7; ++i)
+		cateAffinityAtk_	= new float[(int)CardCategoryType.ID.CATE_MAX];
+		for (int i = 1; i < (int)CardCategoryType.ID.CATE_MAX; ++i)
 		{
 			cateAffinityAtk_[i]	= 1.0f;
 		}
-		cateAffinityDef_	= new float[7];
-		for (int i = 1; i < 7; ++i)
+		cateAffinityDef_	= new float[(int)CardCategoryType.ID.CATE_MAX];
+		for (int i = 1; i < (int)CardCategoryType.ID.CATE_MAX; ++i)
 		{
 			cateAffinityDef_[i]	= 1.0f;
 		}

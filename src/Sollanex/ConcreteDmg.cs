@@ -33,7 +33,7 @@ namespace Sollanex
 		public ConcreteDmg( int _numStart, int _numEnd, float _time, int _hitType, int _attr )
 		{
 			// Hit type 2 starts larger and gets its own colours.
-			scaleStart_ = scaleEnd_ = _hitType == 2 ? 0.7f : 0.4f;
+			scaleStart_ = scaleEnd_ = _hitType == (int)HitType.ID.DMG_CRITICAL ? 0.7f : 0.4f;
 
 			if (_numEnd > _numStart) {
 				distance_ = 100.0f;
@@ -51,7 +51,7 @@ namespace Sollanex
 			numEnd_ = _numEnd;
 			time_ = 1.6f;
 
-			if( _hitType == 2 ){
+			if( _hitType == (int)HitType.ID.DMG_CRITICAL ){
 				top_ = new Color( 251.0f / 255.0f, 1.0f, 0.0f / 255.0f );
 				bottom_ = new Color( 1.0f, 79.0f / 255.0f, 0.0f / 255.0f );
 				outLine_ = new Color( 100.0f / 255.0f, 0 / 255.0f, 0 / 255.0f );

@@ -10,7 +10,7 @@ namespace Sollanex
 	{
 		public ConcreteRecoveryHp( int _numStart, int _numEnd, float _time, int _hitType )
 		{
-			scaleStart_ = scaleEnd_ = _hitType == 2 ? 0.7f : 0.4f;
+			scaleStart_ = scaleEnd_ = _hitType == (int)HitType.ID.DMG_CRITICAL ? 0.7f : 0.4f;
 			moveAng_ = 90;
 
 			numStart_ = _numStart;

@@ -85,8 +85,8 @@ public class DebugBattleSetting : SingletonMonoBehaviour<DebugBattleSetting>
 	{
 		// Editor Reset fills a sample party: slot 0 leader, slots 1 and 2 normal, slot 3 a level
 		// 15 friend.
-		vecCardParam_ = new BattleWorkCardPlayerSettingParam[6];
-		for( int i=0; i<6; ++i ){
+		vecCardParam_ = new BattleWorkCardPlayerSettingParam[DeckWork.CARD_MAX];
+		for( int i=0; i<DeckWork.CARD_MAX; ++i ){
 			vecCardParam_[i] = new BattleWorkCardPlayerSettingParam();
 		}
 		vecCardParam_[0].cardIDName_ = "CARD_ID_10000001_1000";

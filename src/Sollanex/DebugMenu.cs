@@ -94,7 +94,7 @@ public class DebugMenu : MonoBehaviourPjBase
 			param = CardDataManager.GetCardParam( id );
 
 			// レア度が2以上ならレベル半分にする
-			if ((int)param.rare >= 2)
+			if (param.rare >= RarityType.ID.RARE)
 			{
 				// Rarity 2 and above gets half its max level, truncated; a max of 75 gives level
 				// 37.

@@ -38,13 +38,13 @@ namespace Sollanex
             EffectBase effect = null;
             // Type 2 builds a SpriteStudio-based EffectSS and type 3 an Animation-based EffectUA.
             // Any other type returns null and creates nothing.
-            if (2 == paramData.type)
+            if ((int)EffectType.ID.SS == paramData.type)
             {
                 effect = CreateEffect<EffectSS>(_transRoot, _transParent, paramData.GetFileName(), paramData.clsName, _isLoop);
                 effect.SetParam(paramData);
                 return effect;
             }
-            else if (3 == paramData.type)
+            else if ((int)EffectType.ID.UA == paramData.type)
             {
                 effect = CreateEffect<EffectUA>(_transRoot, _transParent, paramData.GetFileName(), paramData.clsName, _isLoop);
                 effect.SetParam(paramData);

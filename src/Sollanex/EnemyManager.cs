@@ -122,7 +122,7 @@ namespace Sollanex
 		private void FormationProcess(int _index, List<object> _jList)
 		{
 			// Every group gets formation 6 whatever the JSON holds.
-			workBundle.formation = 6;
+			workBundle.formation = (int)EnemyFormationType.ID.FORMATION_6;
 			workBundle.enemyIDName = workEnemyData.enemyID;
 			SetNextData(_index, _jList);
 		}

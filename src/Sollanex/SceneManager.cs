@@ -214,7 +214,7 @@ namespace Sollanex
 				{
 					// Unscaled time keeps the fade moving when Time.timeScale is 0. Alpha rises by
 					// deltaTime/0.5, so 0 to 1 takes half a second, about 30 frames at 60 fps.
-					widgetLoading_.alpha += Time.unscaledDeltaTime / 0.5f;
+					widgetLoading_.alpha += Time.unscaledDeltaTime / FADE_TIME;
 					if( widgetLoading_.alpha >= 1.0f ) { step_.subStep = 11; }
 				}
 			}
@@ -309,7 +309,7 @@ namespace Sollanex
 					else
 					{
 						// Fades out at the same 0.5 s rate as the fade-in. Alpha is clamped at 0.
-						widgetLoading_.alpha -= Time.unscaledDeltaTime / 0.5f;
+						widgetLoading_.alpha -= Time.unscaledDeltaTime / FADE_TIME;
 						if( widgetLoading_.alpha <= 0.0f ) { widgetLoading_.alpha = 0.0f; }
 					}
 				}
@@ -378,7 +378,7 @@ namespace Sollanex
 			BoxCollider colliderLoading			= NGUITools.AddMissingComponent<BoxCollider>( tfLoadingBg.gameObject );
 			// The collider spans 960×1280 so taps during loading land on the overlay rather than
 			// on widgets beneath it.
-			colliderLoading.size				= new Vector3( 960, 1280, 1 );
+			colliderLoading.size				= new Vector3( GameConfig.SCREEN_WIDTH_MAX, GameConfig.SCREEN_HEIGHT, 1 );
             // loading UI上のテキストを更新
             UILabel compUILabel = goLoading_.GetComponentInChildren<UILabel>();
             compUILabel.text = SolviVik.MsgManager.GetText( "MSG_ID_SYS_LOADING", MsgType.ID.MSG_TYPE_SYSTEM );

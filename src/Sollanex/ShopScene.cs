@@ -43,11 +43,11 @@ namespace Sollanex
 				if ( !isReqEndSub_ )
 				{
 					//サブシーンを終了させるよう命令
-					subMng_.ReqNextSubScene( 0 );
+					subMng_.ReqNextSubScene( (int)ShopSubSceneManager.SUB_SCENE.NULL );
 
 					isReqEndSub_ = true;
 				}
-				else if ( subMng_.IsNowSub( 0 ) )
+				else if ( subMng_.IsNowSub( (int)ShopSubSceneManager.SUB_SCENE.NULL ) )
 				{
 					//現在のサブシーンが0であれば処理を受け付けない状態（終了状態）
 					isEnd_ = true;

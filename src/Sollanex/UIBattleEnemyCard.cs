@@ -130,7 +130,7 @@ public class UIBattleEnemyCard : UIBattleCard_Base
 	{
 		// Enemies lunge with a negative offset; the player side is expected to use the opposite
 		// direction.
-		FxAttack(-20f, 0.5f);
+		FxAttack(-FX_ATK_RANGE_Y, FX_ATK_FRAME);
 	}
 
 	protected override void CreateUI()

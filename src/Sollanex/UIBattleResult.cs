@@ -769,7 +769,7 @@ namespace Sollanex
 		    // does not fire OnOpen again.
 		    EventDelegate.Add(tween.onFinished, OnOpen, true);
             // Tween group 2 opens the screen and group 1 closes it; Close and Destroy use group 1.
-            tween.Play(2, 0f);
+            tween.Play((int)UIPlayTweenPj.ID.OPEN, 0f);
         }
 
         /// <summary>
@@ -802,7 +802,7 @@ namespace Sollanex
 
             // One-shot, so the caller's callback fires once, when the close tween finishes.
             EventDelegate.Add(tween.onFinished, _callback, true);
-            tween.Play(1, 0f);
+            tween.Play((int)UIPlayTweenPj.ID.CLOSE, 0f);
         }
 
         /// <summary>
@@ -813,7 +813,7 @@ namespace Sollanex
             // Closeで出来ない可能性があるので、念のため直接Close演出を入れる.
             UIPlayTweenPj tween = this.gameObject.GetComponent<UIPlayTweenPj>();
             // This plays the close tween without a callback, because nothing waits for it here.
-            tween.Play(1, 0f);
+            tween.Play((int)UIPlayTweenPj.ID.CLOSE, 0f);
         }
 
         /// <summary>

@@ -221,13 +221,11 @@ namespace Sollanex
 		/// </summary>
 		public virtual void TweenOnFinished()
 		{
-			// Raw step numbers are compared here: 2 is taken as OPEN and 4 as CLOSE, matching the
-			// order of the switch in Update.
-			if ( this.step_.IsStep(2) )
+			if ( this.step_.IsStep((int)UIBase.STEP.OPEN) )
 			{
 				this.isOpened_ = true;		
 			}
-			if ( this.step_.IsStep(4) )
+			if ( this.step_.IsStep((int)UIBase.STEP.CLOSE) )
 			{
 				this.isClosed_ = true;	
 			}
@@ -297,7 +295,7 @@ namespace Sollanex
 
 			// Taps count only in step 3 (STAY), so a tap during the open or close clip cannot
 			// restart closing.
-			if( !this.step_.IsStep( 3 ) )
+			if( !this.step_.IsStep( (int)UIBase.STEP.STAY ) )
 			{
 				return;
 			}

@@ -121,7 +121,7 @@ namespace Sollanex
 		private void OnClickEvent( SolviVik.EventBase _e )
 		{
 			// Clicks outside step 3 (STAY) are ignored.
-			if( !this.step_.IsStep( 3 ) )
+			if( !this.step_.IsStep( (int)STEP.STAY ) )
 			{
 				return;
 			}
@@ -180,7 +180,7 @@ namespace Sollanex
 					// Index 0 is skipped and at most two non-neutral affinities are shown. Slot 1
 					// is for a multiplier above 1.0 and slot 0 for one below, so a later match of
 					// the same sign overwrites the earlier one.
-					for( int i = 1, sgn = 0; disp < 2 && i < 6; i++ )
+					for( int i = 1, sgn = 0; disp < 2 && i < (int)AttrType.ID.ATTR_MAX; i++ )
 					{
 						if( 1.0f != atk_aff[i] )
 						{//等倍では無いとき

@@ -164,7 +164,7 @@ namespace Sollanex
 			// waits for that tween to finish.
 			if (step_.IsSubStep(0)) {
 				goRoot_.SetActive(true);
-				uiTweenCtrl_.SetTweenGroup(2);
+				uiTweenCtrl_.SetTweenGroup(UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN);
 				uiTweenCtrl_.Play();
 				isClosed_ = false;
 				++step_.subStep;
@@ -190,7 +190,7 @@ namespace Sollanex
 				// EndProc runs first so subclasses save their state before the close tween starts.
 				// The deck screen sends its deck to the server here.
 				EndProc();
-				uiTweenCtrl_.SetTweenGroup(1);
+				uiTweenCtrl_.SetTweenGroup(UIPlayTweenCtrlBase.GROUP_MODE.MODE_CLOSE);
 				uiTweenCtrl_.Play();
 				isOpened_ = false;
 				++step_.subStep;
@@ -260,7 +260,7 @@ namespace Sollanex
 			this.transform.SafeFindChildren("PH_sort").SafeGetGameObject().SetActive(false);
 			CreateUI_ScrollView();
 			uiTweenCtrl_ = this.gameObject.SafeAddComponent<UIPlayTweenCtrlBase>();
-			uiTweenCtrl_.SetTweenGroup(2);
+			uiTweenCtrl_.SetTweenGroup(UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN);
 			// Pushes the initial all-disabled state onto the newly found widgets.
 			isEnableBtn = isEnableBtn_;
 			return;

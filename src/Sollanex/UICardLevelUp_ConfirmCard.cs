@@ -71,7 +71,7 @@ public class UICardLevelUp_ConfirmCard : UIBase
 	protected override void Start()
 	{
 		CreateUI_StartInit();
-		step_.step = 1;
+		step_.step = (int)STEP.INIT;
 	}
 
 	public bool isEnableBtn
@@ -267,7 +267,7 @@ public class UICardLevelUp_ConfirmCard : UIBase
 	{
 		if (step_.IsSubStep(0))
 		{
-			uiTweenCtrl_.SetTweenGroup(1);	// 閉じる.
+			uiTweenCtrl_.SetTweenGroup(UIPlayTweenCtrlBase.GROUP_MODE.MODE_CLOSE);	// 閉じる.
 			uiTweenCtrl_.Play();
 			isOpened_ = false;
 			step_.subStep++;
@@ -359,7 +359,7 @@ public class UICardLevelUp_ConfirmCard : UIBase
 		{
 			uiTweenCtrl_ = gameObject.SafeAddComponent<UIPlayTweenCtrlBase>();
 			// Group 2 is played on open; group 1 is selected in UpdateClose for closing.
-			uiTweenCtrl_.SetTweenGroup(2);	// 開く.
+			uiTweenCtrl_.SetTweenGroup(UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN);	// 開く.
 		}
 		// Disabled until the open animation ends; UpdateOpen enables them.
 		isEnableBtn = false;

@@ -248,7 +248,7 @@ namespace Sollanex
 			param_.onClickFadeCB_ = OnClickCB;
 
 			// 次の状態へ.
-			step_.step = 3;
+			step_.step = (int)STEP.STAY;
 		}
 		
 		/// <summary>
@@ -300,7 +300,7 @@ namespace Sollanex
 			isDestroy_ = true;
 
 			// 初めの状態に戻す.
-			step_.step = 0;
+			step_.step = (int)STEP.NOP;
 		}
 		
         /// <summary>
@@ -633,7 +633,7 @@ namespace Sollanex
 		{
 			// Clicks are ignored unless the window is in the stay step (3). This drops input while
 			// opening or after close has started.
-			if (!step_.IsStep(3)) return;
+			if (!step_.IsStep((int)STEP.STAY)) return;
 
 			switch (_e.name)
 			{
@@ -675,7 +675,7 @@ namespace Sollanex
                     // on the background cannot close the window again.
                     param_.onClickFadeCB_ = null;
 
-					step_.step = 4;
+					step_.step = (int)STEP.CLOSE;
 					break;
 			}
             // 引数のコールバック処理.

@@ -20,7 +20,7 @@ public class UICommonCardRace : UIBase {
 	/// The table holds seven slots indexed by the category ID; a null or empty entry shows no icon
 	/// but still marks the component created.
 	/// </summary>
-	static private readonly string[] URL_TBL = new string[7];
+	static private readonly string[] URL_TBL = new string[(int)CardCategoryType.ID.CATE_MAX];
 	#endregion
 
 	// -----------------------------------------

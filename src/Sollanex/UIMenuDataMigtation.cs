@@ -275,7 +275,7 @@ namespace Sollanex
 		private void Open()
 		{
 			var tPlayTween = gameObject.GetComponent<UIPlayTweenPj>();
-			tPlayTween.Play(2);
+			tPlayTween.Play((int)UITool.UpDown.UP);
 		}
 
 		//Close
@@ -286,14 +286,14 @@ namespace Sollanex
 			// close tween finishes.
 			EventDelegate.Add(tPlayTween.onFinished, uiRoot.Sleep, true);
 			EventDelegate.Add(tPlayTween.onFinished, _callback, true);
-			tPlayTween.Play(1);
+			tPlayTween.Play((int)UITool.UpDown.DOWN);
 		}
 
 		//Destroy
 		public override void Destroy()
 		{
 			var tPlayTween = gameObject.GetComponent<UIPlayTweenPj>();
-			tPlayTween.Play(1);
+			tPlayTween.Play((int)UITool.UpDown.DOWN);
 		}
     }
 }

@@ -120,7 +120,7 @@ namespace Sollanex
 		private void Open()
 		{
 			var tPlayTween = gameObject.GetComponent<UIPlayTweenPj>();
-			tPlayTween.Play(2);
+			tPlayTween.Play((int)UITool.UpDown.UP);
 		}
 
 		//Close
@@ -131,7 +131,7 @@ namespace Sollanex
 			// closing tween ends.
 			EventDelegate.Add(tPlayTween.onFinished, uiRoot.Sleep, true);
 			EventDelegate.Add(tPlayTween.onFinished, _callback, true);
-			tPlayTween.Play(1);
+			tPlayTween.Play((int)UITool.UpDown.DOWN);
 		}
 
 		//Destroy
@@ -139,7 +139,7 @@ namespace Sollanex
 		{
 			// Plays only the closing tween; nothing is hidden and no callback is registered.
 			var tPlayTween = gameObject.GetComponent<UIPlayTweenPj>();
-			tPlayTween.Play(1);
+			tPlayTween.Play((int)UITool.UpDown.DOWN);
 		}
     }
 }

@@ -87,7 +87,7 @@ namespace Sollanex
 		private void Open()
 		{
 			UIPlayTweenPj	tween = this.gameObject.GetComponent<UIPlayTweenPj>();
-			tween.Play( 2, 0.0f );
+			tween.Play( ( int )( UITool.UpDown.UP ), 0.0f );
 		}
 
 		/* 部品作成 */
@@ -321,7 +321,7 @@ namespace Sollanex
 			EventDelegate.Add(tween.onFinished,new EventDelegate.Callback(uiRoot.Sleep),true);
 			EventDelegate.Add(tween.onFinished,_callback,true);
 			// Tween group 1 closes the screen; group 2 in Open shows it.
-			tween.Play( 1 , 0.0f );
+			tween.Play( ( int )( UITool.UpDown.DOWN ), 0.0f );
 		}
 
 		/* 解放 */
@@ -329,7 +329,7 @@ namespace Sollanex
 		{
 			// Destroy only plays the close tween, with no Sleep and no callback.
 			UIPlayTweenPj	tween = this.gameObject.GetComponent<UIPlayTweenPj>();
-			tween.Play( 1, 0.0f );
+			tween.Play( ( int )( UITool.UpDown.DOWN ), 0.0f );
 		}
 
 		/// <summary>

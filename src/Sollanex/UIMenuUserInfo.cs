@@ -136,7 +136,7 @@ namespace Sollanex
 		private void Open()
 		{
 			UIPlayTweenPj	tween = this.gameObject.GetComponent<UIPlayTweenPj>();
-			tween.Play( 2, 0.0f );
+			tween.Play( ( int )( UITool.UpDown.UP ), 0.0f );
 		}
 
 		/* クローズ */
@@ -147,14 +147,14 @@ namespace Sollanex
 			// ends.
 			EventDelegate.Add(tween.onFinished,new EventDelegate.Callback(uiRoot.Sleep),true);
 			EventDelegate.Add(tween.onFinished,_callback,true);
-			tween.Play( 1 , 0.0f );
+			tween.Play( ( int )( UITool.UpDown.DOWN ), 0.0f );
 		}
 
 		/* 解放 */
 		public override void Destroy()
 		{
 			UIPlayTweenPj	tween = this.gameObject.GetComponent<UIPlayTweenPj>();
-			tween.Play( 1, 0.0f );
+			tween.Play( ( int )( UITool.UpDown.DOWN ), 0.0f );
 		}
 
 		/*+++++++++++++++++++*/

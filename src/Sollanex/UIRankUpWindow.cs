@@ -247,7 +247,7 @@ namespace Sollanex
 		/// <param name="_e">_e.</param>
 		private void OnClickCB( SolviVik.EventBase _e )
 		{
-			if( !this.step_.IsStep( 3 ) )
+			if( !this.step_.IsStep( (int)STEP.STAY ) )
 			{
 				return;
 			}

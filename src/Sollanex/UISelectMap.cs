@@ -393,7 +393,7 @@ namespace Sollanex
             }
 
             // This places the area layer at its slot in the stacked map (see 3584).
-            uiRoot.areaRoot[uiIdx].areaLocator.SetLocalPositionY( 3584 * uiIdx );
+            uiRoot.areaRoot[uiIdx].areaLocator.SetLocalPositionY( UIBgMap.MAP_HEIGHT * uiIdx );
         }
 
         private void AnimUpdate()
@@ -489,7 +489,7 @@ namespace Sollanex
                     {
                         // saveNowAreaID equal to 0 means the shown area lags selectedAreaID by
                         // one, so the next area to reveal is selectedAreaID + 1.
-                        if ( saveNowAreaID == 0 )   StageUnlock( Work.quest.selectedAreaID + 1 );
+                        if ( saveNowAreaID == AreaID.ID.AREA_ID_NULL )   StageUnlock( Work.quest.selectedAreaID + 1 );
                         else                        StageUnlock( Work.quest.selectedAreaID );
                     }
                     else
@@ -542,7 +542,7 @@ namespace Sollanex
                 StageID.ID workID;
                 
                 //分岐がない場合は自分を代入する
-                if ( jpd.parentID == ( StageID.ID )0 )  workID = jpd.childID;
+                if ( jpd.parentID == StageID.ID.STAGE_ID_NULL )  workID = jpd.childID;
                 else workID = jpd.parentID;
 
                 List<FriendWork> fwList       = Work.friendList.GetFriends( workID );
@@ -671,7 +671,7 @@ namespace Sollanex
                 // The scroll target is the area's base plus the stage's height when that height is
                 // not negative. For example, index 1 with a stage at Y 800 gives 3584 + 800 =
                 // 4384.
-                scrollNum = 3584 * GetUiAreaIdx( awInPlayer.areaID - 1 );
+                scrollNum = UIBgMap.MAP_HEIGHT * GetUiAreaIdx( awInPlayer.areaID - 1 );
                 float tmpNum    = uiRoot.areaRoot[GetUiAreaIdx( awInPlayer.areaID ) - 1].stageRoot[swInPlayer.stagePrefabName].stageLocator.localPosition.y;
 
                 if ( tmpNum >= 0 ) scrollNum += tmpNum;
@@ -682,7 +682,7 @@ namespace Sollanex
             {
                 swInPlayer = Work.quest.GetStageWorkInPlayer();
 
-                scrollNum = 3584 * GetUiAreaIdx( awInPlayer.areaID );
+                scrollNum = UIBgMap.MAP_HEIGHT * GetUiAreaIdx( awInPlayer.areaID );
                 float tmpNum = uiRoot.areaRoot[GetUiAreaIdx( awInPlayer.areaID )].stageRoot[swInPlayer.stagePrefabName].stageLocator.localPosition.y;
 
                 if ( tmpNum >= 0 ) scrollNum += tmpNum;
@@ -1165,7 +1165,7 @@ namespace Sollanex
 
             // Integer division turns the scroll into the index of the area at the bottom of the
             // view. For example, a scroll of 7500 gives 7500 / 3584 = 2.
-            int scroll                  = uiRoot.uIBgMap.scroll / 3584; 
+            int scroll                  = uiRoot.uIBgMap.scroll / UIBgMap.MAP_HEIGHT; 
 
             // Nothing happens on the last area, but input stays blocked and the buttons stay
             // disabled.
@@ -1185,7 +1185,7 @@ namespace Sollanex
 
         private void ScrollEndNext()
         {
-            int scroll                  = uiRoot.uIBgMap.scroll / 3584; 
+            int scroll                  = uiRoot.uIBgMap.scroll / UIBgMap.MAP_HEIGHT; 
             // The area just scrolled past is put to sleep, and input is restored down to the
             // background panel.
             uiRoot.areaRoot[ scroll - 1 ].Sleep();
@@ -1196,7 +1196,7 @@ namespace Sollanex
             StageUnlock( AreaID.IDX_TO_ID( scroll + 1 ) );
 
             //IDに合わせる
-            if ( saveNowAreaID == 0 ) Work.quest.selectedAreaID += 1;
+            if ( saveNowAreaID == AreaID.ID.AREA_ID_NULL ) Work.quest.selectedAreaID += 1;
             saveNowAreaID = AreaID.ID.AREA_ID_NULL;
         }
 
@@ -1208,7 +1208,7 @@ namespace Sollanex
 
             isNext                      = false;
 
-            int scroll                  = uiRoot.uIBgMap.scroll / 3584; 
+            int scroll                  = uiRoot.uIBgMap.scroll / UIBgMap.MAP_HEIGHT; 
 
             // Nothing happens in the first area, but input stays blocked.
             if ( scroll - 1 >= 0 )
@@ -1222,7 +1222,7 @@ namespace Sollanex
 
         private void ScrollEndPrev()
         {
-            int scroll                  = uiRoot.uIBgMap.scroll / 3584; 
+            int scroll                  = uiRoot.uIBgMap.scroll / UIBgMap.MAP_HEIGHT; 
             uiRoot.areaRoot[ scroll + 1 ].Sleep();
 
             //半分を過ぎると動かないように念のため
@@ -1238,8 +1238,8 @@ namespace Sollanex
         {
             // mod is the offset inside the current area and scrollID is the area index. For
             // example, a scroll of 7500 gives scrollID 2 and mod 332.
-            int mod = uiRoot.uIBgMap.scroll % 3584;
-            int scrollID = uiRoot.uIBgMap.scroll / 3584;
+            int mod = uiRoot.uIBgMap.scroll % UIBgMap.MAP_HEIGHT;
+            int scrollID = uiRoot.uIBgMap.scroll / UIBgMap.MAP_HEIGHT;
             // The prev button shows only near the bottom of an area (mod under 100), never in the
             // first area, and not during an auto scroll.
             bool isFitY = mod < 100;

@@ -89,7 +89,7 @@ namespace Sollanex
 		protected override void Close_()
 		{
 			// クローズ処理はOPEN完了後のみ
-			if( ! step_.IsStep(3) ) return;
+			if( ! step_.IsStep((int)STEP.STAY) ) return;
 
 			isOpened_ = false;
 			step_.step = (int)STEP.CLOSE;
@@ -155,7 +155,7 @@ namespace Sollanex
 			if( step_.IsSubStep(0) ){
 				// Revealed only now, having been hidden in CreateUI.
 				goRoot_.SetActive(true);
-				uiTweenCtrl_.SetTweenGroup(2);
+				uiTweenCtrl_.SetTweenGroup(UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN);
 				uiTweenCtrl_.Play();
 				isClosed_ = false;
 				++step_.subStep;
@@ -199,7 +199,7 @@ namespace Sollanex
 		{
 			// step 0	: close待ち（tween開始）
 			if( step_.IsSubStep(0) ){
-				uiTweenCtrl_.SetTweenGroup(1);
+				uiTweenCtrl_.SetTweenGroup(UIPlayTweenCtrlBase.GROUP_MODE.MODE_CLOSE);
 				uiTweenCtrl_.Play();
 				isOpened_ = false;
 				++step_.subStep;
@@ -375,7 +375,7 @@ namespace Sollanex
 			uiMenu_ = transform.SafeFindChildren( "PH_drag_scroll_view2" ).SafeGetGameObject().SafeAddComponent<UICommonScrollView_Exchange>();
 
 			uiTweenCtrl_ = gameObject.SafeAddComponent<UIPlayTweenCtrlBase>();
-			uiTweenCtrl_.SetTweenGroup( 2 );
+			uiTweenCtrl_.SetTweenGroup( UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN );
 			isEnableBtn = false;
 		}
 

@@ -94,7 +94,7 @@ namespace Sollanex
 		protected override void Close_()
 		{
 			// クローズ処理はOPEN完了後のみ
-			if( ! step_.IsStep(3) ) return;
+			if( ! step_.IsStep((int)STEP.STAY) ) return;
 
 			isOpened_ = false;
 			step_.step = (int)STEP.CLOSE;
@@ -163,7 +163,7 @@ namespace Sollanex
 				// The root stays hidden from Awake until here, so nothing shows before the open
 				// tween starts.
 				goRoot_.SetActive(true);
-				uiTweenCtrl_.SetTweenGroup(2);
+				uiTweenCtrl_.SetTweenGroup(UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN);
 				uiTweenCtrl_.Play();
 				isClosed_ = false;
 				++step_.subStep;
@@ -209,7 +209,7 @@ namespace Sollanex
 		{
 			// step 0	: close待ち（tween開始）
 			if( step_.IsSubStep(0) ){
-				uiTweenCtrl_.SetTweenGroup(1);
+				uiTweenCtrl_.SetTweenGroup(UIPlayTweenCtrlBase.GROUP_MODE.MODE_CLOSE);
 				uiTweenCtrl_.Play();
 				isOpened_ = false;
 				++step_.subStep;
@@ -392,7 +392,7 @@ namespace Sollanex
 			uiTweenCtrl_ = gameObject.SafeAddComponent<UIPlayTweenCtrlBase>();
 			// Group 2 is the open tween and group 1 the close tween, as used in UpdateOpen and
 			// UpdateClose.
-			uiTweenCtrl_.SetTweenGroup( 2 );
+			uiTweenCtrl_.SetTweenGroup( UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN );
 			isEnableBtn = false;
 		}
 

@@ -156,7 +156,7 @@ public class UIShopRecoverStamina : UIBase
 			goRoot_.SetActive( true );
 			// Group 2 is the open tween and group 1 the close tween; the same controller plays
 			// both.
-			uiTweenCtrl_.SetTweenGroup( 2 );
+			uiTweenCtrl_.SetTweenGroup( UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN );
 			uiTweenCtrl_.Play();
 			isClosed_ = false;
 
@@ -201,7 +201,7 @@ public class UIShopRecoverStamina : UIBase
 	UpdateClose()
 	{	//画面を閉じる処理
 		if ( step_.IsSubStep( 0 ) ) {
-			uiTweenCtrl_.SetTweenGroup( 1 );
+			uiTweenCtrl_.SetTweenGroup( UIPlayTweenCtrlBase.GROUP_MODE.MODE_CLOSE );
 			uiTweenCtrl_.Play();
 			isOpened_ = false;
 
@@ -369,7 +369,7 @@ public class UIShopRecoverStamina : UIBase
 		uiMenuTitle_ = base.transform.SafeFindChildren( "PH_title" ).SafeGetGameObject().SafeAddComponent< UICommonMenuTitle >();
 		uiMenu_ = base.transform.SafeFindChildren( "PH_drag_scroll_view2" ).SafeGetGameObject().SafeAddComponent< UICommonScrollView_RecoverStamina >();
 		uiTweenCtrl_ = gameObject.SafeAddComponent< UIPlayTweenCtrlBase >();
-		uiTweenCtrl_.SetTweenGroup( 2 );
+		uiTweenCtrl_.SetTweenGroup( UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN );
 		
 		// Input stays off from creation until the open tween completes.
 		isEnableBtn = false;	//ＵＩ入力を停止させておく

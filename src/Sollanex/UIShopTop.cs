@@ -161,7 +161,7 @@ public class UIShopTop : UIBase
 		if ( step_.IsSubStep( 0 ) ) {
 			//ui 表示
 			goRoot_.SetActive( true );
-			uiTweenCtrl_.SetTweenGroup( 2 );
+			uiTweenCtrl_.SetTweenGroup( UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN );
 			uiTweenCtrl_.Play();
 			isClosed_ = false;
 
@@ -187,7 +187,7 @@ public class UIShopTop : UIBase
 	UpdateClose()
 	{	//画面を閉じる処理
 		if ( step_.IsSubStep( 0 ) ) {
-			uiTweenCtrl_.SetTweenGroup( 1 );
+			uiTweenCtrl_.SetTweenGroup( UIPlayTweenCtrlBase.GROUP_MODE.MODE_CLOSE );
 			uiTweenCtrl_.Play();
 			isOpened_ = false;
 
@@ -212,7 +212,7 @@ public class UIShopTop : UIBase
 		uiMenuTitle_ = base.transform.SafeFindChildren( "PH_title" ).SafeGetGameObject().SafeAddComponent< UICommonMenuTitle >();
 		uiMenu_ = base.transform.SafeFindChildren( "PH_drag_scroll_view2" ).SafeGetGameObject().SafeAddComponent< UICommonScrollView_ShopTop >();
 		uiTweenCtrl_ = gameObject.SafeAddComponent< UIPlayTweenCtrlBase >();
-		uiTweenCtrl_.SetTweenGroup( 2 );
+		uiTweenCtrl_.SetTweenGroup( UIPlayTweenCtrlBase.GROUP_MODE.MODE_OPEN );
 		
 		isEnableBtn = false;	//ＵＩ入力を停止させておく
 

@@ -30,7 +30,7 @@ namespace Sollanex
             {
                 tween = uiRoot.uiLocator.gameObject.AddComponent<UIPlayTweenPj>();
             }
-            tween.Play(2, 0);
+            tween.Play(TWEEN_IN, 0);
         }
 
         public void CreateDetailWindow()
@@ -92,14 +92,14 @@ namespace Sollanex
         }
 
         /// <summary>
-        /// Plays the tween with 1, the direction opposite to the 2 used in Create; the callback is
+        /// Plays the tween with TWEEN_OUT, the direction opposite to the TWEEN_IN used in Create; the callback is
         /// one-shot so it runs only after this close finishes.
         /// </summary>
         public override void Close(EventDelegate.Callback _callback)
         {
             var tween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
             EventDelegate.Add(tween.onFinished, _callback, true);
-            tween.Play(1, 0);
+            tween.Play(TWEEN_OUT, 0);
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace Sollanex
             var tween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
             EventDelegate.Add(uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>().onFinished, _callback, true);
             EventDelegate.Add(uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>().onFinished, uiRoot.Sleep, true);
-            tween.Play(1, 0);
+            tween.Play(TWEEN_OUT, 0);
         }
 
         public UiRoot uiRoot { get { return this.uiRoot_; } }

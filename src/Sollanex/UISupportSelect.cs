@@ -33,7 +33,7 @@ namespace Sollanex
             var tween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
             if (tween == null)
                 tween = uiRoot.uiLocator.gameObject.AddComponent<UIPlayTweenPj>();
-            tween.Play(2, 0);
+            tween.Play(TWEEN_IN, 0);
         }
         
         /// <summary>
@@ -88,7 +88,7 @@ namespace Sollanex
                     {
                         QuestSequence.NextSequence(Work.quest.execData.selectQuestID, 1);
                     }, true);
-                    tween.Play(1, 0);
+                    tween.Play(TWEEN_OUT, 0);
                 }, true);
                 var label = friend.detailBtn.transform.SafeFindChildren("label").gameObject.GetComponent<UILabel>();
                 label.text = QuestSequence.MSG_DETAIL;
@@ -158,7 +158,7 @@ namespace Sollanex
         {
             var tween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
             EventDelegate.Add(tween.onFinished, _callback, true);
-            tween.Play(1, 0);
+            tween.Play(TWEEN_OUT, 0);
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace Sollanex
             var tween = uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>();
             EventDelegate.Add(uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>().onFinished, _callback, true);
             EventDelegate.Add(uiRoot.uiLocator.gameObject.GetComponent<UIPlayTweenPj>().onFinished, uiRoot.Sleep, true);
-            tween.Play(1, 0);
+            tween.Play(TWEEN_OUT, 0);
         }
 
         public UiRoot uiRoot { get { return this.uiRoot_; } }

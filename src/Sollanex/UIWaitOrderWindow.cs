@@ -111,7 +111,7 @@ namespace Sollanex
 			isClosed_ = true;
 			setActiveUI = false;
 			isDestroy_ = true;
-			step_.step = 0;
+			step_.step = (int)STEP.NOP;
 		}
 
 		protected virtual void CreateUI()

@@ -180,14 +180,12 @@ namespace Sollanex
 		/// </summary>
 		protected virtual void TweenOnFinished()
 		{
-			// Step values 2 and 4 are compared as raw numbers; they must match STEP.OPEN and
-			// STEP.CLOSE or the open and close flags are never set.
-			if( step_.IsStep(2) )
+			if( step_.IsStep((int)STEP.OPEN) )
 			{
 				isOpened_ = true;
 				isClosed_ = false;
 			}
-			if( step_.IsStep(4) )
+			if( step_.IsStep((int)STEP.CLOSE) )
 			{
 				isClosed_ = true;
 			}

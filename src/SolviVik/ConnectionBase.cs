@@ -281,7 +281,7 @@ namespace SolviVik
             }
             // Random.Next throws if the bound is negative, so both keys must be at least 20
             // characters long. The same keyIndex_ must also be used to decrypt the reply.
-            keyIndex_ = _rand.Next(_keyLength - 20);
+            keyIndex_ = _rand.Next(_keyLength - CipherManager.KEY_WINDOW_LENGTH);
         }
 
         /// <summary>送信データ初期化.</summary>

@@ -61,7 +61,7 @@ namespace SolviVik {
 			// otherwise it keeps its previous value.
 			if(_exp.Count>0) {
 				ItemDataConverter _idc= _exp[0];
-				if (_idc !=null &&_idc.cate ==3){
+				if (_idc !=null &&_idc.cate ==(int)Sollanex.ItemCategoryType.ID.CATE_CARD_EXP){
 					this.addExp = _idc.num;
 				}
 			}

@@ -107,13 +107,13 @@ namespace SolviVik
 			foreach (ItemDataConverter rankReward in baseData.questRankRewards){
 				// A category of 0 ends the list. Later entries are never read, even if they are
 				// filled in, so the server's list may carry padding slots after the real rewards.
-				if (rankReward.cate == 0) { break; }
+				if (rankReward.cate == (int)ItemCategoryType.ID.CATE_NULL) { break; }
 
 				ItemData tmpItemData = new ItemData();
 				// Wire category 8 is a card, but IDX_TO_ID is not used for it; the card category
 				// ID is set directly instead. Keep this branch in step with the other reward loops
 				// that handle category 8 the same way.
-				if (rankReward.cate == 8) {	//cardはcateが8、扱いは９
+				if (rankReward.cate == (int)ItemCategoryType.ID.CATE_CARD) {	//cardはcateが8、扱いは９
 					tmpItemData.Set(Sollanex.ItemCategoryType.ID.CATE_CARD,rankReward.itemID,rankReward.num,0,0);
 				} else {
 					tmpItemData.Set(ItemCategoryType.IDX_TO_ID(rankReward.cate),rankReward.itemID,rankReward.num,0,0);
@@ -123,10 +123,10 @@ namespace SolviVik
 			}
 
 			foreach (ItemDataConverter clearReward in baseData.questClearRewards){
-				if (clearReward.cate == 0) { break; }
+				if (clearReward.cate == (int)ItemCategoryType.ID.CATE_NULL) { break; }
 
 				ItemData tmpItemData = new ItemData();
-				if (clearReward.cate == 8) {	//cardはcateが8、扱いは９
+				if (clearReward.cate == (int)ItemCategoryType.ID.CATE_CARD) {	//cardはcateが8、扱いは９
 					tmpItemData.Set(Sollanex.ItemCategoryType.ID.CATE_CARD,clearReward.itemID,clearReward.num,0,0);
 				} else {
 					tmpItemData.Set(ItemCategoryType.IDX_TO_ID(clearReward.cate),clearReward.itemID,clearReward.num,0,0);
@@ -139,10 +139,10 @@ namespace SolviVik
 			}
 
 			foreach (ItemDataConverter battleReward in baseData.questBattleRewards){
-				if (battleReward.cate == 0) { break; }
+				if (battleReward.cate == (int)ItemCategoryType.ID.CATE_NULL) { break; }
 
 				ItemData tmpItemData = new ItemData();
-				if (battleReward.cate == 8) {	//cardはcateが8、扱いは９
+				if (battleReward.cate == (int)ItemCategoryType.ID.CATE_CARD) {	//cardはcateが8、扱いは９
 					tmpItemData.Set(Sollanex.ItemCategoryType.ID.CATE_CARD,battleReward.itemID,battleReward.num,0,0);
 				} else {
 					tmpItemData.Set(ItemCategoryType.IDX_TO_ID(battleReward.cate),battleReward.itemID,battleReward.num,0,0);
@@ -184,9 +184,9 @@ namespace SolviVik
 			foreach (ItemDataConverter itemConverData in baseData.collect){
 				// A category of 0 stops reading the collect list, the same as the quest reward
 				// loops.
-				if (itemConverData.cate == 0) { break; }
+				if (itemConverData.cate == (int)ItemCategoryType.ID.CATE_NULL) { break; }
 				tmpItemData = new ItemData();
-				if (itemConverData.cate == 8) {	//cardはcateが8、扱いは９
+				if (itemConverData.cate == (int)ItemCategoryType.ID.CATE_CARD) {	//cardはcateが8、扱いは９
 					tmpItemData.Set(Sollanex.ItemCategoryType.ID.CATE_CARD,itemConverData.itemID,itemConverData.num,0,0);
 				} else {
 					tmpItemData.Set(ItemCategoryType.IDX_TO_ID(itemConverData.cate),itemConverData.itemID,itemConverData.num,0,0);
@@ -196,9 +196,9 @@ namespace SolviVik
 			}
 
 			foreach (ItemDataConverter itemConverData in baseData.add){
-				if (itemConverData.cate == 0) { break; }
+				if (itemConverData.cate == (int)ItemCategoryType.ID.CATE_NULL) { break; }
 				tmpItemData = new ItemData();
-				if (itemConverData.cate == 8) {	//cardはcateが8、扱いは９
+				if (itemConverData.cate == (int)ItemCategoryType.ID.CATE_CARD) {	//cardはcateが8、扱いは９
 					tmpItemData.Set(Sollanex.ItemCategoryType.ID.CATE_CARD,itemConverData.itemID,itemConverData.num,0,0);
 				} else {
 					tmpItemData.Set(ItemCategoryType.IDX_TO_ID(itemConverData.cate),itemConverData.itemID,itemConverData.num,0,0);

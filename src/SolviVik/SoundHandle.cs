@@ -486,7 +486,7 @@ namespace SolviVik
 			soundParam_ = null;
 			url_ = null;
 			// Step 0 is NOP, which makes the handle inactive and free for reuse.
-			step_.step = 0;
+			step_.step = (int)STEP.NOP;
 
 			isFade_ = false;
 			isFadeAfterEnd_ = false;
@@ -513,7 +513,7 @@ namespace SolviVik
 		{
 			audioSrc_ = gameObject.AddComponent<AudioSource>();
 
-			step_ = new Step(0);
+			step_ = new Step((int)STEP.NOP);
 
 			Init(-1);
 		}

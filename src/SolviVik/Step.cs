@@ -12,13 +12,13 @@ namespace SolviVik {
 		[SerializeField]protected int		subStep_;
 		[SerializeField]protected float		subTime_;
 
-		public Step():this(0) {
+		public Step():this(NOP) {
 		}
 		public Step(int _step) {
 			Init(_step);
 		}
 		public void Init() {
-			Init(0);
+			Init(NOP);
 		}
 		public void Init(int _step) {
 			step_		= _step;
