@@ -187,11 +187,8 @@ namespace Sollanex
             var instance = QuestDataManager.instance;
             if (instance == null) return new List<ItemData>();
 
-            List<ItemData> _list = null;
             // An unknown quest ID makes GetQuestData return null, so this dereference throws.
-            _list = GetQuestData(_questID).infoList;
-        
-            return _list;
+            return GetQuestData(_questID).infoList;
         }
 
 

@@ -21,8 +21,7 @@ namespace Sollanex
 			uiCardCount_.countMax = listBagCard_.Count;
 			// This cast relies on CreateUI_SafeAddComponentSV below always adding
 			// UICommonScrollViewAlbum.
-			UICommonScrollViewAlbum tmpUIScrollView = (UICommonScrollViewAlbum)uiBagCard_;
-			tmpUIScrollView.UpdateStatus();
+			((UICommonScrollViewAlbum)uiBagCard_).UpdateStatus();
 			return;
 		}
 

@@ -35,8 +35,7 @@ namespace Sollanex
 			uiCardCount_.countMax = bag_.bagCountLimit;
 			uiCardCost_.costNow = deck_.totalCost;
 			uiCardCost_.costMax = deck_.limitCost;
-			UICommonScrollViewBag tmpUIScrollView = (UICommonScrollViewBag)uiBagCard_;
-			tmpUIScrollView.UpdateStatus(deck_);
+			((UICommonScrollViewBag)uiBagCard_).UpdateStatus(deck_);
 			return;
 		}
 

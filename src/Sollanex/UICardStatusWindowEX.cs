@@ -434,13 +434,11 @@ namespace Sollanex
             }
 			if (param.ContainsKey(UI_X_PARAM_KEY))
 			{
-				float x = (float)param[UI_X_PARAM_KEY];
-				pos_.x = x;
+				pos_.x = (float)param[UI_X_PARAM_KEY];
 			}
 			if (param.ContainsKey(UI_Y_PARAM_KEY))
 			{
-				float y = (float)param[UI_Y_PARAM_KEY];
-				pos_.y = y;
+				pos_.y = (float)param[UI_Y_PARAM_KEY];
 			}
         }
 

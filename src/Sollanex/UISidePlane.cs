@@ -31,9 +31,7 @@ namespace Sollanex
 			{
 				if ( null == shader_ )
 				{
-					UnityEngine.Shader s = null;
-					s = UnityEngine.Shader.Find( "Unlit/Transparent Colored" );
-					shader_ = s;
+					shader_ = UnityEngine.Shader.Find( "Unlit/Transparent Colored" );
 				}
 
 				return	shader_;

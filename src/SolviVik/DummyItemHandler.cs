@@ -43,8 +43,7 @@ namespace SolviVik
         public void Add(ItemDataConverter _item, string _tag)
         {
             if (_item == null) { return; }
-            string json = ToJson(_item);
-            Entry(add_, _tag).Add(json);
+            Entry(add_, _tag).Add(ToJson(_item));
 
             ItemCategoryType.ID cate = (ItemCategoryType.ID)_item.cate;
             if (IsBag(cate))

@@ -89,8 +89,7 @@ namespace SolviVik
 			if (_response.ContainsKey("deck"))
 			{	// Deck
 				this.deckStr = (string)_response["deck"];
-				List<DeckInfoConverter> deckList = DeckInfoConverter.ConvertList(this.deckStr);
-				this.decks_ = deckList;
+				this.decks_ = DeckInfoConverter.ConvertList(this.deckStr);
 			}
 			
 			if (_response.ContainsKey("achievements")) {

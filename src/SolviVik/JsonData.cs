@@ -35,8 +35,7 @@ namespace SolviVik
 			{
 				if( dic.ContainsKey( _key ) )
 				{
-					object _ret = dic [_key];
-					return ImpOperator.Cast( _ret );
+					return ImpOperator.Cast( dic [_key] );
 				}
 			}
 			catch( System.NullReferenceException e )
