@@ -113,9 +113,9 @@ public class CardViewerMain : SingletonMonoBehaviour<CardViewerMain>
                 {
                     float value = GameObject.Find("Scaler").GetComponent<UIScrollBar>().value;
                     // Scale bar 0..1 maps to zoom 0..3.2; the reset value 0.3125 gives zoom 1.0.
-                    float obj = value * 3.2f;
-                    pickCard.transform.localScale = new Vector3(obj, obj, 1);
-                    ratio.text = obj.ToString();
+                    float zoom = value * 3.2f;
+                    pickCard.transform.localScale = new Vector3(zoom, zoom, 1);
+                    ratio.text = zoom.ToString();
                 }
                 else
                 {
@@ -170,9 +170,9 @@ public class CardViewerMain : SingletonMonoBehaviour<CardViewerMain>
         {
             float carryover;
             float.TryParse(buttonDown.GetComponent<UILabel>().text, out carryover);
-            var obj = pickCard.transform.localScale.x + carryover;
-            pickCard.transform.localScale = new Vector3(obj, obj, 1);
-            buttonUp.GetComponent<UILabel>().text = obj.ToString();
+            var scale = pickCard.transform.localScale.x + carryover;
+            pickCard.transform.localScale = new Vector3(scale, scale, 1);
+            buttonUp.GetComponent<UILabel>().text = scale.ToString();
         }
     }
 }

@@ -48,7 +48,7 @@ public class DeckEditor : SingletonMonoBehaviour<DeckEditor> {
 		SetupDeckPreview();
 		// deckData aliases the list held by DeckWork's DeckEditorMain, so every edit here lands in
 		// that component's list; a DeckWork object without DeckEditorMain throws here.
-		CopyDeckData(ref GameObject.Find(@"DeckWork").GetComponent<DeckEditorMain>().deckData);
+		ShareDeckData(ref GameObject.Find(@"DeckWork").GetComponent<DeckEditorMain>().deckData);
 		StartCoroutine(InitCoroutine());
 	}
 
@@ -234,7 +234,7 @@ public class DeckEditor : SingletonMonoBehaviour<DeckEditor> {
 	//===========================================================================
 	//!	デッキデータをコピーする
 	//===========================================================================
-	void CopyDeckData( ref List<CardWork> _data)
+	void ShareDeckData( ref List<CardWork> _data)
 	{
 		// Stores the reference itself, not a copy.
 		deckData = _data;
@@ -292,7 +292,7 @@ public class DeckEditor : SingletonMonoBehaviour<DeckEditor> {
 
 		for (int number = 0; number < cardWindow.BaseObjectList.Count; number++)
 		{
-			if (cardWindow.IsSelected(number) && deckData.Count < 6)
+			if (cardWindow.IsSelected(number) && deckData.Count < DeckWork.CARD_MAX)
 			{
 				// Cards take two grid entries each (sprite, button), so entry number / 2 is the
 				// card index; for example entry 5 maps to card 2.

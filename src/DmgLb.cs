@@ -36,7 +36,7 @@ public class DmgLb : MonoBehaviour
   {
     GameObject prefab = Resources.Load<GameObject>(Path);
     // Each call makes a new label; the static field keeps only the latest.
-    dmgLabel = (GameObject)NGUITools.AddChild(GameObject.Find("UI Root") , prefab);
+    dmgLabel = NGUITools.AddChild(GameObject.Find("UI Root") , prefab);
     dmgLabel.transform.localScale = _scale;
 
     dmgLabel.name = "Damage";

@@ -9,7 +9,7 @@ public class EnemyGaugeManager : MonoBehaviour
 	private const string BASE_DATA_PATH = "EnemyWork1";
 
 	private bool setFlg = false;
-	private float targetTime = 0;
+	private float startTime = 0;
 
 	private ENEMY_GAUGE_DATA baseData;
 	private ENEMY_GAUGE_DATA workData = new ENEMY_GAUGE_DATA();
@@ -51,7 +51,7 @@ public class EnemyGaugeManager : MonoBehaviour
 		this.setFlg = true;
 	}
 
-	private void TrunCountSync()
+	private void TurnCountSync()
 	{
 		if (workData.turn_count != baseData.turn_count)
 		{
@@ -71,7 +71,7 @@ public class EnemyGaugeManager : MonoBehaviour
 			this.varyFlg = true;
 			_workNow = _baseNow;
 			_workMax = _baseMax;
-			this.targetTime = Time.time;
+			this.startTime = Time.time;
 		}
 	}
 
@@ -81,7 +81,7 @@ public class EnemyGaugeManager : MonoBehaviour
 
 		if (_gaugeNow != _workNow || _gaugeMax != _workMax)
 		{
-			float pointTime = Time.time - targetTime;
+			float pointTime = Time.time - startTime;
 			// Each step lerps from the current value by elapsed/(2*animationTime), so it eases in
 			// and snaps to the target after 2*animationTime; with 1.0 that is 2 seconds.
 			if (pointTime <= (animationTime * 2.0f))
@@ -113,7 +113,7 @@ public class EnemyGaugeManager : MonoBehaviour
 	}
 
 
-	public void ManuaInitialize( ref ENEMY_GAUGE_DATA _gData)
+	public void ManualInitialize( ref ENEMY_GAUGE_DATA _gData)
 	{
 		this.InitSet(ref _gData);
 	}
@@ -146,7 +146,7 @@ public class EnemyGaugeManager : MonoBehaviour
 			 * 
 			 * 干渉チェック
 			 */
-			this.TrunCountSync();
+			this.TurnCountSync();
 
 			// An animationTime under 0.01 would make the lerp divide by almost zero, so it snaps
 			// instead.
@@ -172,7 +172,7 @@ public class EnemyGaugeManager : MonoBehaviour
 	{
 		this.varyFlg = false;
 		this.flashSetFlg = false;
-		this.targetTime = 0.0f;
+		this.startTime = 0.0f;
 	}
 	
 	void Update ()

@@ -51,15 +51,14 @@ public class GUITest : MonoBehaviour
 			}
 
             GUIStyle gs = new GUIStyle();
-			Color c1 = Color.white; 
-            gs.normal.textColor = c1;
+            gs.normal.textColor = Color.white;
 
 			GUI.Box( new Rect( 0, 0, Screen.width, 200 ), "" );
 			GUILayout.BeginArea( new Rect( 5, 5, Screen.width, 190 ) );
 
             GUILayout.Box("■　検索フィルタ　■");
-            string[] YesNo = new string[6] { "火属性", "水属性", "木属性", "光属性", "闇属性", "全属性" };
-            selRadio = GUILayout.SelectionGrid(selRadio, YesNo, 6, "Toggle");    
+            string[] attrLabels = new string[6] { "火属性", "水属性", "木属性", "光属性", "闇属性", "全属性" };
+            selRadio = GUILayout.SelectionGrid(selRadio, attrLabels, 6, "Toggle");    
 
 			GUILayout.BeginHorizontal();
 			if( GUILayout.Button("削除ボタン") ){

@@ -41,8 +41,7 @@ public class GUITest2 : MonoBehaviour
 			// Only one effect exists at a time; the previous one is destroyed first.
 			effect = Instantiate(prefabList[selected], new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
 
-			MeshRenderer mr = effect.GetComponent<MeshRenderer>();
-			mr.transform.localScale = new Vector3(0.01f, 0.01f, 1.0f);
+			effect.GetComponent<MeshRenderer>().transform.localScale = new Vector3(0.01f, 0.01f, 1.0f);
 		}
 
 		if (GUI.Button(new Rect(0, 0, 100, 20), "◀◀"))

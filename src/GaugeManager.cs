@@ -36,7 +36,7 @@ public class GaugeManager : MonoBehaviour
   /// <summary>
   /// Per-bar time at which the latest change of the source values was seen, indexed by BAR_ID.
   /// </summary>
-  private float[] targetTime = new float[(int)BAR_ID.MAX];
+  private float[] startTime = new float[(int)BAR_ID.MAX];
 
   private GAUGE_DATA workData = new GAUGE_DATA();
   private GAUGE_DATA gaugeData = new GAUGE_DATA();
@@ -81,7 +81,7 @@ public class GaugeManager : MonoBehaviour
       varyFlg = true;
       _workNow = _baseNow;
       _workMax = _baseMax;
-      targetTime[(int)_id] = Time.time;
+      startTime[(int)_id] = Time.time;
     }
   }
 
@@ -90,13 +90,13 @@ public class GaugeManager : MonoBehaviour
   /// </summary>
   private bool LerpValue( ref int _gaugeNow , int _workNow , ref int _gaugeMax , int _workMax , BAR_ID _id , UIProgressBar _bar , UILabel _label )
   {
-    bool top = true;
+    bool finished = true;
     if (_gaugeNow != _workNow || _gaugeMax != _workMax) {
       // The easing runs for twice animationTime; after that the bar snaps to the target.
-      float f = Time.time - targetTime[(int)_id];
+      float f = Time.time - startTime[(int)_id];
       if( f <= animationTime * 2.0f )
       {
-        top = false;
+        finished = false;
         // The lerp starts from the already-eased value each frame, so the bar slows as it nears
         // the target; e.g. 100 toward 50 at f/(2*animationTime)=0.1 gives 95.
         _gaugeNow = Mathf.RoundToInt(NGUIMath.Lerp( _gaugeNow , _workNow , f / (animationTime * 2.0f) ));
@@ -118,7 +118,7 @@ public class GaugeManager : MonoBehaviour
       }
       _label.text = _gaugeNow + "/" + _gaugeMax;
     }
-    return top;
+    return finished;
   }
 
   /// <summary>
@@ -167,8 +167,8 @@ public class GaugeManager : MonoBehaviour
   {
     varyFlg = false;
     flashSetFlg = false;
-    targetTime[(int)BAR_ID.HP] = 0.0f;
-    targetTime[(int)BAR_ID.SP] = 0.0f;
+    startTime[(int)BAR_ID.HP] = 0.0f;
+    startTime[(int)BAR_ID.SP] = 0.0f;
   }
 
   // Update is called once per frame

@@ -43,8 +43,7 @@ static public class PjTransformExtention {
 	/// The new object is named after T's full name. If _t is null it stays at the scene root.
 	/// </summary>
 	static public T SafeCreateGameObjectAndAddComponent<T>( this Transform _t ) where T : Component {
-		System.Type type= typeof( T );
-		GameObject go= new GameObject( type.FullName );
+		GameObject go= new GameObject( typeof( T ).FullName );
 		_t.SafeAddChild( go );
 		return go.SafeAddComponent<T>();
 	}

@@ -41,7 +41,7 @@ public class ScrollView
   public ScrollView(UIGrid.Arrangement _arg , UIScrollView.Movement _mov)
   {
     // Requires an object named "UI Root" and the bundle prefab with "Scroll View/Grid" children.
-    bundle = (GameObject)NGUITools.AddChild(GameObject.Find( UI_ROOT_NAME ) , Resources.Load<GameObject>(SV_BUNDLE)); 
+    bundle = NGUITools.AddChild(GameObject.Find( UI_ROOT_NAME ) , Resources.Load<GameObject>(SV_BUNDLE)); 
     scrollView = bundle.transform.FindChild( SCROLL_VIEW_NAME ).gameObject ;
     scrollGrid = scrollView.transform.FindChild( GRID_NAME ).gameObject ;
 
@@ -59,7 +59,7 @@ public class ScrollView
     // and the naming below throws.
     if( _mov == UIScrollView.Movement.Vertical )
     {
-      scrollBar = (GameObject)NGUITools.AddChild( bundle , (GameObject)Resources.Load<GameObject>("Prefab/SampleSV/ScrollBar_V"));
+      scrollBar = NGUITools.AddChild( bundle , Resources.Load<GameObject>("Prefab/SampleSV/ScrollBar_V"));
       barComponent =  scrollBar.GetComponent<UIScrollBar>();
       barComponent.backgroundWidget.depth = 1;
       barComponent.foregroundWidget.depth = 2;
@@ -67,7 +67,7 @@ public class ScrollView
     }
     if( _mov == UIScrollView.Movement.Horizontal)
     {
-      scrollBar = (GameObject)NGUITools.AddChild( bundle , (GameObject)Resources.Load<GameObject>("Prefab/SampleSV/ScrollBar_H"));
+      scrollBar = NGUITools.AddChild( bundle , Resources.Load<GameObject>("Prefab/SampleSV/ScrollBar_H"));
       barComponent =  scrollBar.GetComponent<UIScrollBar>();
       barComponent.backgroundWidget.depth = 1;
       barComponent.foregroundWidget.depth = 2;
@@ -125,16 +125,16 @@ public class ScrollView
       vec = new Vector2(uiLabel.width , uiLabel.height);
     }
 
-    GameObject sv = (GameObject)NGUITools.AddChild( scrollGrid , (GameObject)Resources.Load<GameObject>(SV_UTIL));
-    BaseObjectList.Add( NGUITools.AddChild( sv , _obj ) );
+    GameObject cell = NGUITools.AddChild( scrollGrid , Resources.Load<GameObject>(SV_UTIL));
+    BaseObjectList.Add( NGUITools.AddChild( cell , _obj ) );
     
     Object.Destroy( _obj );
 
     // The ID is stored on the cell's ScrollUtility, the parent of the listed object.
     SetID( BaseObjectList.Count - 1 , _id );
 
-    sv.GetComponent<UIWidget>().SetDimensions((int)vec.x , (int)vec.y);
-    sv.name = "ScrollCell";
+    cell.GetComponent<UIWidget>().SetDimensions((int)vec.x , (int)vec.y);
+    cell.name = "ScrollCell";
     BaseObjectList[BaseObjectList.Count -1].name = BaseObjectList[BaseObjectList.Count - 1].name.Replace("(Clone)" , string.Empty);
   }
 

@@ -19,7 +19,7 @@ public class ScrollViewCheck2Main_ver2 : MonoBehaviour {
             Resources.Load<GameObject>("Prefab/SampleSV/ScrollView")
             );
         // Sets both the background sprite size and the clip region.
-        scrollView.GetComponent<ScrollViewUtility>().SetSize(960,1280);
+        scrollView.GetComponent<ScrollViewUtility>().SetSize(Sollanex.GameConfig.SCREEN_WIDTH_MAX, Sollanex.GameConfig.SCREEN_HEIGHT);
     }
 	// Use this for initialization
 	void Start () {

@@ -241,8 +241,7 @@ public class ScrollViewUtility : MonoBehaviour {
     }
 
     public void SetHider() {
-        ListHider check = gameObject.GetComponent<ListHider>();
-        if ( check == null ) {
+        if ( gameObject.GetComponent<ListHider>() == null ) {
             gameObject.AddComponent<ListHider>();
         }
 

@@ -54,15 +54,15 @@ public class ViewData : MonoBehaviour {
 	bool IsFilter(CardWork _cw)
 	{
 
-		bool IsExist = false;
+		bool isFiltered = false;
 
-		if (filterFlg[(int)FILTER.FIRE      ] && _cw.card.attr == AttrType.ID.ATTR_FIRE ) { IsExist = true; }
-		if (filterFlg[(int)FILTER.WATER     ] && _cw.card.attr == AttrType.ID.ATTR_WATER) { IsExist = true; }
-		if (filterFlg[(int)FILTER.WOOD      ] && _cw.card.attr == AttrType.ID.ATTR_WOOD ) { IsExist = true; }
-		if (filterFlg[(int)FILTER.LIGHT     ] && _cw.card.attr == AttrType.ID.ATTR_LIGHT) { IsExist = true; }
-		if (filterFlg[(int)FILTER.DARK      ] && _cw.card.attr == AttrType.ID.ATTR_DARK ) { IsExist = true; }
+		if (filterFlg[(int)FILTER.FIRE      ] && _cw.card.attr == AttrType.ID.ATTR_FIRE ) { isFiltered = true; }
+		if (filterFlg[(int)FILTER.WATER     ] && _cw.card.attr == AttrType.ID.ATTR_WATER) { isFiltered = true; }
+		if (filterFlg[(int)FILTER.WOOD      ] && _cw.card.attr == AttrType.ID.ATTR_WOOD ) { isFiltered = true; }
+		if (filterFlg[(int)FILTER.LIGHT     ] && _cw.card.attr == AttrType.ID.ATTR_LIGHT) { isFiltered = true; }
+		if (filterFlg[(int)FILTER.DARK      ] && _cw.card.attr == AttrType.ID.ATTR_DARK ) { isFiltered = true; }
 
-		return IsExist;
+		return isFiltered;
 
 	}
 

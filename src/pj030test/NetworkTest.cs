@@ -367,8 +367,7 @@ namespace pj030test {
 			List<DeckInfoConverter> decks = new List<DeckInfoConverter>();
 			// Builds one converter per deck set held in the bag, in index order.
 			for( int i = 0; i < Work.bag.deckSetCount; i++ ) {
-				DeckInfoConverter deck = Work.bag.ToDeckInfoConverter(i);
-				decks.Add(deck);
+				decks.Add(Work.bag.ToDeckInfoConverter(i));
 			}
 			NetworkManager.Request_UpdateDeck(0, decks, null);
 		}
@@ -467,7 +466,7 @@ namespace pj030test {
 				textFieldText_ = textFieldText_ + "\n[pass]\n" + receiver.pass;
 				string pass = receiver.pass;
 				string password = "abcdefg";
-				UserManager.DataTransfer("100000007", pass, password, (UserManager.NoticeLoginComplete)null, (UserManager.NoticeLoginFailed)null);
+				UserManager.DataTransfer("100000007", pass, password, null, null);
 			}
 		}
 

@@ -43,8 +43,7 @@ namespace pj030test {
 		/// Each call returns a new random GUID in the default hyphenated format.
 		/// </summary>
 		public static string TestGUID() {
-			Guid id = Guid.NewGuid();
-			return id.ToString();
+			return Guid.NewGuid().ToString();
 		}
 		
 		public static string TestCrypt() {

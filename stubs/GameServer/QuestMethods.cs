@@ -227,7 +227,7 @@ namespace GameServer
 						// A plain text in the helper's language; the message box puts the gift's name and count for $$_ITEM_$$.
 						_helper.messages.Add( new Message { id = users.NewHex( 16 ), title = "MSG_ID_SYS_MESSAGE_TITLE_RECV_GIFT",
 							text = ( (int)LangType.ID.MSG_LANG_TYPE_JPN == _helper.lang ) ? "サポートのお礼に$$_ITEM_$$が届きました。" : "A thank-you for your support: $$_ITEM_$$.",
-							textType = 1, senderID = _user.viewID, senderType = 2, contentType = 1, created = now,
+							textType = 1, senderID = _user.viewID, senderType = 2, contentType = CONTENTS_GIFT, created = now,
 							item = new MasterData.Goods { cate = ItemCategoryType.ID.CATE_GUILD_POINT, itemID = MasterData.ITEM_ID_GUILD_POINT, num = _fp } } );
 					}
 				}
