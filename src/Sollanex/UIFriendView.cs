@@ -43,9 +43,10 @@ namespace Sollanex {
 			btn.isEnableBtn = true;
 			btn.SetLabel(uiRoot.backLabel);
 			btn.SetText(FriendSubSceneManager.MSG_BACK);
+			// A handler left unfired (the view was left by invite or delete) is dropped, so one back
+			// press makes one scene change; the last argument makes the new one one-shot.
+			btn.onClick.Clear();
 			if (FriendSubSceneManager.isMyFriend) {
-				// The last argument makes this a one-shot handler, so calling Create again does
-				// not stack extra scene changes on the back button.
 				EventDelegate.Add(btn.onClick, delegate () {
 					FriendSubSceneManager.ChangeSubScene(FriendSubSceneManager.SCENE.TOP);
 				}, true);

@@ -129,6 +129,15 @@ namespace Game.Tests
 					Assert.Equal( UIDepth.PANEL.UI - 1, _blocker.uiPanel.depth );
 					_view.SendMessage( "EntryCB", new EventBase( UIMessageWindow.UI_BTN_L_EVENT_NAME ) );
 					Assert.Equal( UIDepth.PANEL.BG - 1, _blocker.uiPanel.depth );
+
+					// A friend's view left by delete, then a searched player's: one back handler, for search.
+					UIFriendView.UiRoot _root = _view.GetComponent<UIFriendView>().uiRoot;
+					UnityEngine.GameObject _back = new UnityEngine.GameObject( "back" );
+					_back.transform.parent = _view.transform;
+					typeof( UIFriendView.UiRoot ).GetField( "backObject_", BindingFlags.NonPublic | BindingFlags.Instance ).SetValue( _root, _back );
+					typeof( UIFriendView.UiRoot ).GetField( "backTitle_", BindingFlags.NonPublic | BindingFlags.Instance ).SetValue( _root, _back.AddComponent<UILabel>() );
+					foreach( bool _isFriend in new[] { true, false } ) { FriendSubSceneManager.isMyFriend = _isFriend; _view.SendMessage( "CreateBackTitle" ); }
+					Assert.Single( _back.GetComponent<UIBtn>().onClick );
 				}
 				finally
 				{
