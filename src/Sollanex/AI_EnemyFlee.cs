@@ -60,7 +60,7 @@ namespace Sollanex
                 step_.step = (int)STEP.SKILL_WAIT;
                 return;
             }
-            else if (bwCard.countAction.isCanUse)         // スキルが打てない
+            else if (CanAttack())         // スキルが打てない
             {
                 Attack(); // 攻撃開始
                 return;
