@@ -48,8 +48,7 @@ namespace Sollanex
         };
 
         /// <summary>
-        /// The lookups in this file index this table by the same index as the enum. Rows 2 and 3
-        /// hold the WOOD and WATER keys, while the enum has WATER at 2 and WOOD at 3. The empty
+        /// The lookups in this file index this table by the same index as the enum. The empty
         /// strings at 0 and 6 make ATTRNAME_TO_IDX("") return 0, since IndexOf stops at the first
         /// match.
         /// </summary>
@@ -57,8 +56,8 @@ namespace Sollanex
         {
             "", // NULL.
             "MSG_ID_SYS_CARD_STAT_ELM_FIRE", // "Fire".
-            "MSG_ID_SYS_CARD_STAT_ELM_WOOD", // "Wood".
             "MSG_ID_SYS_CARD_STAT_ELM_WATER", // "Water".
+            "MSG_ID_SYS_CARD_STAT_ELM_WOOD", // "Wood".
             "MSG_ID_SYS_CARD_STAT_ELM_LIGHT", // "Light".
             "MSG_ID_SYS_CARD_STAT_ELM_DARK", // "Dark".
             "", // Max.
