@@ -9,9 +9,9 @@ namespace Sollanex
     protected bool isMagic_;
     protected int sumDmg_;
     /// <summary>
-    /// Defaults to true even for plain attacks; only this value is read by isPassive.
+    /// False for plain attacks; the passive skills' base sets it.
     /// </summary>
-    protected bool isPassive_ = true;
+    protected bool isPassive_ = false;
     
     public BatEff_ActPhysicalAtk()
     {
