@@ -144,9 +144,8 @@ namespace Sollanex {
                 return null;
             }
 
-            // The area found is only used as a check; the name returned comes from the terminal
-            // stage data.
-            StageParamData stageParam = StageDataManager.GetTerminalStageData();
+            // The name returned is that of the area's terminal stage.
+            StageParamData stageParam = StageDataManager.GetTerminalStageData(areaParam);
             if (stageParam.IsNull()) {
                 return null;
             }

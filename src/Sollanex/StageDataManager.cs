@@ -201,14 +201,14 @@ namespace Sollanex
 		}
 
 		/// <summary>
-		/// Returns the first stage with a TYPE_TERMINAL row, in dictionary order; when none has
-		/// one, an empty StageParamData whose IsNull is true.
+		/// Returns the area's first stage with a TYPE_TERMINAL row, in dictionary order; when none
+		/// has one, an empty StageParamData whose IsNull is true.
 		/// </summary>
-		public static StageParamData GetTerminalStageData()
+		public static StageParamData GetTerminalStageData(AreaParamData _area)
 		{
 			foreach (StageParamData data in instance.stageParam.Values)
 			{
-				if (data.nextAreaID != AreaID.ID.AREA_ID_NULL)
+				if (data.nextAreaID != AreaID.ID.AREA_ID_NULL && _area.stageList.Contains(data.stageID))
 				{
 					return data;
 				}
